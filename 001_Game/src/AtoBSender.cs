@@ -1,0 +1,72 @@
+using System;
+
+using QuadeVo.AtoB;
+
+using UnityEngine;
+
+public class AtoBSender : MonoBehaviour
+{
+	public int Count;
+	
+	[SerializeField] private MotionPresetScriptable _motionPreset;
+	public BesierPointInput _inputPointA;
+
+	[SerializeField] private BesierPointInput _inputPointB;
+	[SerializeField] private bool _reverse;
+	[SerializeField] private Animator _anim;
+	[SerializeField] private string _trigger;
+	[SerializeField] private AtoBFxController _controller;
+
+	[SerializeField] private Camera overrideCamera;
+	private BezierSegment _segment;
+
+	[SerializeField] private bool _destroyWhenDone;
+	
+	[SerializeField] private bool _startOnCollision;
+
+	public event Action FinishedAllItems;
+	public static event Action<int> StarsAdded;
+	
+	private void Start()
+	{
+		_controller = FindObjectOfType<AtoBFxController>();
+	}
+
+	/// <summary>
+	/// Starts Count effects toward StarInputs[starIndex] through StarInputs[starIndex + Count - 1];
+	/// that range must exist in the receiver list.
+	/// </summary>
+	public void StartFx(int starIndex)
+	{
+		for (int i = 0; i < Count; i++)
+		{
+			_inputPointB = AtoBReceiver.instance.StarInputs[starIndex + i];
+			// overrideCamera, when set, replaces the controller's main camera for the segment.
+			_segment = AtoBUtiles.CalculateSegment(_inputPointA, _inputPointB, overrideCamera == null ? _controller.MainCamera : overrideCamera, _controller.DistanceFromCamera);
+			_controller.StartAtoB(1, BodyType.Gems.ToString(),_segment, _motionPreset.Data, _reverse, OnCompleteItem, OnCompleteAllItems);
+		}
+	}
+
+	/// <summary>
+	/// Each arriving item re-enables back buttons and raises StarsAdded with 1, so listeners add
+	/// one star per item.
+	/// </summary>
+	public void OnCompleteItem()
+	{
+		GameUIManager.instance.EnableBackButtons();
+		AnimationUtils.SafeInvoke(StarsAdded, 1);
+	}
+	
+	public void OnCompleteAllItems()
+	{
+		AnimationUtils.SafeInvoke(FinishedAllItems);
+
+		if (_anim != null) {
+			_anim.SetTrigger(_trigger);
+		}
+		
+		// The short delay lets the trigger fire before the object goes away.
+		if(_destroyWhenDone)
+			Destroy(gameObject, .2f);
+	}
+}

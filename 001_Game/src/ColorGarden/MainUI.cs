@@ -1,0 +1,53 @@
+using UnityEngine;
+
+namespace ColorGarden
+{
+    public class MainUI : MonoSingleton<MainUI>
+    {
+        public TutorialScreenBlocker TutorialBlocker;
+        [SerializeField] private PurchaseStoreUI _purchaseStore = null;
+        [SerializeField] private PurchaseStoreUI _purchaseVIPStore = null;
+        
+        /// <summary>
+        /// Picked on every access, so a change in VIP status takes effect the next time the store
+        /// opens without any rewiring.
+        /// </summary>
+        public PurchaseStoreUI PurchaseStore => GameManager.instance.IsVIPSubscribed ? _purchaseVIPStore : _purchaseStore;
+
+        protected override void InternalInit()
+        {
+            // Subscribed in InternalInit and removed in InternalOnDestroy so the static event
+            // never calls into a destroyed instance.
+            LobbyButtons.StoreClicked += OpenStore;
+        }
+
+        private void Start()
+        {
+            GameUIManager.instance.GameSceneChanged += OnGameSceneChanged;
+        }
+
+        protected override void InternalOnDestroy()
+        {
+            LobbyButtons.StoreClicked -= OpenStore;
+        }
+
+        private void OnGameSceneChanged(ScreenStates unused)
+        {
+            // Unity's overloaded null check: true once this object is destroyed while the handler
+            // is still subscribed.
+            if (this == null)
+            {
+                return;
+            }
+        }
+        
+        
+        /// <summary>
+        /// Opens market
+        /// </summary>
+        public void OpenStore()
+        {
+            PurchaseStore.Open();
+        }
+    }
+}

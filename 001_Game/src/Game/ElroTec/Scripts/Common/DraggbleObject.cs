@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Game.ElroTec.Scripts.Common
+{
+    /// <summary>
+    /// Forwards drag input to the shared Panner so dragging this object pans the map; taps raise
+    /// Clicked instead.
+    /// </summary>
+    public class DraggbleObject : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IDragHandler, IEndDragHandler, IBeginDragHandler
+    {
+        public event Action<DraggbleObject> Clicked;
+        public event Action<DraggbleObject> PointerDown;
+
+        protected bool _isInDrag;
+        protected bool _pointerOverNotDraggbleArea;
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            Clicked.SafeInvoke(this);
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+            // Only fires when the left mouse button is held, so merely hovering raises nothing.
+            if (!Input.GetMouseButton(0))
+            {
+                return;
+            }
+
+            PointerDown.SafeInvoke(this);
+        }
+
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+            Panner.instance.StopDragCoroutine();
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            // Skips panning when no Panner exists or the pointer is over an area that must not
+            // drag.
+            if (Panner.instance == null || _pointerOverNotDraggbleArea)
+            {
+                return;
+            }
+            _isInDrag = true;
+            Panner.instance.Pan(eventData.delta);
+        }
+
+        public virtual void OnEndDrag(PointerEventData eventData)
+        {
+            // Returns early, leaving _isInDrag and the area flag unchanged until a later drag
+            // ends.
+            if (Panner.instance.IsOverflowMaxDistance)
+            {
+                return;
+            }
+            if (!_pointerOverNotDraggbleArea)
+            {
+                Panner.instance.SmoothlyEndDrag(eventData);
+            }
+            _isInDrag = false;
+            _pointerOverNotDraggbleArea = false;
+        }
+
+        protected virtual void Show(bool value)
+        { }
+
+        private void OnDestroy()
+        {
+            // Dropping subscribers lets listeners be collected with this object.
+            Clicked = null;
+            PointerDown = null;
+        }
+    }
+}

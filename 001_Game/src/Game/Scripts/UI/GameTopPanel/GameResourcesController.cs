@@ -1,0 +1,444 @@
+using System;
+using Assets.Core.HyperEngine.Scripts.Game;
+using Assets.Core.HyperEngine.Scripts.Meta;
+using Assets.Scripts;
+using ColorGarden;
+using DefaultNamespace;
+using Game.ElroTec.Scripts.Common;
+using Game.ElroTec.Scripts.Data;
+using Game.Scripts.Data;
+using Game.Scripts.Game;
+using Game.Scripts.Game.Popups;
+using UnityEngine;
+
+namespace Game.Scripts.UI.GameTopPanel
+{
+    public class GameResourcesController : MonoSingleton<GameResourcesController>
+    {
+        [SerializeField] private GameResourcesConfig _gameResourcesConfig = null;
+        [SerializeField] private VipSubscriptionConfig _vipSubscriptionConfig = null;
+
+        [Header("Game resources views")]
+        [SerializeField] private BlockBoxView _blockBoxView = null;
+        [SerializeField] private CoinsView _coinsView = null;
+        [SerializeField] private StarsView _starsView = null;
+        [SerializeField] private UIAppearance _currencyAppearance = null;
+        [SerializeField] private LockMapView _lockMapView;
+        [SerializeField] private LockMapView _galleryLockMapView;
+
+        private LockMapView _currentLockMapView;
+
+        /// <summary>
+        /// Both limits are scaled by the VIP multiplier and recalculated whenever VIP energy packs
+        /// are added.
+        /// </summary>
+        public int MaxEnergyAmount { get; private set; }
+        public int EnergyPerDuration { get; private set; }
+
+        private OfflineGameWealthEconomyController _offlineGameWealthEconomyController = null;
+        private EconomyController _economyController = null;
+
+        private bool _isConfigsInitialized;
+
+        public string BlockBoxTimerValue => _blockBoxView.TimeValue;
+
+        protected override void Awake()
+        {
+            // Controllers are built in Awake so they exist before any Start runs; their events are
+            // wired in Start.
+            base.Awake();
+
+            _offlineGameWealthEconomyController =
+                new OfflineGameWealthEconomyController(_gameResourcesConfig, _vipSubscriptionConfig);
+
+            _economyController = new EconomyController(_vipSubscriptionConfig, _gameResourcesConfig);
+        }
+
+        private void Start()
+        {
+            // Limits must be computed before the offline gain and first-launch energy, which
+            // compare against MaxEnergyAmount.
+            InitializeGameResourcesConfigs();
+            _offlineGameWealthEconomyController.CalculateAddedOfflineGameResources();
+
+            InitNewUserSetup();
+
+            InitializeFirstLaunchBlockEnergyAmount();
+            InitializeBlockEnergyTimer();
+
+            InitializeCoinsPerMin();
+            InitializeCoinsAmount();
+
+            TileManager.instance.TileClicked += HandleOnTileClicked;
+            // Restored from the saved coin accumulation and energy refill dates so timers carry on
+            // across sessions.
+            _economyController.Inizialize(
+                GameManager.instance.GetPaidCoins().LastAccumulationCoinsDate,
+                GameManager.instance.GetBlockEnergy().UpdateDate);
+            _economyController.RewardCoins += OnCoinsRewarded;
+            _economyController.RewardEnergy += OnEnergyRewarded;
+            _economyController.EnergyTimerTick += OnEnergyTimerTick;
+            _economyController.SetEnergyUpdateDate(GameManager.instance.GetBlockEnergy().UpdateDate);
+            // Update does nothing until this flag is set, keeping ticks away from an unwired
+            // controller.
+            _isConfigsInitialized = true;
+        }
+
+        private void Update()
+        {
+            if (!_isConfigsInitialized)
+            {
+                return;
+            }
+
+            // The refill timer advances only below the cap; coin harvesting always advances.
+            if (GameManager.instance.GetBlockEnergy().Amount < MaxEnergyAmount)
+            {
+                _economyController.UpdateEnergy(Time.deltaTime);
+            }
+
+            _economyController.UpdateHarvesting(Time.deltaTime);
+        }
+
+        private void InitNewUserSetup()
+        {
+            GameWealth gameWealth = GameManager.instance.GetGameWealth();
+            if (gameWealth.IsFirstRun())
+            {
+                // The first accumulation date is set one harvesting period ahead of now.
+                GameManager.instance.UpdateLastAccumulationCoinsDate(System.DateTime.Now.AddHours(_gameResourcesConfig
+                .HarvestingCoinsUpdateUIPeriod));
+
+                // This sets the balance to the starting amount rather than adding to it.
+                UpdateCoinsAmount(_gameResourcesConfig.StartCoinsForNewUsers);
+            }
+        }
+
+        private void InitializeGameResourcesConfigs()
+        {
+            // VIP multiplies both limits by the same multiplier: a max of 10 with a multiplier of
+            // 2 gives 20.
+            MaxEnergyAmount = GameManager.instance.IsVIPSubscribed
+                ? _gameResourcesConfig.MaxEnergyAmount * _vipSubscriptionConfig.VipEnergyPerDurationMultiplier
+                : _gameResourcesConfig.MaxEnergyAmount;
+
+            EnergyPerDuration = GameManager.instance.IsVIPSubscribed
+                ? _gameResourcesConfig.EnergyPerDuration * _vipSubscriptionConfig.VipEnergyPerDurationMultiplier
+                : _gameResourcesConfig.EnergyPerDuration;
+
+        }
+
+        public void AddVipEnergyPacksInstantly()
+        {
+            int currentEnergyAmount = GameManager.instance.GetBlockEnergy().Amount;
+            // Instant VIP energy is added without clamping, so the amount can go past the cap.
+            int updatedEnergyAmount = currentEnergyAmount + _vipSubscriptionConfig.EnergyInstantly;
+
+            GameManager.instance.UpdateBlockEnergyAmount(updatedEnergyAmount);
+
+            // Limits are recomputed after the energy is added.
+            InitializeGameResourcesConfigs();
+
+            if (updatedEnergyAmount >= MaxEnergyAmount)
+            {
+                UpdateEnergyView();
+            }
+            else
+            {
+                // Below the cap, the refill countdown restarts with a full timer duration.
+                GameManager.instance.UpdateBlockEnergyTimer(System.DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
+                _economyController.SetEnergyUpdateDate(GameManager.instance.GetBlockEnergy().UpdateDate);
+            }
+        }
+
+        public void BoostCoinsPerMin()
+        {
+            UpdateCoinsPerTimeData();
+        }
+
+        public void ResetBoostCoinsPerMin()
+        {
+            UpdateCoinsPerTimeData();
+        }
+
+        private void InitializeCoinsAmount()
+        {
+            _coinsView.CoinAmount = GameManager.instance.GetPaidCoinsAmount();
+        }
+
+        private void InitializeCoinsPerMin()
+        {
+            UpdateCoinsPerTimeData();
+        }
+
+        /// <summary>
+        /// Returns true only when the tile was already bought with energy, including when it is
+        /// simply loaded again.
+        /// </summary>
+        public bool TryGoToTile( Vector2Int coords, bool shouldOpenPopup = true)
+        {
+            bool isTileBoughByEnergy = GameManager.instance.IsTileBoughByEnergy(coords);
+            TileMapData currentTileMapData = GameLogic.instance.GameModel.GetCurrentTileData(coords);
+
+            if (isTileBoughByEnergy)
+            {
+                GameLogic.instance.LoadTile( coords);
+            }
+            else if (currentTileMapData.IsVIP && !GameManager.instance.IsVIPSubscribed)
+            {
+                GameUIManager.instance.OpenVIPPopup("Pressed premium level", true);
+            }
+            else if (shouldOpenPopup)
+            {
+                OpenSpentEnergeForColorTilePopup(coords);
+            }
+            else
+            {
+                AttemptAcquireTileAccess(coords);
+            }
+
+            return isTileBoughByEnergy;
+        }
+
+        private void OpenSpentEnergeForColorTilePopup(Vector2Int coords)
+        {
+            SpentEnergetForColorTilePopup spentEnergetForColorTilePopup = PopupManager.instance.OpenSpentEnergeForColorTilePopup(coords);
+            // The popup's submit returns to OnPaintTileClicked with the chosen tile.
+            spentEnergetForColorTilePopup.SubmitHandler += OnPaintTileClicked;
+        }
+
+        private void OpenOutOfEnergyPopup()
+        {
+            OutOfEnergyPopup outOfEnergyPopup = PopupManager.instance.OpenOutOfEnergyPopup();
+            outOfEnergyPopup.SubmitHandler += HandleOnRefillClicked;
+        }
+
+        public void ShowCurrencyBar( bool show)
+        {
+            _currencyAppearance.Show(show, true);
+        }
+
+        private void OnPaintTileClicked(IPopup popup)
+        {
+            SpentEnergetForColorTilePopup spentEnergetForColorTilePopup = (SpentEnergetForColorTilePopup)popup;
+            // The popup is closed before the purchase, which may open the out-of-energy popup in
+            // turn.
+            PopupManager.instance.ClosePopup();
+            AttemptAcquireTileAccess(spentEnergetForColorTilePopup.TileCoord);
+        }
+
+        private void HandleOnRefillClicked(IPopup popup)
+        {
+            PopupManager.instance.ClosePopup();
+            MainUI.instance.OpenStore();
+        }
+
+        private bool AttemptAcquireTileAccess(Vector2Int coords)
+        {
+            TileMapData currentTileMapData = GameLogic.instance.GameModel.GetCurrentTileData(coords);
+            // Too little energy opens the refill popup and spends nothing.
+            if (GameManager.instance.GetBlockEnergy().Amount < currentTileMapData.EnergyCost)
+            {
+                OpenOutOfEnergyPopup();
+                return false;
+            }
+
+            // The countdown only starts when this purchase takes energy from at or above the cap
+            // to below it: with a max of 10, 10 minus 3 starts it, 8 minus 3 does not.
+            if (GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount
+                && GameManager.instance.GetBlockEnergy().Amount - (int) currentTileMapData.EnergyCost < MaxEnergyAmount)
+            {
+                _economyController.SetEnergyUpdateDate(System.DateTime.Now.AddHours(
+                    _gameResourcesConfig.TimerHourDuration));
+            }
+
+            GameManager.instance.BuyTileMap( coords, currentTileMapData.EnergyCost );
+            // Re-reads the amount after BuyTileMap so the view shows the new balance.
+            UpdateEnergyAmount(GameManager.instance.GetBlockEnergy().Amount);
+
+            GameLogic.instance.LoadTile( coords);
+
+            return true;
+        }
+
+        private void InitializeFirstLaunchBlockEnergyAmount()
+        {
+            // Applies only on the first launch. The timer stays idle when the starting energy
+            // already equals the cap.
+            if (!PlayerProgression.FirstLaunch)
+            {
+                return;
+            }
+            GameManager.instance.UpdateBlockEnergyAmount(_gameResourcesConfig.StartEnergy);
+            GameManager.instance.UpdateBlockEnergyTimer(GameManager.instance.GetBlockEnergy().Amount == MaxEnergyAmount ?
+                DateTime.MinValue : DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
+        }
+
+        private void InitializeBlockEnergyTimer()
+        {
+            UpdateEnergyView();
+        }
+
+        private void HandleOnTileClicked(DraggbleObject worldTile)
+        {
+            TileView tileView = worldTile as TileView;
+            if (tileView == null)
+            {
+                return;
+            }
+
+            TryGoToTile(tileView.Placement);
+        }
+
+         /// <summary>
+         /// Sets the absolute balance; callers pass the new total, not a change.
+         /// </summary>
+         public void UpdateCoinsAmount(double coinsAmount)
+        {
+            _coinsView.CoinAmount = coinsAmount;
+            GameManager.instance.UpdateCoinsAmount(coinsAmount);
+        }
+
+        /// <returns>true if succeded</returns>
+        public bool TryToBuyDecoration(float price)
+        {
+            double coins = GameManager.instance.GetPaidCoinsAmount();
+            // Returns false and leaves coins untouched when the price is more than the balance; an
+            // exact match leaves zero.
+            double result = coins - price;
+
+            if (result < 0)
+            {
+                return false;
+            }
+
+            GameManager.instance.UpdateCoinsAmount(result);
+            _coinsView.CoinAmount = GameManager.instance.GetPaidCoinsAmount();
+            return true;
+        }
+
+        public void UpdateEnergyAmount(int updatedEnergyAmount)
+        {
+            GameManager.instance.UpdateBlockEnergyAmount(updatedEnergyAmount);
+            UpdateEnergyView();
+        }
+
+        private void UpdateEnergyView()
+        {
+            // At or above the cap the timer is cleared to MinValue and the box shows "Full".
+            if (GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount)
+            {
+                _blockBoxView.TimeValue = "Full";
+                GameManager.instance.UpdateBlockEnergyTimer(DateTime.MinValue);
+            }
+
+            _blockBoxView.BlockEnergyAmount = GameManager.instance.GetBlockEnergy().Amount;
+        }
+
+        private void AddBlockEnergy(int energy)
+        {
+            // Refill rewards are clamped to 0 through MaxEnergyAmount; with a max of 10, 9 plus 3
+            // gives 10.
+            GameManager.instance.UpdateBlockEnergyAmount(Mathf.Clamp(
+                GameManager.instance.GetBlockEnergy().Amount + energy,
+                0,
+                MaxEnergyAmount));
+
+            // The countdown restarts from full after every reward below the cap.
+            GameManager.instance.UpdateBlockEnergyTimer(GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount ?
+                DateTime.MinValue : DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
+
+            UpdateEnergyView();
+        }
+        
+        public void SetStars(int amount)
+        {
+            _starsView.SetStars(amount);
+            // Star count feeds the earning rate, so the rate is recalculated.
+            UpdateCoinsPerTimeData();
+        }
+
+        private void OnCoinsRewarded(double rewardCoins)
+        {
+            GameManager.instance.RewardCoinsAmount(rewardCoins);
+
+            _coinsView.CoinAmount = GameManager.instance.GetPaidCoins().Amount;
+            UpdateCoinsPerTimeData();
+            
+            // The accumulation date resets to now after each payout.
+            GameManager.instance.UpdateLastAccumulationCoinsDate(System.DateTime.Now);
+        }
+
+        private void OnEnergyRewarded(int energy)
+        {
+            AddBlockEnergy(energy);
+        }
+
+        private void OnEnergyTimerTick(TimeSpan timeToNextEnergy)
+        {
+            // Timer ticks at or over the cap are ignored so "Full" stays shown and the saved timer
+            // stays cleared.
+            if (GameManager.instance.GetBlockEnergy().Amount < MaxEnergyAmount)
+            {
+                _blockBoxView.UpdateNextEnergyTimer(timeToNextEnergy);
+                // Saves the absolute time of the next energy unit, computed from now plus the
+                // remaining span.
+                GameManager.instance.UpdateBlockEnergyTimer(DateTime.Now + timeToNextEnergy);
+            }
+        }
+
+        private void UpdateCoinsPerTimeData()
+        {
+            // Pushes the same rate to both the view and the saved data.
+            var coinsPerTime = _economyController.CalculateRewardCoinsPerPeriod();
+            _coinsView.CoinPerMin = coinsPerTime;
+            GameManager.instance.UpdateCoinsPerMin(coinsPerTime);
+        }
+
+        public void OpenCheatPanel()
+        {
+            PopupManager.instance.OpenCheatPopup(_gameResourcesConfig);
+        }
+
+        private void ShowLockMapView(int availableStars, int requiredStars)
+        {
+            // Both lock views are hidden first so that only the one for the current screen,
+            // gallery or map, is shown.
+            HideLockMapViews();
+            var view = GameUIManager.instance.IsGallery ? _galleryLockMapView : _lockMapView;
+            view.SetStarsAmount(availableStars, requiredStars);
+            view.IsActive = true;
+        }
+
+        private void HideLockMapViews()
+        {
+            _lockMapView.IsActive = false;
+            _galleryLockMapView.IsActive = false;
+        }
+
+        public void HandleLockedMap()
+        {
+            // Shows the lock while the stars collected are fewer than the stars the current map
+            // requires; an equal count unlocks it.
+            if (GameLogic.instance.GameModel.CurrentMapData.RequiredStarsAmount >
+                                    GameManager.instance.StarsCollected)
+            {
+                ShowLockMapView(GameManager.instance.StarsCollected, GameLogic.instance.GameModel.CurrentMapData.RequiredStarsAmount);
+            }
+            else
+            {
+                HideLockMapViews();
+            }
+        }
+
+        protected override void InternalInit()
+        {
+            
+        }
+
+        protected override void InternalOnDestroy()
+        {
+            
+        }
+    }
+}

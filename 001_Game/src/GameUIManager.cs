@@ -1,0 +1,569 @@
+using System;
+using System.Collections;
+using Assets.Core.HyperEngine.Scripts.Meta;
+using Assets.Game.Scripts.UI;
+using Assets.Scripts;
+using Assets.Scripts.UI;
+using ColorGarden;
+using Game.ElroTec.Scripts.Common;
+using Game.ElroTec.Scripts.MonoBehaviours.Tiles;
+using Game.Scripts.UI;
+using Game.Scripts.UI.GameTopPanel;
+using MideRel;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+#pragma warning disable 649
+/// <summary>
+/// Central screen-state switcher: it drives the lobby, gallery, game, purchase and VIP popup
+/// layouts, the back button and the background gradient.
+/// </summary>
+public class GameUIManager : MonoSingleton<GameUIManager>
+{
+    public ScreenStates CurrentState { get; private set; }
+
+    [Header("Friends")]
+    [SerializeField] private RectTransform _toolbar;
+
+    [SerializeField] private Button[] _backButtons;
+    [SerializeField] private Button _vipButton; 
+
+    [SerializeField] private GameObject _vipPanel;
+
+    [SerializeField] private UIAppearance _tileSelectorAppearance;
+    [SerializeField] private UIAppearance _backButtonAppearance;
+    [SerializeField] private UIAppearance _vipButtonAppearance;
+
+    [SerializeField] private GameObject _levelCompletedStroke;
+
+    [SerializeField] private UIAppearance _levelUpTextAppearance;
+    [SerializeField] private UIAppearance _decorationsPanelAppearance;
+    [SerializeField] private TextMeshProUGUI _addDecorationLabel;
+    [SerializeField] private UIAppearance _purchaseCompletedAppearance;
+    [SerializeField] private UIAppearance _purchaseFailedAppearance;
+
+    [SerializeField] private GalleryUI _levelsGrid;
+    [SerializeField] private Material _gradient;
+
+    [SerializeField] private GameObject _shareButton;
+    [SerializeField] private TopPanel _topPanel;
+
+    [SerializeField] private WorldNavigationBar _worldNavigationBar;
+    
+    [Header("Configurations")] 
+    [SerializeField] private float _levelCelebrationDuration = 2.3f;
+
+    [SerializeField] private Color _gradientNormal;
+    [SerializeField] private Color _gradientlevelCompleted;
+    [SerializeField] private Color _gradientVIP;
+    [SerializeField] private Color _gradientReward;
+
+    [SerializeField] private Color _gradientNoPlays;
+    
+    [Header("Pop ups")] [SerializeField] private SettingsPopup _settingsPopup;
+
+    public event Action<ScreenStates> GameSceneChanged;
+    public event Action LevelsGridOpened;
+    public static event Action<string> VIPPopupOpened;
+    
+    public bool IsGallery => _worldNavigationBar.IsGallery;
+
+    private ScreenStates _prevState;
+
+    private void Start()
+    {
+        _tileSelectorAppearance.Show(false, false);
+        _backButtonAppearance.Show(false, false);
+        _decorationsPanelAppearance.Show(false, false);
+        _levelUpTextAppearance.gameObject.SetActive(false);
+
+        GameLogic.instance.BaseLevelCompleted += OnBaseLevelCompleted;
+        GameLogic.instance.DecorationsCompleted += OnDecorationsCompleted;
+        
+        LobbyButtons.GalleryClicked += OpenLevelsGrid;
+        LobbyButtons.SettingsClicked += HandleSettingsClicked;
+        
+        SetGradientBottomColor(_gradientNormal);
+
+        _vipButton.onClick.AddListener(OnVipButton);
+
+        // This assignment is always overwritten on the next line, so _prevState starts as World
+        // either way.
+        if (PlayerProgression.FirstLaunch)
+        {
+            _prevState = ScreenStates.Game;
+        }
+
+        _prevState = ScreenStates.World;
+
+        updateAllStars();
+        _worldNavigationBar.NavigationButtonClicked += HandleOnNavigationButtonClicked;
+    }
+
+    private void HandleSettingsClicked()
+    {
+        if (_settingsPopup.IsActive)
+        {
+            _settingsPopup.Close();
+            return;
+        }
+        
+        _settingsPopup.IsActive = true;
+    }
+
+    private void HandleOnNavigationButtonClicked(bool isGallery, NavigationButtonSign navigationButtonSign)
+    {
+        GameLogic.instance.NavigateWorld(navigationButtonSign);
+        _levelsGrid.ShowPanel(isGallery);
+    }
+    
+    public void OpenVIPPopupByTrigger(string triggeredBy)
+    {
+        OpenVIPPopup(triggeredBy, false);
+    }
+    private void OnVipButton()
+    {
+        OpenVIPPopup("VIP Button", false);
+    }
+
+    /// <summary>
+    /// Shows the VIP popup without the tile toolbar; SetState records the screen it came from so
+    /// back can return there.
+    /// </summary>
+    public void OpenVIPPopup(string triggeredBy, bool isPushed = true)
+    {
+        _worldNavigationBar.IsVisibleNavBar = false;
+        _vipPanel.SetActive(true);
+        
+        SetState(ScreenStates.VIPPopup, false);
+        
+        SharedUi.instance.ShowLobbyButtons(false);
+
+        SetGradientBottomColor(_gradientVIP);
+
+        AnalyticsManager.SendPopupOpenedEvent(triggeredBy, isPushed);
+    }
+
+    /// <summary>
+    /// Tweens _ColorDark from its current value over one second. Cancelling first stops an earlier
+    /// tween from overwriting this colour.
+    /// </summary>
+    private void SetGradientBottomColor(Color color)
+    {
+        var currentColor = _gradient.GetColor("_ColorDark");
+        LeanTween.cancel(gameObject);
+        // Cancelling on gameObject also stops any other LeanTween running on this object.
+        LeanTween.value(gameObject, 0, 1, 1).setEaseInOutCubic().setOnUpdate(val =>
+        {
+            _gradient.SetColor("_ColorDark", Color.Lerp(currentColor, color, val));
+        });
+    }
+
+    private void OpenLevelsGrid()
+    {
+        _levelsGrid.ShowPanel(true);
+        SharedUi.instance.ShowLobbyButtons(false);
+        AnimationUtils.SafeInvoke(LevelsGridOpened);
+        _worldNavigationBar.IsGallery = true;
+        GameResourcesController.instance.HandleLockedMap();
+    }
+
+    /// <summary>
+    /// Back handling depends on the current screen: Game and Purchase return to the world, World
+    /// closes the gallery, and VIPPopup restores the previous state.
+    /// </summary>
+    private void OnBackClicked()
+    {
+        switch (CurrentState)
+        {
+            case ScreenStates.Game:
+                _levelCompletedStroke.SetActive(false);
+                _decorationsPanelAppearance.Show(false);
+                GameLogic.instance.BackToCurrentWorld();
+                ShowIntersitial();
+                TryToOpenRateUsPopup();
+                break;
+            case ScreenStates.Purchase:
+                _levelCompletedStroke.SetActive(false);
+                _decorationsPanelAppearance.Show(false);
+                GameLogic.instance.BackToCurrentWorld();
+                ShowIntersitial();
+                break;
+            case ScreenStates.World:
+                _worldNavigationBar.IsGallery = false;
+                _levelsGrid.ShowPanel(false);
+                GameResourcesController.instance.HandleLockedMap();
+                SharedUi.instance.ShowLobbyButtons(true);
+                break;
+            case ScreenStates.VIPPopup:
+                _worldNavigationBar.IsVisibleNavBar = true;
+                _vipPanel.SetActive(false);
+                AnalyticsManager.SendPopupClosedEvent();
+                // SetState overwrites _prevState with VIPPopup here, so a second back from the
+                // restored screen does not go back to the earlier one.
+                SetState(_prevState, true);
+                GameResourcesController.instance.ShowCurrencyBar(true);
+                break;
+        }
+    }
+
+    public void TryToOpenRateUsPopup()
+    {
+        if (GameManager.instance.NeedToShowRateUsPopup())
+        {
+            _settingsPopup.ShowRateUsPopup();
+            GameManager.instance.SaveRateUsStatus();
+        }
+    }
+
+    /// <summary>
+    /// VIP subscribers never see interstitials; others only once they have more than 8 stars.
+    /// </summary>
+    private void ShowIntersitial()
+    {
+        if (IronSourceManager.instance == null || 
+            GameManager.instance.IsVIPSubscribed){ return; }
+        
+        int starCount = GameManager.instance.StarsCollected;
+
+        if (starCount > 8)
+        {
+            IronSourceManager.instance.ShowInterstitial();
+        }
+    }
+
+    //SHARE BUTTON
+    public void SetShareButtonVisibility()
+    {
+        StartCoroutine(DelayedSetShareVisibility());
+    }
+
+    /// <summary>
+    /// Waits 0.3 s of real time so the current level state is read after the screen switch settles.
+    /// </summary>
+    IEnumerator DelayedSetShareVisibility()
+    {
+        yield return new WaitForSecondsRealTime(0.3f);
+
+        var x = GameLogic.instance.GameModel.CurrentLevelState.DidShare;
+        _shareButton.SetActive(!x);
+
+        print($" Did share? {x} For level {GameLogic.instance.GameModel.CurrentLevelState}");
+    }
+
+    //NOTIFY PURCHASE
+    public void NotifyPurchase(bool success)
+    {
+        StartCoroutine(PurchaseNotification(success));
+    }
+
+    /// <summary>
+    /// The notice stays for 2.6 s, then gets 1.0 s to animate out before it is deactivated.
+    /// </summary>
+    IEnumerator PurchaseNotification(bool success)
+    {
+        var appearanceObj = success ? _purchaseCompletedAppearance : _purchaseFailedAppearance;
+
+        appearanceObj.gameObject.SetActive(true);
+
+        appearanceObj.Show(true);
+        yield return new WaitForSecondsRealTime(2.6f);
+        appearanceObj.Show(false);
+        yield return new WaitForSecondsRealTime(1.0f);
+        appearanceObj.gameObject.SetActive(false);
+    }
+
+
+    private void Update()
+    {
+        // Escape acts as the back button except during the tutorial.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            if (!Tutorial.instance.IsInTutorial)
+            {
+                OnBackClicked();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The previous state is recorded before the switch, so _prevState is whatever was current when
+    /// this was called.
+    /// </summary>
+    public void SetState(ScreenStates state, bool showTilesToolbar = true)
+    {
+        bool gameSceneLoaded = false;
+        _prevState = CurrentState;
+
+        _topPanel.SetState(state);
+        switch (state)
+        {
+            case ScreenStates.World:
+                SharedUi.instance.ShowLobbyButtons(true);
+                SetGradientBottomColor(_gradientNormal);
+                // The VIP button is only shown in the world view to players without a
+                // subscription.
+                _vipButtonAppearance.Show(true && !GameManager.instance.IsVIPSubscribed);
+                _worldNavigationBar.IsVisibleNavBar = true;
+                _levelsGrid.ShowPanel(false);
+                _worldNavigationBar.IsGallery = false;
+                PlayerProgression.SavePlayerProgress();
+                break;
+            case ScreenStates.Purchase:
+                ShowDecorationsPanel(true);
+                SharedUi.instance.ShowLobbyButtons(false);
+                gameSceneLoaded = true;
+                SetGradientBottomColor(_gradientNormal);
+                _vipButtonAppearance.Show(false);
+                _worldNavigationBar.IsVisibleNavBar = false;
+                
+                // The gallery panel is only hidden if it was open, which avoids an extra ShowPanel
+                // call.
+                if (_worldNavigationBar.IsGallery)
+                {
+                    _levelsGrid.ShowPanel(false);
+                }
+                _worldNavigationBar.IsGallery = false;
+                ShowToolbarPanel(false);
+                SetShareButtonVisibility();
+                break;
+            case ScreenStates.Game:
+                ShowDecorationsPanel(false);
+                SharedUi.instance.ShowLobbyButtons(false);
+                gameSceneLoaded = true;
+                SetGradientBottomColor(_gradientNormal);
+                _vipButtonAppearance.Show(false);
+                _worldNavigationBar.IsVisibleNavBar = false;
+                _levelsGrid.ShowPanel(false);
+                _worldNavigationBar.IsGallery = false;
+                break;
+            case ScreenStates.VIPPopup:
+                GameResourcesController.instance.ShowCurrencyBar(false);
+                break;
+        }
+
+        // CurrentState is set before the event and the delayed UI refresh, so both see the new
+        // state.
+        CurrentState = state;
+
+        AnimationUtils.SafeInvoke(GameSceneChanged, state);
+
+        // showTilesToolbar is passed on, but DelayedShowGameUI decides visibility from
+        // CurrentState alone.
+        StartCoroutine(DelayedShowGameUI(gameSceneLoaded, showTilesToolbar));
+    }
+
+    public void ShowBackButton(bool show, bool useAppearanceAnimation = true)
+    {
+        if (useAppearanceAnimation)
+        {
+            _backButtonAppearance.Show(show);
+        }
+        else
+        {
+            _backButtonAppearance.gameObject.SetActive(show);
+        }
+        
+    }
+
+    /// <summary>
+    /// Runs 0.1 s later and reads CurrentState then, so a newer SetState call decides what is
+    /// shown.
+    /// </summary>
+    private IEnumerator DelayedShowGameUI(bool gameUIvisibility, bool toolbarVisibility)
+    {
+        yield return new WaitForSecondsRealTime(0.1f);
+        _tileSelectorAppearance.Show(CurrentState == ScreenStates.Game || CurrentState == ScreenStates.Purchase);
+        _backButtonAppearance.Show(CurrentState!=ScreenStates.World);
+        ShowDecorationsPanel(CurrentState == ScreenStates.Purchase);
+        _levelUpTextAppearance.Show(false);
+    }
+
+    private void OnBaseLevelCompleted()
+    {
+        SetGradientBottomColor(_gradientlevelCompleted);
+        _tileSelectorAppearance.Show(false);
+        StartCoroutine(TransitionToDecorationCelebration());
+    }
+
+
+    /// <summary>
+    /// During the tutorial this does nothing. When the share-only layout applies, it replaces the
+    /// normal panel.
+    /// </summary>
+    public void ShowDecorationsPanel(bool show)
+    {
+        if (Tutorial.instance.IsInTutorial)
+        {
+            return;
+        }
+
+        if (TryToShowOnlyShareButton())
+        {
+            return;
+        }
+
+        _addDecorationLabel.text = "Add decorations";
+
+        _decorationsPanelAppearance.Show(show);
+    }
+    
+    [ContextMenu("DO")]
+    public void Do()
+    {
+        PlayerProgressData playerProgress = PlayerProgression.GetPlayerProgress();
+
+        playerProgress.GameWealth.PaidCoins.LastAccumulationCoinsDate -= TimeSpan.FromHours(2);
+
+        Debug.LogError(playerProgress.GameWealth.PaidCoins.LastAccumulationCoinsDate);
+        PlayerProgression.SavePlayerProgress();
+    }
+
+    /// <summary>
+    /// The share layout needs an unshared level with more than one star, outside the world view and
+    /// the tutorial. At 3 stars the decorations label is blanked.
+    /// </summary>
+    private bool TryToShowOnlyShareButton()
+    {
+        if (GameLogic.instance.GameModel.CurrentLevelState != null &&
+            GameLogic.instance.GameModel.CurrentLevelState.DidShare == false &&
+            CurrentState != ScreenStates.World &&
+            GameLogic.instance.GameModel.CurrentLevelState.EarnedStars > 1 &&
+            Tutorial.instance.IsInTutorial == false)
+        {
+            SetShareButtonVisibility();
+            if (GameLogic.instance.GameModel.CurrentLevelState.EarnedStars == 3)
+            {
+                _addDecorationLabel.text = String.Empty;
+            }
+            else
+            {
+                _addDecorationLabel.text = "Add decorations";
+            }
+
+            _decorationsPanelAppearance.Show(true);
+
+            return true;
+        }
+
+        return false;
+    }
+
+    public void ShowToolbarPanel(bool show)
+    {
+        _tileSelectorAppearance.Show(show);
+    }
+
+    private void OnDecorationsCompleted()
+    {
+        _decorationsPanelAppearance.Show(false);
+        TryToShowOnlyShareButton();
+        _tileSelectorAppearance.Show(false);
+        StartCoroutine(LevelCompletedCelebration());
+    }
+
+    public void UpdateTopPanelStars(int count, float progression, bool animate = false)
+    {
+        _topPanel.AddStars(count, animate);
+        UpdateTopPanelStarProgression(progression);
+    }
+
+    public void UpdateTopPanelStarProgression(float progression)
+    {
+        _topPanel.setStarsProgress(progression);
+    }
+
+    public void updateAllStars()
+    {
+        GameResourcesController.instance.SetStars(PlayerProgression.GetPlayerProgress().StarsCollected);
+    }
+
+    /// <summary>
+    /// The decoration level starts only after the full celebration, about _levelCelebrationDuration
+    /// plus 0.4 s.
+    /// </summary>
+    private IEnumerator TransitionToDecorationCelebration()
+    {
+        yield return LevelCompletedCelebration();
+        StartDecorationLevel();
+    }
+
+    private IEnumerator LevelCompletedCelebration()
+    {
+        _levelUpTextAppearance.gameObject.SetActive(true);
+        _levelUpTextAppearance.Show(true);
+        // The stroke grows from 0.8 to 1 and shrinks back. The 0.4 s wait covers the 0.3 s shrink
+        // before it is hidden.
+        _levelCompletedStroke.transform.localScale = Vector3.one * .8f;
+        _levelCompletedStroke.SetActive(true);
+        LeanTween.scale(_levelCompletedStroke, Vector3.one, .4f).setEaseOutCirc();
+        yield return new WaitForSeconds(_levelCelebrationDuration);
+        LeanTween.scale(_levelCompletedStroke, Vector3.one * .8f, .3f).setEaseInCirc();
+        yield return new WaitForSeconds(.4f);
+
+        _levelCompletedStroke.SetActive(false);
+    }
+
+    /// <summary>
+    /// If the player has already returned to the world during the celebration, no decoration level
+    /// is started.
+    /// </summary>
+    private void StartDecorationLevel()
+    {
+        if (CurrentState == ScreenStates.World)
+        {
+            return;
+        }
+
+        SetState(ScreenStates.Game);
+        GameLogic.instance.RebindGameTileSelector();
+    }
+
+    public void ActivateBackButton()
+    {
+        OnBackClicked();
+    }
+
+    /// <summary>
+    /// Null entries in _backButtons are skipped here, but DisableBackButtons and EnableBackButtons
+    /// do not skip them.
+    /// </summary>
+    protected override void InternalInit()
+    {
+        foreach (var button in _backButtons)
+        {
+            if (button != null)
+            {
+                button.onClick.AddListener(OnBackClicked);
+            }
+        }
+    }
+
+    protected override void InternalOnDestroy()    
+    {
+        LobbyButtons.GalleryClicked -= OpenLevelsGrid;
+        LobbyButtons.SettingsClicked -= HandleSettingsClicked;
+    }
+
+    public bool IsVisibleWorldNavBar { 
+        get => _worldNavigationBar.IsVisibleNavBar; 
+        set => _worldNavigationBar.IsVisibleNavBar = value;
+    }
+    public string WorldNavBarTitel { get => _worldNavigationBar.WorldTitle; set => _worldNavigationBar.WorldTitle = value;}
+
+    public void DisableBackButtons()
+    {
+        foreach (var backButton in _backButtons)
+        {
+            backButton.interactable = false;
+        }
+    }
+    public void EnableBackButtons()
+    {
+        foreach (var backButton in _backButtons)
+        {
+            backButton.interactable = true;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using HyperCore.UnityObjects;
+using UnityEngine;
+using System;
+using System.Collections;
+using UnityEngine.UI;
+
+public class LobbyButtons : MonoBehaviour
+{
+    [SerializeField] Button _collectionButton;
+    [SerializeField] Button _settingsButton;
+    [SerializeField] Button _storeButton;
+    public static Action GalleryClicked;
+    public static Action StoreClicked;
+    public static event Action SettingsClicked;
+
+
+    private void Start()
+    {
+        _collectionButton.onClick.AddListener(OnCollection);
+        _settingsButton.onClick.AddListener(OnSettingsClicked);
+        _storeButton.onClick.AddListener(OnStoreClicke);
+    }
+
+    void OnSettingsClicked()
+    {
+        SettingsClicked?.Invoke();
+    }
+
+    void OnCollection()
+    {
+        AnimationUtils.SafeInvoke(GalleryClicked);
+        // The button is disabled so a second tap during the lockout is ignored. If this object is
+        // deactivated before the coroutine finishes, the button stays disabled.
+        _collectionButton.interactable = false;
+        StartCoroutine(ReEnableCollection());
+    }
+
+    void OnStoreClicke()
+    {
+        StoreClicked?.Invoke();
+    }
+
+    IEnumerator ReEnableCollection()
+    {
+        // The wait runs in real time, so a paused or slowed time scale does not stretch the
+        // two-second lockout.
+        yield return new WaitForSecondsRealTime(2f);
+        _collectionButton.interactable = true;
+    }
+
+}

@@ -1,0 +1,11 @@
+namespace QuadeVo.AtoB
+{
+    /// <summary>
+    /// Currencies that can be collected.
+    /// </summary>
+    public enum BodyType
+    {
+        Coins,
+        Gems,
+    }
+}

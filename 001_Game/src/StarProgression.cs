@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StarProgression : MonoBehaviour
+{
+    [SerializeField]
+    private Image _progressImage;
+
+    private void Awake()
+    {
+        // Forced to Filled so fillAmount has a visible effect; the bar starts empty.
+        _progressImage.type = Image.Type.Filled;
+        _progressImage.fillAmount = 0;
+    }
+
+    /// <summary>
+    /// Image clamps fillAmount to 0..1, so 0.5 shows half the bar.
+    /// </summary>
+    public void SetProgress(float progress)
+    {
+        _progressImage.fillAmount = progress;
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+using Newtonsoft.Json;
+
+namespace Assets.Core.HyperEngine.Scripts.Meta
+{
+    /// <summary>
+    /// Position is fixed at construction; X and Y have no setters.
+    /// </summary>
+    [Serializable]
+    [JsonObject]
+    public class Placement
+    {
+        private int _x;
+        private int _y;
+
+        public Placement(int x, int y)
+        {
+            _x = x;
+            _y = y;
+        }
+
+        public int X => _x;
+
+        public int Y => _y;
+    }
+}

@@ -1,0 +1,34 @@
+using ColorGarden;
+using Core.HyperEngine.Scripts.Engine;
+using Newtonsoft.Json;
+namespace Assets.Core.HyperEngine.Scripts.Meta
+{
+    [JsonObject]
+    public class PlayerProgressData
+    {
+        /// <summary>
+        /// New profiles start with 300, and loaded saves overwrite it.
+        /// </summary>
+        public int Currency = 300;
+        public int StarsCollected;
+
+        public bool DidTurorial;
+        public bool IsSubscribed;
+        public string LastDayPlayed;
+        public GameWealth GameWealth;
+        public TilesPersistency TilesPersistency;
+        public bool IsNotifyMe;
+        public bool RateUsAppeared;
+        public RewardVideoData RewardVideoData;
+        
+        /// <summary>
+        /// Sub-objects are created here, so a new profile never holds null for them.
+        /// </summary>
+        public PlayerProgressData()
+        {
+            GameWealth = new GameWealth();
+            TilesPersistency = new TilesPersistency();
+            RewardVideoData = new RewardVideoData();
+        }
+    }
+}

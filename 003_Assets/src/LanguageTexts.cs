@@ -1,0 +1,12 @@
+/// <summary>
+/// Plain string fields with no behaviour of their own.
+/// </summary>
+public class LanguageTexts
+{
+    public string Score;
+	public string Continue;
+	public string Skip;
+	public string BestScore;
+	public string Level;
+	public string Bonus;
+}

@@ -1,0 +1,58 @@
+using MideRel.Utils;
+using UnityEngine;
+
+namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
+{
+    public class ClassPlayerPrefField<T> : BasePlayerPrefField<T> where T : class
+    {
+        public ClassPlayerPrefField(string playerPrefKey, T defaultValue) : base(playerPrefKey, defaultValue)
+        {
+        }
+
+        protected override T GetPlayerPrefData()
+        {
+            // A missing or empty entry, or JSON that turns into null, gets the default written
+            // back. This way later reads find stored data.
+            var data = PlayerPrefs.GetString(PlayerPrefKey, null);
+
+            if (string.IsNullOrEmpty(data))
+            {
+                SetPlayerPrefData(DefaultValue);
+                return DefaultValue;
+            }
+
+            var dereserializedObj =  JsonUtil.Deserialize<T>(data);
+
+            if (dereserializedObj == null)
+            {
+                SetPlayerPrefData(DefaultValue);
+                return DefaultValue;
+            }
+
+            return dereserializedObj;
+        }
+
+        /// <summary>
+        /// Mutated objects need SaveChanges, because changing T's fields doesn't go through the
+        /// setter.
+        /// </summary>
+        public void SaveChanges()
+        {
+            SetPlayerPrefData(Value);
+        }
+
+        protected override void SetPlayerPrefData(T value)
+        {
+            string json = null;
+
+            if (value != null)
+            {
+                json = JsonUtil.Serialize(value);
+            }
+
+            // A null value is stored as a null string and read back as the default.
+            PlayerPrefs.SetString(PlayerPrefKey, json);
+            PlayerPrefs.Save();
+        }
+    }
+}

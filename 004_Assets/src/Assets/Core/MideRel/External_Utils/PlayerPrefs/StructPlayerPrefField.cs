@@ -1,0 +1,42 @@
+using MideRel.Utils;
+using UnityEngine;
+
+namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
+{
+    public class StructPlayerPrefField<T> : BasePlayerPrefField<T> where T : struct
+    {
+        public StructPlayerPrefField(string playerPrefKey, T defaultValue) : base(playerPrefKey, defaultValue)
+        {
+        }
+
+        protected override T GetPlayerPrefData()
+        {
+            // Missing data writes the default. Present data is returned as deserialized, with no
+            // null check, because T is a struct.
+            var data = PlayerPrefs.GetString(PlayerPrefKey, null);
+
+            if (string.IsNullOrEmpty(data))
+            {
+                SetPlayerPrefData(DefaultValue);
+                return DefaultValue;
+            }
+
+            var dereserializedObj = JsonUtil.Deserialize<T>(data);
+            
+            return dereserializedObj;
+        }
+
+        public void SaveChanges()
+        {
+            SetPlayerPrefData(Value);
+        }
+
+        protected override void SetPlayerPrefData(T value)
+        {
+            var json = JsonUtil.Serialize(value);
+
+            PlayerPrefs.SetString(PlayerPrefKey, json);
+            PlayerPrefs.Save();
+        }
+    }
+}

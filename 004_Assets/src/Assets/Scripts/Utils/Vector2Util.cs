@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Utils {
+    /// <summary>
+    /// Class which containes constant fields/properties for commonly used Vector2s
+    /// to decrease memory usage
+    /// </summary>
+    public static class Vector2Util {
+        /// <summary>
+        /// These are readonly struct fields: a mutating call like Zero.Normalize() works on a copy
+        /// and leaves Zero unchanged.
+        /// </summary>
+        public static readonly Vector2 Zero = Vector2.zero;
+        public static readonly Vector2 One = Vector2.one;
+        public static readonly Vector2 Up = Vector2.up;
+        public static readonly Vector2 Down = Vector2.down;
+        public static readonly Vector2 Left = Vector2.left;
+        public static readonly Vector2 Right = Vector2.right;
+    } 
+}

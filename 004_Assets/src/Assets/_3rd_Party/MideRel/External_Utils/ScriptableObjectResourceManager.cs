@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using Assets.Scripts.Interfaces;
+using UnityEngine;
+
+namespace Assets._3rd_Party.MideRel.External_Utils
+{
+    /// <summary>
+    /// A ResourceManager class for ScriptableObjects (easiest to create ResourceManagers for datum).
+    /// </summary>
+    /// <typeparam name="TType">The key type of the manager</typeparam>
+    /// <typeparam name="TConcrete">The ScriptableObject prefab type that the data manager will store</typeparam>
+    public class ScriptableObjectResourceManager<TType, TConcrete> where TConcrete : ScriptableObject, IResource<TType>
+    {
+        private readonly Dictionary<TType, TConcrete> _prefabs;
+
+        /// <summary>
+        /// Loads every TConcrete under this Resources path and indexes it by its Type key. If none
+        /// are found, it logs an error and returns without building the dictionary.
+        /// </summary>
+        public ScriptableObjectResourceManager(string resourceDirectory)
+        {
+            var manager = Resources.LoadAll<TConcrete>(resourceDirectory);
+
+            if (manager == null || manager.Length == 0)
+            {
+                Debug.LogErrorFormat
+                (
+                    "ResourceManager: No concrete prefabs of type '{0}' found in directory '{1}'.",
+                    typeof(TConcrete),
+                    resourceDirectory
+                );
+                return;
+            }
+
+            _prefabs = new Dictionary<TType, TConcrete>(manager.Length);
+            foreach (var prefab in manager)
+            {
+                // On duplicate keys the first asset loaded wins; later ones are logged and
+                // skipped.
+                if (_prefabs.ContainsKey(prefab.Type))
+                {
+                    Debug.LogError(GetType() + " already has key of type " + prefab.Type);
+                    continue;
+                }
+                _prefabs.Add(prefab.Type, prefab);
+            }
+        }
+
+        /// <summary>
+        /// An unknown key gives null rather than an exception.
+        /// </summary>
+        public TConcrete GetData(TType type)
+        {
+            return _prefabs.TryGetValue(type, out var prefab) ? prefab : null;
+        }
+    }
+}

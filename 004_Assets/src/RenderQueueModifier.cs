@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class RenderQueueModifier : MonoBehaviour
+{
+    [SerializeField]
+    [Tooltip ("Amount to change render queue of material")]
+    int _modifier;
+
+    /// <summary>
+    /// Applied once, then the component removes itself. Zero, no renderer or no material just
+    /// removes it.
+    /// </summary>
+    private void Awake ()
+    {
+        if (_modifier == 0)
+        {
+            Destroy (this);
+            return;
+        }
+
+        var renderer = GetComponent<Renderer> ();
+
+        if (renderer == null)
+        {
+            Destroy (this);
+            return;
+        }
+
+        // renderer.material makes a per-renderer copy, so the shared material and other renderers
+        // keep their order.
+        var material = renderer.material;
+
+        if (material == null)
+        {
+            Destroy (this);
+            return;
+        }
+
+        material.renderQueue += _modifier;
+        Destroy (this);
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Text;
+using MideRel.Extensions;
+
+public static class StringUtil
+{
+    //all uppercase chars considered for seperator insertion
+    private static readonly string UPPERCASE_CHARACTER_SET = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+
+    /// <summary>
+    /// Insert seperator before uppercase character
+    /// </summary>
+    public static string InsertCharacterBeforeCaps(string itemName, string seperator)
+    {
+        StringBuilder builder = new StringBuilder();
+
+        int lastCapsIndex = 0;
+
+        for(int charIndex = 1; charIndex < itemName.Length; charIndex ++)
+        {
+            //uppercase character considered for seperator insertion
+            if (UPPERCASE_CHARACTER_SET.Contains(itemName[charIndex]))
+            {
+                builder.Append(itemName.Substring(lastCapsIndex, charIndex - lastCapsIndex));
+                builder.Append(seperator);
+                lastCapsIndex = charIndex;
+            }
+        }
+
+        builder.Append(itemName.Substring(lastCapsIndex, itemName.Length - lastCapsIndex));
+
+        return builder.ToString();
+    }
+
+    /// <summary>
+    /// 11–13 are tested on num % 100 before num % 10, so 111 gives "111th" while 21 gives "21st".
+    /// Zero and negatives get no suffix.
+    /// </summary>
+    public static string AddOrdinalToNumber(int num)
+    {
+        if(num <= 0) return num.ToString();
+
+        switch(num % 100)
+        {
+            case 11:
+            case 12:
+            case 13:
+                return num + "th";
+        }
+
+        switch(num % 10)
+        {
+            case 1:
+                return num + "st";
+            case 2:
+                return num + "nd";
+            case 3:
+                return num + "rd";
+            default:
+                return num + "th";
+        }
+    }
+
+    public static bool IsNullOrEmpty(this string text)
+    {
+        return String.IsNullOrEmpty(text);
+    }
+}
