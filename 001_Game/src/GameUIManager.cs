@@ -6,7 +6,6 @@ using Assets.Scripts;
 using Assets.Scripts.UI;
 using ColorGarden;
 using Game.ElroTec.Scripts.Common;
-using Game.ElroTec.Scripts.MonoBehaviours.Tiles;
 using Game.Scripts.UI;
 using Game.Scripts.UI.GameTopPanel;
 using MideRel;

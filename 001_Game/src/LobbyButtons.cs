@@ -1,4 +1,3 @@
-using HyperCore.UnityObjects;
 using UnityEngine;
 using System;
 using System.Collections;

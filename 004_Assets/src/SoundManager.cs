@@ -1,7 +1,6 @@
 using Assets.Scripts.Sound;
 using Assets.Scripts.Utils.ObjectPool;
 using MideRel;
-using MideRel.Extensions;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MideRel.Extensions;
 using RSG;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using MideRel.Utils;
-using Game.Scripts.Consts;
 using System;
 
 namespace Game.ElroTec.Scripts.EtoE2Migration

@@ -1,5 +1,4 @@
 using System;
-using Assets.Core.HyperEngine.Scripts.Game;
 using Assets.Core.HyperEngine.Scripts.Meta;
 using Assets.Scripts;
 using ColorGarden;

@@ -18,6 +18,12 @@ namespace Assets.Scripts.Utils.ObjectPool
 
         private int _usedInstanceCount;
 
+        private int _growSize;
+
+        // One pool per prefab, shared by everyone who asks for it.
+        private static readonly Dictionary<TObjectType, ObjectPool<TObjectType>> _pools =
+            new Dictionary<TObjectType, ObjectPool<TObjectType>>();
+
         #endregion
 
         #region Properties
@@ -45,6 +51,73 @@ namespace Assets.Scripts.Utils.ObjectPool
         #region Public Methods
 
         /// <summary>
+        /// Returns the prefab's pool, creating it with initialSize inactive instances when it does
+        /// not exist or its container was destroyed. An empty pool creates growSize (at least one)
+        /// more.
+        /// </summary>
+        public static ObjectPool<TObjectType> GetOrCreatePool(TObjectType prefab, int initialSize = 0,
+            int growSize = 0, bool isUiElement = false)
+        {
+            if (_pools.TryGetValue(prefab, out var existing) && existing._instances != null && existing._container != null)
+            {
+                return existing;
+            }
+
+            var pool = new ObjectPool<TObjectType>
+            {
+                _adamPrefab = prefab,
+                _container = new GameObject("Pool " + prefab.name).transform,
+                _isUiElement = isUiElement,
+                _growSize = growSize
+            };
+            pool.CreateInstances(initialSize);
+            _pools[prefab] = pool;
+            return pool;
+        }
+
+        /// <summary>
+        /// Takes an inactive instance (creating more when none is left) and activates it.
+        /// </summary>
+        public TObjectType Get()
+        {
+            TObjectType instance = null;
+            while (instance == null)
+            {
+                if (_instances.Count == 0)
+                {
+                    CreateInstances(Mathf.Max(1, _growSize));
+                }
+
+                // Instances destroyed from outside are skipped.
+                instance = _instances.Pop();
+            }
+
+            _usedInstanceCount++;
+            instance.gameObject.SetActive(true);
+            return instance;
+        }
+
+        /// <summary>
+        /// Destroys the container with every instance and forgets the pool; later recycles are
+        /// ignored.
+        /// </summary>
+        public void Clean()
+        {
+            if (_pools.TryGetValue(_adamPrefab, out var registered) && registered == this)
+            {
+                _pools.Remove(_adamPrefab);
+            }
+
+            if (_container != null)
+            {
+                Object.Destroy(_container.gameObject);
+            }
+
+            _instances = null;
+            _usedInstanceCount = 0;
+        }
+
+        /// <summary>
         /// Puts an object back into the inactive pool
         /// </summary>
         public void Recycle(TObjectType toRecycle)
@@ -58,6 +131,22 @@ namespace Assets.Scripts.Utils.ObjectPool
 
             _usedInstanceCount--;
             _instances.Push(toRecycle);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private void CreateInstances(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                // UI elements keep their local layout; others keep their world placement.
+                var instance = Object.Instantiate(_adamPrefab, _container, !_isUiElement);
+                instance.gameObject.SetActive(false);
+                instance.Created(this);
+                _instances.Push(instance);
+            }
         }
 
         #endregion

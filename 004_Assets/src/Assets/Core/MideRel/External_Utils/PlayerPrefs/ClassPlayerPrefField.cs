@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 {
+    using PlayerPrefs = UnityEngine.PlayerPrefs;
     public class ClassPlayerPrefField<T> : BasePlayerPrefField<T> where T : class
     {
         public ClassPlayerPrefField(string playerPrefKey, T defaultValue) : base(playerPrefKey, defaultValue)

@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 {
+    using PlayerPrefs = UnityEngine.PlayerPrefs;
     public class ScriptableObjectPlayerPrefField<T> : BasePlayerPrefField<T> where T : ScriptableObject
     {
         public ScriptableObjectPlayerPrefField(string playerPrefKey, T defaultValue) : base(playerPrefKey, defaultValue)

@@ -2,6 +2,7 @@ using UnityEngine;
 
 namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 {
+    using PlayerPrefs = UnityEngine.PlayerPrefs;
     public class StringPlayerPrefField : BasePlayerPrefField<string>
     {
         public StringPlayerPrefField(string playerPrefKey, string defaultValue) : base(playerPrefKey, defaultValue) { }

@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 {
+    using PlayerPrefs = UnityEngine.PlayerPrefs;
     public class StructPlayerPrefField<T> : BasePlayerPrefField<T> where T : struct
     {
         public StructPlayerPrefField(string playerPrefKey, T defaultValue) : base(playerPrefKey, defaultValue)

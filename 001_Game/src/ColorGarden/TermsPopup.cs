@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ColorGarden
+{
+    /// <summary>
+    /// The terms of use; its approve button closes it and raises OnApproved.
+    /// </summary>
+    public class TermsPopup : MonoBehaviour
+    {
+        [SerializeField] private Button _approveButton;
+
+        public event Action OnApproved;
+
+        private void Awake()
+        {
+            _approveButton.onClick.AddListener(Approve);
+        }
+
+        private void Approve()
+        {
+            gameObject.SetActive(false);
+            OnApproved?.Invoke();
+        }
+    }
+}
