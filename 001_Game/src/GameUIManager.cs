@@ -82,6 +82,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         
         LobbyButtons.GalleryClicked += OpenLevelsGrid;
         LobbyButtons.SettingsClicked += HandleSettingsClicked;
+        ShareButton.DidShare += OnDidShare;
         
         SetGradientBottomColor(_gradientNormal);
 
@@ -249,6 +250,13 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         _shareButton.SetActive(!x);
 
         print($" Did share? {x} For level {GameLogic.instance.GameModel.CurrentLevelState}");
+    }
+
+    private void OnDidShare()
+    {
+        GameLogic.instance.GameModel.CurrentLevelState.DidShare = true;
+        PlayerProgression.SavePlayerProgress();
+        SetShareButtonVisibility();
     }
 
     //NOTIFY PURCHASE
@@ -543,6 +551,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     {
         LobbyButtons.GalleryClicked -= OpenLevelsGrid;
         LobbyButtons.SettingsClicked -= HandleSettingsClicked;
+        ShareButton.DidShare -= OnDidShare;
     }
 
     public bool IsVisibleWorldNavBar { 
