@@ -395,6 +395,10 @@ namespace GameTests
             var ids = new int[200];
             Parallel.For(0, ids.Length, i => ids[i] = SimpleIdGeneratorUtil.GenerateIdThreadSafe());
             Assert.Equal(ids.Length, ids.Distinct().Count());
+
+            // Android vibration: the force scaled to an amplitude, 0.5 giving 128.
+            DeviceVibration.Vibrate(.5f);
+            Assert.Contains(Logs, l => l.Contains("amplitude 128"));
         }
 
         [Fact]
