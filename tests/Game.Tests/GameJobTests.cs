@@ -127,6 +127,11 @@ namespace GameTests
         {
             Start(Saved(d => Tile(d, 3, 2, s => s.IsBoughtByEnergy = true)));
             Do("click Tile 3,2", "wait 1", "click Block button 1");
+            int prizes = 0, bases = 0, decorations = 0;
+            Action<int, TileBlockView> onPrize = (stars, block) => prizes++;
+            GameLogic.StarsPrizeReached += onPrize;
+            GameLogic.instance.BaseLevelCompleted += () => bases++;
+            GameLogic.instance.DecorationsCompleted += () => decorations++;
             Do(Paint(Base32.Substring(0, 53)));
             Assert.Contains("bar StarProgress: 0.17", Game.Show());
             string screen = Do(Paint(Base32.Substring(54)).Concat(new[] { "wait 1" }).ToArray());
@@ -138,6 +143,8 @@ namespace GameTests
             Assert.Contains("state Game", screen);
 
             screen = Do(new[] { "click Block button 176" }.Concat(Paint(Decorations32)).Concat(new[] { "wait 5" }).ToArray());
+            GameLogic.StarsPrizeReached -= onPrize;
+            Assert.Equal((3, 1, 1), (prizes, bases, decorations));
             Assert.Contains("text StarsText: 3", screen);
             Assert.Contains("button Share", screen);
             Assert.Equal(3, Stored.StarsCollected);
