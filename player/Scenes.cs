@@ -369,7 +369,6 @@ namespace ColorGarden.Play
             Set(loading, "_fadeTime", .3f);
 
             Set(gameManager, "_a2bSender", sender);
-            Set(gameManager, "_gameData", Data("Worlds"));
             Set(gameManager, "_tutorial", tutorial);
 
             Set(uiManager, "_toolbar", (RectTransform)toolbar.transform);

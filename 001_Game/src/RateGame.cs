@@ -7,8 +7,6 @@ public class RateGame : MonoBehaviour
 
     [SerializeField] private string _storeUrl = "market://details?id=com.colorgarden";
 
-    private bool _didPrompt;
-
     private void Awake()
     {
         instance = this;
@@ -22,17 +20,8 @@ public class RateGame : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Prompts once per session unless forced.
-    /// </summary>
     public void TriggerRating(bool force)
     {
-        if (_didPrompt && !force)
-        {
-            return;
-        }
-
-        _didPrompt = true;
         Debug.Log("[RateGame] Rating prompt: " + _storeUrl);
         Application.OpenURL(_storeUrl);
     }

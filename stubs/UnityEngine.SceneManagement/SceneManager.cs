@@ -12,12 +12,6 @@ namespace UnityEngine.SceneManagement
         Additive
     }
 
-    public enum UnloadSceneOptions
-    {
-        None,
-        UnloadAllEmbeddedSceneObjects
-    }
-
     internal sealed class SceneData
     {
         internal int handle;
@@ -37,7 +31,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => _data?.buildIndex ?? -1;
         public bool isLoaded => _data != null && _data.isLoaded;
 
-        public bool IsValid() => _data != null;
         public GameObject[] GetRootGameObjects() => _data == null ? new GameObject[0] : Engine.Roots(_data).ToArray();
         public void GetRootGameObjects(List<GameObject> roots) { roots.Clear(); roots.AddRange(GetRootGameObjects()); }
 
@@ -60,7 +53,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene(Scenes.Active);
         public static Scene GetSceneAt(int index) => new Scene(Scenes.Loaded[index]);
         public static Scene GetSceneByBuildIndex(int buildIndex) => new Scene(Scenes.Loaded.FirstOrDefault(s => s.buildIndex == buildIndex));
-        public static Scene GetSceneByName(string name) => new Scene(Scenes.Loaded.FirstOrDefault(s => s.name == name));
 
         public static bool SetActiveScene(Scene scene)
         {

@@ -91,7 +91,6 @@ namespace UnityEngine
         public static string productName { get; set; } = "Color Garden";
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
-        public static string lastOpenedUrl { get; private set; }
 
         internal static void Reset(string path)
         {
@@ -99,12 +98,10 @@ namespace UnityEngine
             Directory.CreateDirectory(path);
             systemLanguage = SystemLanguage.English;
             targetFrameRate = -1;
-            lastOpenedUrl = null;
         }
 
         public static void OpenURL(string url)
         {
-            lastOpenedUrl = url;
             Debug.Log("OpenURL: " + url);
         }
 

@@ -208,7 +208,6 @@ namespace UnityEngine
         public MainModule main => new MainModule(this);
         public TrailModule trails => new TrailModule(this);
         public bool isPlaying => _playing;
-        public bool isStopped => !_playing;
         public int particleCount => _particles.Length;
 
         IEnumerable<ParticleSystem> WithChildren(bool children) =>

@@ -112,7 +112,6 @@ namespace UnityEngine
         }
 
         public static void SendApplicationPause(bool paused) => SendToActive("OnApplicationPause", paused);
-        public static void SendApplicationFocus(bool focused) => SendToActive("OnApplicationFocus", focused);
 
         static void SendToStarted(string message)
         {

@@ -15,7 +15,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
@@ -42,7 +41,7 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> _pending = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
-        static bool _mouseWanted, _mouseHeld, _mouseDown, _mouseUp;
+        static bool _mouseWanted, _mouseHeld;
         static Touch[] _touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
@@ -60,17 +59,14 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] touches) => _touches = touches ?? new Touch[0];
 
         public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
-        public static bool GetKey(KeyCode key) => _down.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && _mouseHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && _mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && _mouseUp;
         public static Touch GetTouch(int index) => _touches[index];
 
         internal static void Reset()
         {
             _pending.Clear();
             _down.Clear();
-            _mouseWanted = _mouseHeld = _mouseDown = _mouseUp = false;
+            _mouseWanted = _mouseHeld = false;
             mousePosition = Vector3.zero;
             _touches = new Touch[0];
         }
@@ -79,15 +75,12 @@ namespace UnityEngine
         {
             _down.UnionWith(_pending);
             _pending.Clear();
-            _mouseDown = _mouseWanted && !_mouseHeld;
-            _mouseUp = !_mouseWanted && _mouseHeld;
             _mouseHeld = _mouseWanted;
         }
 
         internal static void EndFrame()
         {
             _down.Clear();
-            _mouseDown = _mouseUp = false;
         }
     }
 }

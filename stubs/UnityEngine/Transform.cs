@@ -87,13 +87,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => _children[index];
 
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent._children.Remove(this);
-            _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
-        }
-
 
         public bool IsChildOf(Transform p)
         {
@@ -200,21 +193,6 @@ namespace UnityEngine
             Vector2 s = _sizeDelta;
             s[i] = size - ParentRect.size[i] * (_anchorMax[i] - _anchorMin[i]);
             _sizeDelta = s;
-        }
-
-        void GetLocalCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin);
-            corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax);
-            corners[3] = new Vector3(r.xMax, r.yMin);
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            GetLocalCorners(corners);
-            for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
         }
 
         internal override void CopyValuesFrom(Transform o)

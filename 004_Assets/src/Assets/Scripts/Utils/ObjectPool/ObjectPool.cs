@@ -52,13 +52,12 @@ namespace Assets.Scripts.Utils.ObjectPool
 
         /// <summary>
         /// Returns the prefab's pool, creating it with initialSize inactive instances when it does
-        /// not exist or its container was destroyed. An empty pool creates growSize (at least one)
-        /// more.
+        /// not exist. An empty pool creates growSize (at least one) more.
         /// </summary>
         public static ObjectPool<TObjectType> GetOrCreatePool(TObjectType prefab, int initialSize = 0,
             int growSize = 0, bool isUiElement = false)
         {
-            if (_pools.TryGetValue(prefab, out var existing) && existing._instances != null && existing._container != null)
+            if (_pools.TryGetValue(prefab, out var existing))
             {
                 return existing;
             }
@@ -80,18 +79,12 @@ namespace Assets.Scripts.Utils.ObjectPool
         /// </summary>
         public TObjectType Get()
         {
-            TObjectType instance = null;
-            while (instance == null)
+            if (_instances.Count == 0)
             {
-                if (_instances.Count == 0)
-                {
-                    CreateInstances(Mathf.Max(1, _growSize));
-                }
-
-                // Instances destroyed from outside are skipped.
-                instance = _instances.Pop();
+                CreateInstances(Mathf.Max(1, _growSize));
             }
 
+            TObjectType instance = _instances.Pop();
             _usedInstanceCount++;
             instance.gameObject.SetActive(true);
             return instance;
