@@ -163,13 +163,18 @@ namespace UnityEngine
             return true;
         }
 
-        // Unity never leaves a serialized field of a [Serializable] class null on a new component.
+        // Unity never leaves a serialized array, or field of a [Serializable] class, null on a new component.
         internal static void FillSerializable(object target)
         {
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(target) == null && t.IsClass && !t.IsAbstract && !t.IsArray && t != typeof(string)
+                if (f.GetValue(target) != null) continue;
+                if (t.IsArray && t.GetArrayRank() == 1 && Serializable(t.GetElementType()))
+                {
+                    f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                }
+                else if (t.IsClass && !t.IsAbstract && !t.IsArray && t != typeof(string)
                     && !typeof(Object).IsAssignableFrom(t) && Serializable(t) && t.GetConstructor(Type.EmptyTypes) != null)
                 {
                     f.SetValue(target, Activator.CreateInstance(t));

@@ -59,7 +59,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
-            if (Engine.Resources.TryGetValue(path, out Object obj) && obj && type.IsInstanceOfType(obj)) return obj;
+            if (Engine.Resources.TryGetValue(path, out Object obj) && As(obj, type) is Object found) return found;
             if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
             foreach (string folder in Engine.ResourcesFolders)
             {
@@ -78,8 +78,8 @@ namespace UnityEngine
         {
             string prefix = path.Trim('/');
             var found = Engine.Resources
-                .Where(p => (prefix.Length == 0 || p.Key == prefix || p.Key.StartsWith(prefix + "/")) && p.Value && type.IsInstanceOfType(p.Value))
-                .Select(p => p.Value).ToList();
+                .Where(p => prefix.Length == 0 || p.Key == prefix || p.Key.StartsWith(prefix + "/"))
+                .Select(p => As(p.Value, type)).Where(o => o != null).ToList();
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
                 foreach (string folder in Engine.ResourcesFolders)
@@ -95,6 +95,13 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        // A registered object as the asked type: itself, or for a prefab (GameObject) its component.
+        static Object As(Object obj, Type type)
+        {
+            if (!obj) return null;
+            if (type.IsInstanceOfType(obj)) return obj;
+            return obj is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
+        }
     }
 
     public static class JsonUtility

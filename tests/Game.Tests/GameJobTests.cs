@@ -273,6 +273,9 @@ namespace GameTests
             Assert.Equal(10, Progress.GameWealth.BlockEnergy.Amount);
             screen = Do("wait 4");
             Assert.NotSame(oldManager, GameManager.instance);
+            Assert.Contains("state World", screen);
+            Assert.All(new[] { "Gallery", "Settings", "Store" }, b => Assert.Matches($"(?m)^button {b}\\r?$", screen));
+            Assert.DoesNotMatch("(?m)^button VIP\\r?$", screen);
             Assert.Equal(24, GameResourcesController.instance.MaxEnergyAmount);
             Assert.Contains("text Small coins amount: 2,000 COINS", Do("click More coins", "wait 1"));
             Assert.True(Stored.IsSubscribed);
@@ -460,23 +463,30 @@ namespace GameTests
         {
             var lib = ScriptableObject.CreateInstance<BlocksLib>();
             lib.FromJson = new TextAsset("{\"_blocks\":{\"a\":{\"Id\":1,\"Name\":\"Grass\",\"ImageFileNamesJSON\":[\"Tiles/Grass.png\"]}," +
-                "\"b\":{\"Id\":176,\"Name\":\"Flower\",\"ImageFileNamesJSON\":[\"Tiles/ Flower.png\"]}}}");
+                "\"b\":{\"Id\":176,\"Name\":\"Flower\",\"ImageFileNamesJSON\":[\"Tiles/ Flower.png\"]}," +
+                "\"c\":{\"Id\":4,\"Name\":\"Snow\",\"ImageFileNamesJSON\":[\"Tiles/Snow.png\"]}}}");
             lib.DeserializeFromJson();
             lib.FindNull();
-            Assert.Equal(new[] { "Grass", "Flower" }, lib.BlockList.Select(b => b.Name));
+            Assert.Equal(new[] { "Grass", "Flower", "Snow" }, lib.BlockList.Select(b => b.Name));
             Assert.Contains(Logs, l => l == "Error: 176");
 
-            string tile = "{\"Width\":1,\"Height\":2,\"Depth\":1,\"_blocks\":[[[{\"Id\":1}],[{\"Id\":176}]]]}";
+            // The shipped maps, as the editor tool reads them.
+            Scenes.Register();
             var builder = new GameObject("Builder").AddComponent<JsonBlocksBuilder>();
             builder._blocksLib = lib;
-            builder._mapToBuild = new TextAsset("{\"Name\":\"m\",\"Depth\":1,\"_tiles\":[[" + tile + "],[" + tile + "]]}");
+            builder._mapToBuild = Resources.Load<TextAsset>("1_OutDoor");
             builder.Do();
-
             var output = JObject.Parse(Logs.Last(l => l.StartsWith("{")));
-            Assert.Equal(2, (int)output["AllBlocksForMap1"][0]["Blocks"]["Grass"]);
-            Assert.Equal(2, (int)output["AllBlocksForMap1"][1]["Blocks"]["Flower"]);
-            Assert.Equal(2, output["AllLevelsBlocks"].Count());
-            Assert.Equal(1, (int)output["AllLevelsBlocks"][1][1]["Blocks"]["Flower"]);
+            Assert.Equal(56, (int)output["AllBlocksForMap1"][0]["Blocks"]["Grass"]);
+            Assert.Equal(9, (int)output["AllBlocksForMap1"][2]["Blocks"]["Flower"]);
+            Assert.Equal(12, output["AllLevelsBlocks"].Count());
+            Assert.Equal(2, (int)output["AllLevelsBlocks"][11][2]["Blocks"]["Flower"]);
+
+            builder._mapToBuild = Resources.Load<TextAsset>("2_Winter");
+            builder.Do();
+            output = JObject.Parse(Logs.Last(l => l.StartsWith("{")));
+            Assert.Equal(39, (int)output["AllBlocksForMap1"][0]["Blocks"]["Snow"]);
+            Assert.Equal(6, output["AllLevelsBlocks"].Count());
         }
 
         [Fact]

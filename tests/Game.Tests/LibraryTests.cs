@@ -424,8 +424,12 @@ namespace GameTests
             view.SwitchDone += on => switched = on;
 
             Assert.Equal(new Vector2(.5f, -1f), ((RectTransform)panel.transform).pivot);
+            var grow = Kit.Go("Grow", canvas).AddComponent<ScaleAppearance>();
+            Assert.Equal(Vector3.zero, grow.transform.localScale);
+            Assert.DoesNotContain(Logs, l => l.Contains("Exception"));
             panel.Show(true);
             Step(.5f);
+            Assert.Equal(Vector3.one, grow.transform.localScale);
             Assert.Equal(new Vector2(.5f, .5f), ((RectTransform)panel.transform).pivot);
             Assert.True(panel.IsShown);
             ExecuteEvents.Execute(item.gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
@@ -484,7 +488,7 @@ namespace GameTests
             Engine.RegisterResource("Backdrops/c", Backdrop("sea"));
             var knight = new GameObject("Knight").AddComponent<Unit>();
             knight.Kind = 3;
-            Engine.RegisterResource("Units/knight", knight);
+            Engine.RegisterResource("Units/knight", knight.gameObject);
             var armory = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
             Engine.RegisterResource("UI/Textures/Backgrounds/Armory", armory);
 

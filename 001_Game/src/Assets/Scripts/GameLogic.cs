@@ -144,6 +144,11 @@ namespace Assets.Scripts
             TileManager.instance.ShowWorld(true);
             GameUIManager.instance.WorldNavBarTitel = GameModel.CurrentMapData.Name;
             GameResourcesController.instance.HandleLockedMap();
+            // Only the scene's first load opens the world screen; switching worlds keeps the gallery.
+            if (_immediateWorldLoad)
+            {
+                GameUIManager.instance.SetState(ScreenStates.World);
+            }
             FloatingBlockScreen.instance.Hide();
             TileManager.instance.NotifyLevelLoaded();
         }
