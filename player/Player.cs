@@ -17,6 +17,7 @@ namespace ColorGarden.Play
     public sealed class Player
     {
         public const float FrameTime = 1f / 30f;
+        private const int GestureFrames = 5;
 
         private readonly TextWriter _out;
         private readonly System.Diagnostics.Stopwatch _clock = System.Diagnostics.Stopwatch.StartNew();
@@ -83,11 +84,13 @@ namespace ColorGarden.Play
                 {
                     case "click": Click(arg); break;
                     case "drag": Drag(arg); break;
+                    case "pan": Pan(arg); break;
+                    case "pinch": Pinch(arg); break;
                     case "key": Key(arg); break;
                     case "wait": Wait(arg); break;
                     case "show": _out.Write(Show()); break;
                     case "quit": Quit(); break;
-                    default: _out.WriteLine($"unknown command: {command} (click, drag, key, wait, show, quit)"); break;
+                    default: _out.WriteLine($"unknown command: {command} (click, drag, pan, pinch, key, wait, show, quit)"); break;
                 }
             }
             catch (Exception e)
@@ -98,7 +101,7 @@ namespace ColorGarden.Play
 
         private void Click(string name)
         {
-            GameObject target = Find(name, go => go.GetComponent<IPointerClickHandler>() != null);
+            GameObject target = Reach(name, go => go.GetComponent<IPointerClickHandler>() != null);
             if (target == null)
             {
                 return;
@@ -113,7 +116,7 @@ namespace ColorGarden.Play
 
         private void Drag(string name)
         {
-            GameObject target = Find(name, go => go.GetComponent<IPointerEnterHandler>() != null);
+            GameObject target = Reach(name, go => go.GetComponent<IPointerEnterHandler>() != null);
             if (target == null)
             {
                 return;
@@ -128,6 +131,56 @@ namespace ColorGarden.Play
             {
                 _out.WriteLine($"{name} does not take a drag");
             }
+            Frame();
+        }
+
+        // A drag on the board's pan area: DX DY over a few frames, then released (the glide follows).
+        private void Pan(string args)
+        {
+            string[] d = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
+                || !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+            {
+                _out.WriteLine($"pan needs DX DY, not '{args}'");
+                return;
+            }
+            GameObject area = Reach("Pan area", go => go.GetComponent<IDragHandler>() != null);
+            if (area == null)
+            {
+                return;
+            }
+            PointerEventData pointer = Pointer(area);
+            pointer.delta = new Vector2(dx, dy) / GestureFrames;
+            ExecuteEvents.Execute(area, pointer, ExecuteEvents.beginDragHandler);
+            for (int i = 0; i < GestureFrames; i++)
+            {
+                ExecuteEvents.Execute(area, pointer, ExecuteEvents.dragHandler);
+                Frame();
+            }
+            ExecuteEvents.Execute(area, pointer, ExecuteEvents.endDragHandler);
+            Frame();
+        }
+
+        // Two fingers on the screen's centre, 100 px apart, moving apart (F > 1) or together until
+        // F times as far apart, then lifted.
+        private void Pinch(string factor)
+        {
+            if (!float.TryParse(factor, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) || f <= 0)
+            {
+                _out.WriteLine($"pinch needs a factor, not '{factor}'");
+                return;
+            }
+            var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Touch Finger(float offset, float moved) =>
+                new Touch { position = centre + new Vector2(offset, 0), deltaPosition = new Vector2(moved, 0), phase = TouchPhase.Moved };
+            for (int i = 1; i <= GestureFrames; i++)
+            {
+                float before = 50f * Mathf.Lerp(1, f, (i - 1f) / GestureFrames);
+                float after = 50f * Mathf.Lerp(1, f, (float)i / GestureFrames);
+                Input.SetTouches(Finger(-after, before - after), Finger(after, after - before));
+                Frame();
+            }
+            Input.SetTouches();
             Frame();
         }
 
@@ -193,6 +246,25 @@ namespace ColorGarden.Play
             return named.LastOrDefault(go => takes == null || takes(go)) ?? named[named.Count - 1];
         }
 
+        // NAME as the pointer reaches it: not when a cover drawn after it lies over it.
+        private GameObject Reach(string name, Func<GameObject, bool> takes)
+        {
+            GameObject target = Find(name, takes);
+            if (target == null)
+            {
+                return null;
+            }
+            List<GameObject> visible = Visible().ToList();
+            Cover cover = visible.Skip(visible.IndexOf(target) + 1).Select(go => go.GetComponent<Cover>())
+                .LastOrDefault(c => c != null && c.Covers(target.transform));
+            if (cover != null)
+            {
+                _out.WriteLine($"{name} is covered by {cover.name}");
+                return null;
+            }
+            return target;
+        }
+
         // Active objects in scene order, leaving out panels slid off screen (UIAppearance hidden).
         public static IEnumerable<GameObject> Visible()
         {
@@ -252,6 +324,12 @@ namespace ColorGarden.Play
                 {
                     var tile = model.CurrentLevelState;
                     lines.Add($"tile {tile.Coords.x},{tile.Coords.y}: stars {tile.EarnedStars}, layer {model.CurrentYHeight}");
+                }
+                if (Panner.instance != null)
+                {
+                    var board = (Transform)typeof(Panner).GetField("_target", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Panner.instance);
+                    float scale = UnityEngine.Object.FindObjectOfType<PinchZoom>().canvas.scaleFactor;
+                    lines.Add(FormattableString.Invariant($"board {board.localPosition.x:0.#},{board.localPosition.y:0.#} scale {scale:0.##}"));
                 }
             }
             var seen = new Dictionary<string, int>();

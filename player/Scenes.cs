@@ -131,6 +131,7 @@ namespace ColorGarden.Play
             Adapter("TermsTitle", terms, "Terms of use", "TermsTitle");
             Adapter("TermsText", terms, "Please accept the terms of use and the privacy policy.", "TermsText");
             Set(terms, "_approveButton", Button("Approve", terms));
+            Cover.Lay(terms);
             Set(loader, "_terms", terms);
 
             var localization = Root("LocalizationManager").AddComponent<LocalizationManager>();
@@ -211,7 +212,8 @@ namespace ColorGarden.Play
             var tilePrefab = Prefab<Image>("Tile").gameObject.AddComponent<TileView>();
             Set(tilePrefab, "_thumbnail", tilePrefab.GetComponent<Image>());
             Set(tileManager, "_tileViewPrefab", tilePrefab);
-            Set(tileManager, "_tilesParent", Go("Tiles", board).transform);
+            Transform tiles = Go("Tiles", board).transform;
+            Set(tileManager, "_tilesParent", tiles);
             var blockManager = Root("BlockManager").AddComponent<BlockManager>();
             var blockPrefab = Prefab<Image>("Block").gameObject.AddComponent<TileBlockView>();
             Set(blockPrefab, "_image", blockPrefab.GetComponent<Image>());
@@ -248,7 +250,7 @@ namespace ColorGarden.Play
             Set(resources, "_coinsView", coins);
             Set(resources, "_starsView", stars);
             Set(resources, "_currencyAppearance", Appearance(currency, true));
-            Set(resources, "_lockMapView", LockView("Lock", ui.transform));
+            Set(resources, "_lockMapView", LockView("Lock", ui.transform, tiles));
 
             var navigation = Add<WorldNavigationBar>("World navigation", ui.transform);
             Set(navigation, "_leftButton", Button("Left", navigation));
@@ -295,9 +297,10 @@ namespace ColorGarden.Play
             GameObject galleryPanel = Go("Gallery panel", gallery, false);
             Button closeGallery = Button("Close gallery", galleryPanel.transform);
             Set(gallery, "_panel", galleryPanel);
-            Set(gallery, "_gridContainer", Go("Levels", galleryPanel.transform).transform);
+            Transform levels = Go("Levels", galleryPanel.transform).transform;
+            Set(gallery, "_gridContainer", levels);
             Set(gallery, "_levelButtonPrefab", LevelButtonPrefab());
-            Set(resources, "_galleryLockMapView", LockView("Gallery lock", galleryPanel.transform));
+            Set(resources, "_galleryLockMapView", LockView("Gallery lock", galleryPanel.transform, levels));
 
             var settings = Add<SettingsPopup>("Settings popup", ui.transform, false);
             GameObject settingsBody = Go("Settings body", settings);
@@ -322,11 +325,26 @@ namespace ColorGarden.Play
             popups.OutOfCoinsPopupPrefub = OutOfCoinsPopupPrefab();
             popups.CheatPopupPrefub = CheatPopupPrefab();
             Set(popups, "_outOfEnergyPopupPrefab", OutOfEnergyPopupPrefab());
+            Cover.Lay(popups);
 
             Set(mainUi, "_purchaseStore", Store("Store popup", ui.transform, gameManager, false));
             Set(mainUi, "_purchaseVIPStore", Store("VIP store popup", ui.transform, gameManager, true));
 
+            // The first blocker lies over the whole screen; the second and third, up while the
+            // player paints, leave the board and the back button open. The hands come above them.
             var tutorial = Root("Tutorial").AddComponent<Tutorial>();
+            var blocker = Add<TutorialScreenBlocker>("Tutorial blocker", ui.transform, false);
+            Image first = Image("First blocker", blocker);
+            Image second = Image("Second blocker", blocker);
+            Image third = Image("Third blocker", blocker);
+            Cover.Lay(first);
+            Cover.Lay(second, toolbar.transform, currency.transform);
+            Cover.Lay(third, toolbar.transform, currency.transform);
+            Set(blocker, "_firstBlocker", first.gameObject);
+            Set(blocker, "_secondBlocker", second.gameObject);
+            Set(blocker, "_thirdBlocker", third.gameObject);
+            Set(blocker, "_tutorialMessage", Text("TutorialMessage", blocker));
+            mainUi.TutorialBlocker = blocker;
             GameObject hands = Go("Tutorial hands", ui.transform);
             foreach (TutorialStepType step in Enum.GetValues(typeof(TutorialStepType)))
             {
@@ -336,12 +354,6 @@ namespace ColorGarden.Play
             TutorialStep("Choose decoration", TutorialStepType.ChooseDecoration, hands);
             TutorialStep("Open gallery", TutorialStepType.Gallery, hands);
             TutorialStep("Select level", TutorialStepType.LevelSelect, hands);
-            var blocker = Add<TutorialScreenBlocker>("Tutorial blocker", ui.transform, false);
-            Set(blocker, "_firstBlocker", Image("First blocker", blocker).gameObject);
-            Set(blocker, "_secondBlocker", Image("Second blocker", blocker).gameObject);
-            Set(blocker, "_thirdBlocker", Image("Third blocker", blocker).gameObject);
-            Set(blocker, "_tutorialMessage", Text("TutorialMessage", blocker));
-            mainUi.TutorialBlocker = blocker;
 
             BuildDebugPanel(ui.transform);
 
@@ -367,6 +379,7 @@ namespace ColorGarden.Play
             Set(loading, "_loadingLabel", Text("LoadingText", loading, "Loading..."));
             Set(loading, "_blockCanvas", loading.gameObject.AddComponent<CanvasGroup>());
             Set(loading, "_fadeTime", .3f);
+            Cover.Lay(loading);
 
             Set(gameManager, "_a2bSender", sender);
             Set(gameManager, "_tutorial", tutorial);
@@ -412,10 +425,12 @@ namespace ColorGarden.Play
             return row;
         }
 
-        private static LockMapView LockView(string name, Transform parent)
+        // A world's lock, lying over the tiles or levels it locks.
+        private static LockMapView LockView(string name, Transform parent, Transform over)
         {
             var view = Add<LockMapView>(name, parent, false);
             Set(view, "_starsAmountText", Text(name + "Stars", view));
+            Cover.Lay(view, over);
             return view;
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Time, Debug, Application, Screen, SystemInfo, Handheld, Random and AsyncOperation.
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -89,20 +90,33 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static string persistentDataPath { get; private set; } = "";
         public static string productName { get; set; } = "Color Garden";
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static SystemLanguage systemLanguage { get; set; } = DeviceLanguage();
         public static int targetFrameRate { get; set; } = -1;
 
         internal static void Reset(string path)
         {
             persistentDataPath = path;
             Directory.CreateDirectory(path);
-            systemLanguage = SystemLanguage.English;
+            systemLanguage = DeviceLanguage();
             targetFrameRate = -1;
         }
 
         public static void OpenURL(string url)
         {
             Debug.Log("OpenURL: " + url);
+        }
+
+        // The phone's language: here the machine's culture (LANG), by its neutral language's name.
+        static SystemLanguage DeviceLanguage()
+        {
+            CultureInfo language = CultureInfo.CurrentUICulture;
+            for (CultureInfo c = language; c.Name.Length > 0; c = c.Parent)
+            {
+                if (c.Name == "zh-Hant") return SystemLanguage.ChineseTraditional;
+                language = c;
+            }
+            if (language.Name == "zh") return SystemLanguage.ChineseSimplified;
+            return Enum.TryParse(language.EnglishName, out SystemLanguage l) ? l : SystemLanguage.Unknown;
         }
 
     }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's audio, animation, particle and gizmo types: they keep state; nothing is heard or drawn.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
@@ -35,6 +36,7 @@ namespace UnityEngine
             if (_clip == null) return;
             _playing = true;
             _endTime = Time.unscaledTime + Length(_clip);
+            Log(_clip, 1f);
         }
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
@@ -44,7 +46,12 @@ namespace UnityEngine
             if (clip == null) return;
             _endTime = Math.Max(isPlaying ? _endTime : 0f, Time.unscaledTime + Length(clip));
             _playing = true;
+            Log(clip, volumeScale);
         }
+
+        // Nothing is heard: each clip started is logged with the volume it would play at.
+        void Log(AudioClip c, float scale) =>
+            Debug.Log($"[Audio] {c.name} volume {(_volume * scale * AudioListener.volume).ToString("0.##", CultureInfo.InvariantCulture)}");
 
         public void Stop() => _playing = false;
     }

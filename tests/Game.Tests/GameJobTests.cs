@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -74,6 +75,8 @@ namespace GameTests
             Assert.Contains("state Game", screen);
             Assert.Contains("hand Hand ChooseBlock", screen);
             Assert.Contains("state Game", Do("key Escape"));
+            Assert.Equal("Block button 1 is covered by First blocker", Refused("click Block button 1"));
+            Assert.Equal(screen, Game.Show());
 
             Assert.Contains("hand Hand FinishFirstStar", Do("click Choose block"));
             Do(Paint(Base32));
@@ -88,6 +91,7 @@ namespace GameTests
             Assert.Contains("button Back", screen);
 
             Assert.Contains("hand Hand Gallery", Do("click Back", "wait 1"));
+            Assert.Equal("Gallery is covered by First blocker", Refused("click Gallery"));
             Assert.Contains("hand Hand LevelSelect", Do("click Open gallery", "wait 1"));
             screen = Do("click Select level", "wait 1");
             Assert.Contains("state Game", screen);
@@ -207,10 +211,17 @@ namespace GameTests
             Assert.Contains("text WorldTitle: 2_Winter", screen);
             Assert.Contains("text LockStars: 4/9", screen);
             Assert.Equal(6, Tiles(screen));
+            Assert.Equal("Tile 0,0 is covered by Lock", Refused("click Tile 0,0"));
+            Assert.Equal(screen, Game.Show());
             screen = Do("click Left", "wait 2");
             Assert.Contains("text WorldTitle: 1_OutDoor", screen);
             Assert.DoesNotContain("LockStars", screen);
-            Assert.Contains("text WorldTitle: 2_Winter", Do("click Left", "wait 2"));
+
+            // Switching worlds in the gallery keeps it open, with the gallery's lock.
+            Do("click Gallery", "wait 1", "click Left", "wait 2");
+            Assert.Contains("text WorldTitle: 2_Winter", Game.Show());
+            Assert.Equal("Level(Clone)#1 is covered by Gallery lock", Refused("click Level(Clone)#1"));
+            Assert.Contains("button Close gallery", Game.Show());
         }
 
         [Fact]
@@ -372,15 +383,10 @@ namespace GameTests
             Assert.True(Active("Logo EN"));
             Assert.False(Active("Logo CN"));
 
-            // A Chinese device: the language is set in the first frame, before the lobby is built.
-            Action chinese = null;
-            chinese = () =>
-            {
-                Application.systemLanguage = SystemLanguage.ChineseSimplified;
-                Engine.Ticked -= chinese;
-            };
-            Engine.Ticked += chinese;
+            // A Chinese device: the system language follows the culture (LANG=zh_CN.UTF-8).
+            CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
             string screen = Start(Saved(), approve: false);
+            Assert.Equal(SystemLanguage.ChineseSimplified, Application.systemLanguage);
             Assert.Equal("CN", LocalizationManager.instance.CurrentLanguage);
             Assert.True(Active("Logo CN"));
             string cnTitle = (string)JObject.Parse(LocalizationManager.instance.CN.text)["items"].First(i => (string)i["key"] == "TermsTitle")["value"];
@@ -405,6 +411,7 @@ namespace GameTests
             Do("click Gallery");
             Assert.True(source.isPlaying);
             Assert.Equal("click", source.clip.name);
+            Assert.Contains("[Audio] click volume 0.7", Logs);
 
             SoundManager.instance.Play2DClip(source.clip, .4f);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Sound.OneShotAudioSource>(), s => s.AudioSource.isPlaying && s.AudioSource.volume == .4f);
@@ -416,28 +423,16 @@ namespace GameTests
             Start(Saved(d => Tile(d, 3, 2, s => s.IsBoughtByEnergy = true)), approve: false);
             Screen.width = 1536;
             Screen.height = 2048;
-            Do("click Approve", "wait 3", "click Tile 3,2", "wait 1");
-            var pan = Find<Panner>("Pan area").gameObject;
+            Assert.Contains("board 0,0 scale 1", Do("click Approve", "wait 3", "click Tile 3,2", "wait 1"));
             var board = Find<Transform>("Board");
-            var drag = new PointerEventData(null) { delta = new Vector2(100, 0) };
-            ExecuteEvents.Execute(pan, drag, ExecuteEvents.beginDragHandler);
-            ExecuteEvents.Execute(pan, drag, ExecuteEvents.dragHandler);
-            Assert.Equal(new Vector3(100, 0, 0), board.localPosition);
-            drag.delta = new Vector2(10, 0);
-            ExecuteEvents.Execute(pan, drag, ExecuteEvents.endDragHandler);
+            // Dragged 100 px, then the glide carries it on: 20 times the last frame's 20 px.
+            Do("pan 100 0");
+            Assert.InRange(board.localPosition.x, 100, 300);
             Do("wait 2");
-            Assert.InRange(board.localPosition.x, 250, 301);
-
-            ExecuteEvents.Execute(pan, new PointerEventData(null) { delta = new Vector2(5000, 0) }, ExecuteEvents.dragHandler);
-            Assert.Equal(1400, board.localPosition.magnitude, 1);
-
-            var canvas = Find<Canvas>("Game UI");
-            float scale = canvas.scaleFactor;
-            Input.SetTouches(new Touch { position = new Vector2(100, 500), deltaPosition = new Vector2(-20, 0) },
-                new Touch { position = new Vector2(300, 500), deltaPosition = new Vector2(20, 0) });
-            Do("wait 0.1");
-            Assert.True(canvas.scaleFactor > scale);
-            Input.SetTouches();
+            Assert.InRange(board.localPosition.x, 490, 501);
+            Assert.Contains("board 1400,0 scale 1", Do("pan 5000 0", "wait 1"));
+            Assert.Contains("board 1400,0 scale 1.21", Do("pinch 1.1"));
+            Assert.Contains("scale 0.5", Do("pinch 0.1"));
 
             Assert.Equal(.65f, board.localScale.x, 3);
         }

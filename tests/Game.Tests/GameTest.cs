@@ -32,7 +32,8 @@ namespace GameTests
 
         protected GameTest()
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            // The device language comes from the culture: English-independent unless a test sets it.
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
             Engine.Reset(Folder);
             // Statics the player's boot does not renew: a new process builds them afresh.
             SettingsManager.Sounds = new BooleanPlayerPrefField("Sounds", true);
@@ -94,6 +95,14 @@ namespace GameTests
             }
             Assert.True(_said.ToString().Length == 0, _said.ToString());
             return Game.Show();
+        }
+
+        // Runs one command that the player refuses; returns what it says.
+        protected string Refused(string command)
+        {
+            _said.GetStringBuilder().Clear();
+            Game.Execute(command);
+            return _said.ToString().Trim();
         }
 
         // Tile 3,2 of 1_OutDoor (the tutorial tile): block 1 on layers 0 and 1, two 176 decorations.
