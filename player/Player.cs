@@ -172,7 +172,7 @@ namespace ColorGarden.Play
             }
             var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
             Touch Finger(float offset, float moved) =>
-                new Touch { position = centre + new Vector2(offset, 0), deltaPosition = new Vector2(moved, 0), phase = TouchPhase.Moved };
+                new Touch { position = centre + new Vector2(offset, 0), deltaPosition = new Vector2(moved, 0) };
             for (int i = 1; i <= GestureFrames; i++)
             {
                 float before = 50f * Mathf.Lerp(1, f, (i - 1f) / GestureFrames);

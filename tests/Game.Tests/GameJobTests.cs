@@ -16,7 +16,6 @@ using Game.Scripts.UI.GameTopPanel;
 using MideRel.Utils;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
