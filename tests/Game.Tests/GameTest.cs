@@ -32,7 +32,7 @@ namespace GameTests
 
         protected GameTest()
         {
-            // The device language comes from the culture: English-independent unless a test sets it.
+            // The device language follows the culture: invariant here, so not the machine's LANG.
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
             Engine.Reset(Folder);
             // Statics the player's boot does not renew: a new process builds them afresh.
