@@ -7,6 +7,8 @@ public static class MouseHelper
     /// Frame stamp for the per-frame cache in GetMouseRaycastPoint(Camera, int).
     /// </summary>
     private static int _lastFrame;
+    private static int _lastMask;
+    private static Camera _lastCamera;
     private static Vector3 _lastRaycast;
 
     public static Vector3 GetMouseRaycastPoint(int specificMask, out GameObject collidedObject, bool getWorldPoint = true)
@@ -97,9 +99,9 @@ public static class MouseHelper
     /// <returns></returns>
     public static  Vector3 GetMouseRaycastPoint(Camera camera, int specificMask = -1)
     {
-        // Keyed on the frame number alone, so the first hit each frame sets the result for later
-        // calls in that frame.
-        if (_lastFrame == Time.frameCount)
+        // Keyed on the frame number, mask and camera, so the first hit each frame sets the result
+        // for later calls in that frame with the same mask and camera.
+        if (_lastFrame == Time.frameCount && _lastMask == specificMask && _lastCamera == camera)
         {
             // Return last raycast hit if this function is called again in the same frame
             return _lastRaycast;
@@ -121,6 +123,8 @@ public static class MouseHelper
 
         // Cache so that this function won't need to calculate again this same frame
         _lastFrame = Time.frameCount;
+        _lastMask = specificMask;
+        _lastCamera = camera;
         _lastRaycast = hit.point;
         return hit.point;
     }

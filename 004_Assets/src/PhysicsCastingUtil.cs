@@ -155,7 +155,7 @@ public static class PhysicsCastingUtil
             return null;
         }
 
-        var coneToSphereRatio = 1 - (angle / 90); // how big the cone is compared to a full sphere, 0-1
+        var coneToSphereRatio = Mathf.Cos(angle * Mathf.Deg2Rad); // cosine of the cone's half angle
 
         var forward = rotation * Vector3.forward;
 
@@ -250,7 +250,7 @@ public static class PhysicsCastingUtil
         PhysicsCastData physicsCastData, Color color)
     {
         // Unlike Cast, the height isn't flattened to y = 0, so the drawing can sit above the real
-        // cast. Capsule isn't drawn and throws.
+        // cast. Capsule is drawn as the spheres at its two ends.
         origin = origin + rotation * Vector3.forward * physicsCastData.CastDistanceFromOrigin;
 
         switch (physicsCastData.Type)
@@ -268,6 +268,10 @@ public static class PhysicsCastingUtil
             case PhysicsCastType.Sphere:
                 DrawSphereGizmos(origin, physicsCastData.SphereRadius, color);
                 break;
+            case PhysicsCastType.Capsule:
+                DrawSphereGizmos(origin + physicsCastData.CapsuleHeight * 0.5f * Vector3.down, physicsCastData.CapsuleRadius, color);
+                DrawSphereGizmos(origin + physicsCastData.CapsuleHeight * 0.5f * Vector3.up, physicsCastData.CapsuleRadius, color);
+                break;
             default:
                 throw new ArgumentOutOfRangeException();
         }
@@ -276,7 +280,7 @@ public static class PhysicsCastingUtil
     public static void DrawConeGizmos(Vector3 origin, Quaternion rotation, float range, float angle)
     {
         var forward = rotation * Vector3.forward;
-        // The two edge rays are drawn at ±angle, which doesn't match the test in ConeCast.
+        // The two edge rays are drawn at ±angle, the half angle that ConeCast tests.
         var leftRotation = Quaternion.AngleAxis(-angle, Vector3.up);
         var rightRotation = Quaternion.AngleAxis(angle, Vector3.up);
 

@@ -58,12 +58,7 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     protected override void InternalInit()
     {
-    }
-
-    private void Start()
-    {
-        // The pools are created in Start, so pooled playback is available only after this object's
-        // Start has run.
+        // The pools are created in Awake, so other components can play clips from their Start.
         _audioSourcePool = ObjectPool<OneShotAudioSource>.GetOrCreatePool(_sfxAudioSourcePrefab, 15);
         _2dAudioSourcePool = ObjectPool<OneShotAudioSource>.GetOrCreatePool(_2dsfxAudioSourcePrefab, 10);
     }

@@ -9,6 +9,7 @@ namespace RSG
     {
         IPromise Then(Action onResolved);
         void Done(Action onResolved);
+        void Done(Action onResolved, Action<Exception> onRejected);
     }
 
     public class Promise : IPromise
@@ -64,6 +65,12 @@ namespace RSG
         public void Done(Action onResolved)
         {
             ((Promise)Then(onResolved)).Subscribe(() => { }, ex => Debug.LogWarning("Unhandled promise rejection: " + ex));
+        }
+
+        // Ends a chain: a rejection, or a throw in onResolved, goes to onRejected.
+        public void Done(Action onResolved, Action<Exception> onRejected)
+        {
+            ((Promise)Then(onResolved)).Subscribe(() => { }, onRejected);
         }
 
         private void Settle(State state, Exception ex)

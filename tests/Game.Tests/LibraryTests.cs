@@ -79,7 +79,9 @@ namespace GameTests
 
             sound.Value = false;
             name.Value = "Ann";
-            wealth.Value.PaidCoins.Amount = 42;
+            var assigned = new GameWealth();
+            wealth.Value = assigned;
+            assigned.PaidCoins.Amount = 42;
             wealth.SaveChanges();
             day.Value = new DateTime(2021, 3, 4);
             config.Value.StartEnergy = 9;
@@ -110,17 +112,21 @@ namespace GameTests
         {
             Transform holder = new GameObject("Prefabs").transform;
             holder.gameObject.SetActive(false);
-            var sounds = new GameObject("Sounds").AddComponent<SoundManager>();
+            var soundsObject = new GameObject("Sounds");
+            soundsObject.SetActive(false);
+            var sounds = soundsObject.AddComponent<SoundManager>();
             Kit.Set(sounds, "_sfxAudioSourcePrefab", Prefab<OneShotAudioSource>(holder, "3D", typeof(AudioSource)));
             Kit.Set(sounds, "_2dsfxAudioSourcePrefab", Prefab<OneShotAudioSource>(holder, "2D", typeof(AudioSource)));
+            soundsObject.SetActive(true);
             var textPrefab = Prefab<TextParticle>(holder, "Text");
             Kit.Set(textPrefab, "_text", textPrefab.gameObject.AddComponent<TextMeshProUGUI>());
             var texts = new GameObject("Texts").AddComponent<TextParticleSystem>();
             Kit.Set(texts, "_textPrefab", textPrefab);
-            Engine.Step(.1f);
-
+            // Played before the manager's first frame, as from another component's Start.
             var clip = AudioClip.Create("ping", 22050, 1, 44100, false);
             sounds.Play2DClip(clip, .5f);
+            Engine.Step(.1f);
+
             texts.Emit(Vector3.zero, "+5", Vector3.up, .5f, false);
             var source = Object.FindObjectsOfType<OneShotAudioSource>().Single();
             var particle = Object.FindObjectsOfType<TextParticle>().Single();
@@ -133,9 +139,14 @@ namespace GameTests
             Assert.False(source.gameObject.activeSelf);
             Assert.False(particle.gameObject.activeSelf);
             Assert.True((Vector3.up * .5f - particle.transform.position).magnitude < 1e-4f);
-            sounds.Play2DClip(clip, 1f);
+            sounds.Play2DClip(clip, 1f, .5f);
             Assert.True(source.gameObject.activeSelf);
             Assert.Equal(1f, source.AudioSource.volume);
+            // At half pitch the half-second clip plays for a second.
+            Step(.7f);
+            Assert.True(source.AudioSource.isPlaying);
+            Step(.4f);
+            Assert.False(source.gameObject.activeSelf);
 
             var loose = new GameObject("Loose").AddComponent<SimplePoolableGameObject>();
             loose.Recycle();
@@ -191,6 +202,7 @@ namespace GameTests
             Engine.RegisterScene(0, "MenuScreen", () =>
                 Kit.Set(new GameObject("Menu").AddComponent<LoadSceneAdditiveIfNotLoaded>(), "_sceneToLoad", 1));
             Engine.RegisterScene(1, "Hud", () => new GameObject("Hud"));
+            Engine.RegisterScene(3, "Slow", () => new GameObject("Slow"));
             Engine.RegisterScene(2, "Boot", () =>
             {
                 var localization = new GameObject("Localization").AddComponent<LocalizationManager>();
@@ -215,6 +227,21 @@ namespace GameTests
             Step(.2f);
             Assert.Single(Engine.AllGameObjects, g => g.name == "Hud");
             Assert.Equal("MenuScreen", SceneManager.GetActiveScene().name);
+
+            // A load queued behind one held back longer than SceneUtil's five-second wait.
+            JBMonoHelper.HelperGameObject.StartCoroutine(SceneUtil.UnloadScenes(1));
+            Step(.2f);
+            var slow = SceneManager.LoadSceneAsync(3, LoadSceneMode.Additive);
+            slow.allowSceneActivation = false;
+            Assert.True(SceneUtil.TryLoadSceneAdditive(1));
+            Step(6f);
+            slow.allowSceneActivation = true;
+            Step(.2f);
+            JBMonoHelper.HelperGameObject.StartCoroutine(SceneUtil.UnloadScenes(1));
+            Step(.2f);
+            Assert.True(SceneUtil.TryLoadSceneAdditive(1));
+            Step(.2f);
+            Assert.True(SceneUtil.IsSceneLoaded(1));
         }
 
         private class Pinger : DaldaVia
@@ -254,6 +281,7 @@ namespace GameTests
             Assert.Matches("^00:01:(29|30)$", left);
             Assert.Equal("01:05", watch.text);
             hidden.SetActive(true);
+            owner.gameObject.AddComponent<Agent>();
             Step(.2f);
             Assert.True(waited);
             Assert.True(shown);
@@ -274,6 +302,9 @@ namespace GameTests
             ahead.transform.position = new Vector3(0, 0, 3);
             var behind = new GameObject("Behind", typeof(BoxCollider));
             behind.transform.position = new Vector3(0, 0, -3);
+            behind.layer = 8;
+            // 40 degrees off the backward axis, out of the 30-degree cone.
+            new GameObject("Side", typeof(SphereCollider)).transform.position = new Vector3(3f, 0, -3.6f);
             var box = new GameObject("Cast").AddComponent<PhysicsCastData>();
             Kit.Set(box, "_type", PhysicsCastType.Box);
             Kit.Set(box, "_boxSize", new Vector2(2, 4));
@@ -287,6 +318,9 @@ namespace GameTests
             Assert.Equal("Behind", PhysicsCastingUtil.Cast(Vector3.zero, Quaternion.Euler(0, 180, 0), cone).Single().name);
             Assert.Null(PhysicsCastingUtil.ConeCast(new Vector3(50, 0, 0), Quaternion.identity, 1, 30));
             Assert.Equal(4f, box.ActualRange);
+            Kit.Set(box, "_type", PhysicsCastType.Capsule);
+            Kit.Set(box, "_capsuleRadius", 1.5f);
+            Assert.Equal(1.5f, box.ActualRange);
 
             var camera = new GameObject("Camera", typeof(Camera));
             camera.transform.position = new Vector3(0, 0, -10);
@@ -295,6 +329,9 @@ namespace GameTests
             agent.stoppingDistance = -1;
             Assert.False(agent.HasReachedDestination());
             Assert.Same(behind, MouseHelper.GetRaycastHitGameObject(camera.GetComponent<Camera>().WorldToScreenPoint(Vector3.zero), camera.GetComponent<Camera>()));
+            Input.SetMouse(false, camera.GetComponent<Camera>().WorldToScreenPoint(Vector3.zero));
+            float onBehind = MouseHelper.GetMouseRaycastPoint(camera.GetComponent<Camera>(), 1 << 8).z;
+            Assert.True(MouseHelper.GetMouseRaycastPoint(camera.GetComponent<Camera>(), 1).z > onBehind);
         }
 
         [Fact]

@@ -60,7 +60,7 @@ namespace Utils {
 
             // Add a random letter to the end
             randomWord += (Random.Range(0, 3) == 0) ? 
-                ((char)Random.Range((int)'A', (int)'Z')).ToString() : 
+                ((char)Random.Range((int)'A', (int)'Z' + 1)).ToString() : 
                 string.Empty;
 
             // Add random numbers (a number between 1 and 999)

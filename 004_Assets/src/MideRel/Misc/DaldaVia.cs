@@ -25,7 +25,7 @@ namespace MideRel.Misc
 
             var list = new System.Collections.Generic.List<TInterface>();
             for (int i = 0; i < monoBehaviours.Length; i++) {
-                var theInterface = (monoBehaviours[i] as MonoBehaviour).GetComponent(typeof(TInterface)) as TInterface;
+                var theInterface = monoBehaviours[i] as TInterface;
                 if (theInterface != null) {
                     list.Add(theInterface);
                 }

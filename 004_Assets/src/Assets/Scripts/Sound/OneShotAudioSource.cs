@@ -34,9 +34,8 @@ namespace Assets.Scripts.Sound
         {
             AudioSource.clip = clip;
             AudioSource.Play();
-            // The wait is clip.length in seconds and does not take pitch into account, so a clip
-            // played at pitch 2 finishes before the wait ends.
-            yield return new WaitForSeconds(clip.length);
+            // The pitch scales the playing time: a clip played at pitch 0.5 lasts twice its length.
+            yield return new WaitForSeconds(clip.length / Mathf.Abs(AudioSource.pitch));
             Recycle();
         }
 

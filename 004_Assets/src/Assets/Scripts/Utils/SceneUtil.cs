@@ -81,11 +81,12 @@ namespace Assets.Scripts.Utils
                 SceneManager.LoadScene(sceneIndex, loadSceneMode);
             }
 
-            // The flag is cleared only once the scene reports isLoaded, as polled by WaitForScene.
+            // The flag is cleared once the scene reports isLoaded, as polled by WaitForScene, or once
+            // that wait times out.
             WaitForScene(sceneIndex).Done(() =>
             {
                 _sceneLoading[sceneIndex] = false;
-            });
+            }, exception => _sceneLoading[sceneIndex] = false);
 
             return true;
         }

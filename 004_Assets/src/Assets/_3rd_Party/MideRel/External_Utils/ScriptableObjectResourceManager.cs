@@ -15,7 +15,8 @@ namespace Assets._3rd_Party.MideRel.External_Utils
 
         /// <summary>
         /// Loads every TConcrete under this Resources path and indexes it by its Type key. If none
-        /// are found, it logs an error and returns without building the dictionary.
+        /// are found, it logs an error and returns without building the dictionary, so every
+        /// lookup gives null.
         /// </summary>
         public ScriptableObjectResourceManager(string resourceDirectory)
         {
@@ -51,7 +52,7 @@ namespace Assets._3rd_Party.MideRel.External_Utils
         /// </summary>
         public TConcrete GetData(TType type)
         {
-            return _prefabs.TryGetValue(type, out var prefab) ? prefab : null;
+            return _prefabs != null && _prefabs.TryGetValue(type, out var prefab) ? prefab : null;
         }
     }
 }

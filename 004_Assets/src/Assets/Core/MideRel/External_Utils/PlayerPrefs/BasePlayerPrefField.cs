@@ -40,10 +40,10 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
             }
             set
             {
-                // The value is written to storage before the cache, but _hasValue isn't set, so
-                // the next get still reads storage once and replaces the cache.
+                // The value is written to storage, then cached for the next get.
                 SetPlayerPrefData(value);
                 _cache = value;
+                _hasValue = true;
             }
         }
     }

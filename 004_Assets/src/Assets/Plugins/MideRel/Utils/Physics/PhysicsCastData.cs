@@ -73,8 +73,8 @@ namespace Assets.Plugins.MideRel.Utils.Physics
         }
 
         /// <summary>
-        /// Box uses its depth (y), since a box cast reaches forward by that much. A Capsule type
-        /// falls through to the default and throws.
+        /// Box uses its depth (y), since a box cast reaches forward by that much. The upright
+        /// capsule reaches out by its radius.
         /// </summary>
         public float ActualRange
         {
@@ -88,6 +88,8 @@ namespace Assets.Plugins.MideRel.Utils.Physics
                         return ConeRange;
                     case PhysicsCastType.Sphere:
                         return SphereRadius;
+                    case PhysicsCastType.Capsule:
+                        return CapsuleRadius;
                     default:
                         throw new System.ArgumentOutOfRangeException();
                 }
