@@ -38,12 +38,20 @@ public class AtoBSender : MonoBehaviour
 	/// </summary>
 	public void StartFx(int starIndex)
 	{
+		int left = Count;
 		for (int i = 0; i < Count; i++)
 		{
 			_inputPointB = AtoBReceiver.instance.StarInputs[starIndex + i];
 			// overrideCamera, when set, replaces the controller's main camera for the segment.
 			_segment = AtoBUtiles.CalculateSegment(_inputPointA, _inputPointB, overrideCamera == null ? _controller.MainCamera : overrideCamera, _controller.DistanceFromCamera);
-			_controller.StartAtoB(1, BodyType.Gems.ToString(),_segment, _motionPreset.Data, _reverse, OnCompleteItem, OnCompleteAllItems);
+			_controller.StartAtoB(1, BodyType.Gems.ToString(),_segment, _motionPreset.Data, _reverse, OnCompleteItem, () =>
+			{
+				// All items are done once the last of the Count effects arrives.
+				if (--left == 0)
+				{
+					OnCompleteAllItems();
+				}
+			});
 		}
 	}
 

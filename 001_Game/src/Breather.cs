@@ -16,6 +16,9 @@ public class Breather : MonoBehaviour
 
     private void Start()
     {
+        // baseScale is only read after Start, so a disable before then resets the scale to zero.
+        baseScale = transform.localScale;
+
         if (UntilClicked)
         {
             // Once the button has been clicked, the object's name is stored in PlayerPrefs and the
@@ -25,13 +28,14 @@ public class Breather : MonoBehaviour
 
             GetComponent<Button>().onClick.AddListener(OnClick);
         }
-
-        // baseScale is only read after Start, so a disable before then resets the scale to zero.
-        baseScale = transform.localScale;
     }
 
     private void OnEnable()
     {
+        // A button clicked in an earlier session does not breathe again.
+        if (UntilClicked && PlayerPrefs.GetInt(gameObject.name, 0) == 1)
+            return;
+
         Breath();
     }
 
@@ -54,7 +58,7 @@ public class Breather : MonoBehaviour
 
     private IEnumerator DelayedStart()
     {
-        yield return new WaitForSecondsRealTime(StartDelay);
+        yield return new WaitForSecondsRealtime(StartDelay);
         Breath();
     }
 

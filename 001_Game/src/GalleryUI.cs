@@ -20,6 +20,7 @@ public class GalleryUI : MonoBehaviour
     [SerializeField] private GameObject _panel;
     [SerializeField] private Transform _gridContainer;
 
+    private Coroutine _gradualCreation;
 
     public void ShowPanel(bool show)
     {
@@ -31,8 +32,8 @@ public class GalleryUI : MonoBehaviour
     }
     
     /// <summary>
-    /// Old buttons are destroyed before the new grid is built; Destroy is deferred until the end of
-    /// the frame.
+    /// Old buttons are destroyed and an unfinished creation is stopped before the new grid is built;
+    /// Destroy is deferred until the end of the frame.
     /// </summary>
     private void CreateGrid()
     {
@@ -41,7 +42,11 @@ public class GalleryUI : MonoBehaviour
             Destroy(item.gameObject);
         }
 
-        StartCoroutine(GradualCreation());
+        if (_gradualCreation != null)
+        {
+            StopCoroutine(_gradualCreation);
+        }
+        _gradualCreation = StartCoroutine(GradualCreation());
     }
 
     /// <summary>
@@ -113,8 +118,7 @@ public class GalleryUI : MonoBehaviour
     }
     
     /// <summary>
-    /// Higher EarnedStars sort first. Ties go by ascending Data.Order, and the comparer never
-    /// returns 0 for equal keys.
+    /// Higher EarnedStars sort first. Ties go by ascending Data.Order; equal keys compare as 0.
     /// </summary>
     private class TileComparer : IComparer<TileCompareKey>
     {
@@ -127,6 +131,11 @@ public class GalleryUI : MonoBehaviour
                 return -2;
             if (state1.EarnedStars < state2.EarnedStars)
                 return 2;
+
+            if (t1.Data.Order == t2.Data.Order)
+            {
+                return 0;
+            }
 
             if (t1.Data.Order > t2.Data.Order)
             {

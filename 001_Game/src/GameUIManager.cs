@@ -244,7 +244,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     /// </summary>
     IEnumerator DelayedSetShareVisibility()
     {
-        yield return new WaitForSecondsRealTime(0.3f);
+        yield return new WaitForSecondsRealtime(0.3f);
 
         var x = GameLogic.instance.GameModel.CurrentLevelState.DidShare;
         _shareButton.SetActive(!x);
@@ -275,9 +275,9 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         appearanceObj.gameObject.SetActive(true);
 
         appearanceObj.Show(true);
-        yield return new WaitForSecondsRealTime(2.6f);
+        yield return new WaitForSecondsRealtime(2.6f);
         appearanceObj.Show(false);
-        yield return new WaitForSecondsRealTime(1.0f);
+        yield return new WaitForSecondsRealtime(1.0f);
         appearanceObj.gameObject.SetActive(false);
     }
 
@@ -380,7 +380,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     /// </summary>
     private IEnumerator DelayedShowGameUI(bool gameUIvisibility, bool toolbarVisibility)
     {
-        yield return new WaitForSecondsRealTime(0.1f);
+        yield return new WaitForSecondsRealtime(0.1f);
         _tileSelectorAppearance.Show(CurrentState == ScreenStates.Game || CurrentState == ScreenStates.Purchase);
         _backButtonAppearance.Show(CurrentState!=ScreenStates.World);
         ShowDecorationsPanel(CurrentState == ScreenStates.Purchase);
@@ -533,8 +533,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     }
 
     /// <summary>
-    /// Null entries in _backButtons are skipped here, but DisableBackButtons and EnableBackButtons
-    /// do not skip them.
+    /// Null entries in _backButtons are skipped here and in DisableBackButtons and EnableBackButtons.
     /// </summary>
     protected override void InternalInit()
     {
@@ -564,14 +563,20 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     {
         foreach (var backButton in _backButtons)
         {
-            backButton.interactable = false;
+            if (backButton != null)
+            {
+                backButton.interactable = false;
+            }
         }
     }
     public void EnableBackButtons()
     {
         foreach (var backButton in _backButtons)
         {
-            backButton.interactable = true;
+            if (backButton != null)
+            {
+                backButton.interactable = true;
+            }
         }
     }
 }

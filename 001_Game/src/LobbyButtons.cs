@@ -43,7 +43,7 @@ public class LobbyButtons : MonoBehaviour
     {
         // The wait runs in real time, so a paused or slowed time scale does not stretch the
         // two-second lockout.
-        yield return new WaitForSecondsRealTime(2f);
+        yield return new WaitForSecondsRealtime(2f);
         _collectionButton.interactable = true;
     }
 

@@ -67,11 +67,18 @@ public class OutOfCoinsPopup : MonoBehaviour, IPopup
         {
             return;
         }
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += HandleRewardedVideoAdRewarded;
         IronSource.Agent.showRewardedVideo();
-        var newBlocEnergyAmount = GameManager.instance.GetPaidCoinsAmount() + _resourcesConfig.AddCoinsPerRV;
-        GameResourcesController.instance.UpdateCoinsAmount(newBlocEnergyAmount);
         HandleRewardVideoLimits();
         _closeButton.onClick.Invoke();
+    }
+
+    // The reward comes once the video has been watched to its end, after this popup has closed.
+    private void HandleRewardedVideoAdRewarded(IronSourcePlacement placement)
+    {
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= HandleRewardedVideoAdRewarded;
+        var newBlocEnergyAmount = GameManager.instance.GetPaidCoinsAmount() + _resourcesConfig.AddCoinsPerRV;
+        GameResourcesController.instance.UpdateCoinsAmount(newBlocEnergyAmount);
     }
 
     private void HandleRewardVideoLimits()

@@ -83,11 +83,18 @@ public class OutOfEnergyPopup : MonoBehaviour, IPopup
             return;
         }
 
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += HandleRewardedVideoAdRewarded;
         IronSource.Agent.showRewardedVideo();
-        var newBlocEnergyAmount = GameManager.instance.GetBlockEnergy().Amount + _resourcesConfig.AddEnergyPerRV;
-        GameResourcesController.instance.UpdateEnergyAmount(newBlocEnergyAmount);
         HandleRewardVideoLimits();
         _closeButton.onClick.Invoke();
+    }
+
+    // The reward comes once the video has been watched to its end, after this popup has closed.
+    private void HandleRewardedVideoAdRewarded(IronSourcePlacement placement)
+    {
+        IronSourceEvents.onRewardedVideoAdRewardedEvent -= HandleRewardedVideoAdRewarded;
+        var newBlocEnergyAmount = GameManager.instance.GetBlockEnergy().Amount + _resourcesConfig.AddEnergyPerRV;
+        GameResourcesController.instance.UpdateEnergyAmount(newBlocEnergyAmount);
     }
 
     private void HandleRewardVideoLimits()

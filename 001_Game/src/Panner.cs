@@ -52,6 +52,7 @@ public class Panner : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
 		_canPan = false;
 		// Cancels earlier tweens on the target so two moves never fight over its position.
 		LeanTween.cancel(_target.gameObject);
+		StopDragCoroutine();
 		LeanTween.moveLocal(_target.gameObject, Vector3.zero, .7f).setEaseInOutQuad().setOnComplete(() => _canPan = true);
 	}
 

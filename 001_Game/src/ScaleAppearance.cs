@@ -23,7 +23,6 @@ public class ScaleAppearance : MonoBehaviour
 
     private void OnEnable()
     {
-        // Re-enabling during an unfinished tween saves a partial scale as the base.
         baseScale = transform.localScale;
         transform.localScale = Vector3.zero;
 
@@ -35,6 +34,13 @@ public class ScaleAppearance : MonoBehaviour
         // Animate sub objects
         if (_subObjectsScale.Length > 0)
             StartCoroutine(AnimateSubObjects());
+    }
+
+    // An unfinished grow leaves the full scale behind, so the next enable starts from it.
+    private void OnDisable()
+    {
+        LeanTween.cancel(gameObject);
+        transform.localScale = baseScale;
     }
 
     /// <summary>
@@ -50,7 +56,7 @@ public class ScaleAppearance : MonoBehaviour
         {
             // Spreads the reveals over _fullAppearanceDuration: 0.5s for 5 objects gives 0.1s
             // between each, counted in real time.
-            yield return new WaitForSecondsRealTime(_fullAppearanceDuration / _subObjectsScale.Length);
+            yield return new WaitForSecondsRealtime(_fullAppearanceDuration / _subObjectsScale.Length);
 
             var obj = _subObjectsScale[i];
             LeanTween.scale(obj, Vector3.one, _duration).setEase(ease).setIgnoreTimeScale(_ignoreTimeScale);

@@ -216,9 +216,11 @@ namespace GameTests
             Assert.Contains("text WorldTitle: 1_OutDoor", screen);
             Assert.DoesNotContain("LockStars", screen);
 
-            // Switching worlds in the gallery keeps it open, with the gallery's lock.
-            Do("click Gallery", "wait 1", "click Left", "wait 2");
+            // Switching worlds in the gallery keeps it open, with the gallery's lock; a switch before
+            // all the levels are listed lists only the new world's.
+            Do("click Gallery", "wait 0.1", "click Left", "wait 2");
             Assert.Contains("text WorldTitle: 2_Winter", Game.Show());
+            Assert.Equal(6, Regex.Matches(Game.Show(), @"button Level\(Clone\)#").Count);
             Assert.Equal("Level(Clone)#1 is covered by Gallery lock", Refused("click Level(Clone)#1"));
             Assert.Contains("button Close gallery", Game.Show());
         }
@@ -299,7 +301,9 @@ namespace GameTests
             string screen = Do(openPopup);
             Assert.Contains("button Watch video", screen);
             Assert.Contains("text VideoReward: Get 1 pack", screen);
-            Assert.Contains("text EnergyText: 1", Do("click Watch video", "wait 1"));
+            // The pack comes once the video has been watched to its end.
+            Assert.Contains("text EnergyText: 0", Do("click Watch video"));
+            Assert.Contains("text EnergyText: 1", Do("wait 1"));
             Assert.Contains("text EnergyText: 2", Do(openPopup.Concat(new[] { "click Watch video", "wait 1" }).ToArray()));
             Assert.True(Progress.RewardVideoData.NextEnergyRVDate > DateTime.Now.AddHours(23));
             Assert.Contains("button Watch video (disabled)", Do("click Tile 0,2", "wait 1", "click Paint", "wait 1"));

@@ -339,7 +339,7 @@ namespace GameTests
         {
             Assert.Equal("Hello World X", StringUtil.InsertCharacterBeforeCaps("HelloWorldX", " "));
             Assert.Equal(new[] { "21st", "111th", "3rd", "0" }, new[] { 21, 111, 3, 0 }.Select(StringUtil.AddOrdinalToNumber));
-            Assert.Equal(new[] { "123B", "12.3B", "123M", "12.3 M", "123K", "12.3K", "1,234" },
+            Assert.Equal(new[] { "123B", "12.3B", "123M", "12.3M", "123K", "12.3K", "1,234" },
                 new[] { 123_456_000_000d, 12_345_000_000d, 123_456_000d, 12_300_000d, 123_456d, 12_345d, 1234.4d }.Select(v => v.ToShortenedString()));
             var span = new TimeSpan(1, 2, 3, 4);
             Assert.Equal("26:03:04", span.GetFormattedTime());
@@ -463,10 +463,23 @@ namespace GameTests
             Assert.Equal(new Vector2(.5f, -1f), ((RectTransform)panel.transform).pivot);
             var grow = Kit.Go("Grow", canvas).AddComponent<ScaleAppearance>();
             Assert.Equal(Vector3.zero, grow.transform.localScale);
+            // Switched off and on again while growing: it still grows to its full scale.
+            Engine.Step(.1f);
+            grow.gameObject.SetActive(false);
+            grow.gameObject.SetActive(true);
+            // A button clicked in an earlier session does not breathe, and keeps its scale when hidden.
+            PlayerPrefs.SetInt("Pulse", 1);
+            var pulse = Kit.Go("Pulse", canvas, false);
+            pulse.AddComponent<Button>();
+            pulse.AddComponent<Breather>().UntilClicked = true;
+            pulse.SetActive(true);
             Assert.DoesNotContain(Logs, l => l.Contains("Exception"));
             panel.Show(true);
             Step(.5f);
             Assert.Equal(Vector3.one, grow.transform.localScale);
+            Assert.Equal(Vector3.one, pulse.transform.localScale);
+            pulse.SetActive(false);
+            Assert.Equal(Vector3.one, pulse.transform.localScale);
             Assert.Equal(new Vector2(.5f, .5f), ((RectTransform)panel.transform).pivot);
             Assert.True(panel.IsShown);
             ExecuteEvents.Execute(item.gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);

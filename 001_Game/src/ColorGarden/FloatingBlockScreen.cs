@@ -38,6 +38,8 @@ namespace ColorGarden
 			IsShown = true;
 
 			if (!immediate) {
+				// An unfinished Hide fade must not deactivate the block once it is shown again.
+				LeanTween.cancel(gameObject);
 				LeanTween.value(gameObject, 0, 1, _fadeTime).setOnUpdate((float val) =>
 					{
 						_blockCanvas.alpha = val;

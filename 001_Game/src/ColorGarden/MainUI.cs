@@ -29,6 +29,10 @@ namespace ColorGarden
         protected override void InternalOnDestroy()
         {
             LobbyButtons.StoreClicked -= OpenStore;
+            if (GameUIManager.instance != null)
+            {
+                GameUIManager.instance.GameSceneChanged -= OnGameSceneChanged;
+            }
         }
 
         private void OnGameSceneChanged(ScreenStates unused)

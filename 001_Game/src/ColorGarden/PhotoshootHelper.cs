@@ -116,6 +116,7 @@ namespace ColorGarden
             Texture2D screenShot = ScreenshotShare();
         
             byte[] bytes = screenShot.EncodeToPNG();
+            Destroy(screenShot);
         
             string filename = Path.Combine(SavesPath, "share.png");
         

@@ -259,7 +259,7 @@ namespace ColorGarden
         IEnumerator LookForUncompletedTiles()
         {
             // Uses unscaled time, so the 2 second delay still passes while the game is paused.
-            yield return new WaitForSecondsRealTime( 2 );
+            yield return new WaitForSecondsRealtime( 2 );
             List<TileButton> buttons = GameTileSelector.instance.GetTileButtons();
             
             if( buttons == null || buttons.Count == 0 )

@@ -136,7 +136,7 @@ namespace Game.Scripts.Game
                 coinsPerPeriod = Math.Ceiling(_vipConfig.BoostCoinsPerMinMultiplier * coinsPerPeriod);
             }
 
-            var resultCoins = Math.Floor(coinsPerPeriod + GameManager.instance.GetPaidCoinsAmount());
+            var resultCoins = Math.Floor(coinsPerPeriod) + GameManager.instance.GetPaidCoinsAmount();
 
             GameManager.instance.UpdateCoinsAmount(resultCoins);
         }

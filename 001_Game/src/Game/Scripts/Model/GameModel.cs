@@ -103,7 +103,7 @@ namespace Game.Scripts.Model
                 currentMapData._tiles.GetLength(0) <= xCoord || currentMapData._tiles.GetLength(1) <= zCoord)
             {
                 Debug.LogError(string.Format("Could not find tile at coord {0},{1} in map {2} with dimensions {3},{4}",
-                        xCoord, zCoord, mapId, currentMapData._tiles.GetLength(0), currentMapData._tiles.GetLength(1)));
+                        xCoord, zCoord, mapId, currentMapData._tiles?.GetLength(0), currentMapData._tiles?.GetLength(1)));
                 return null;
             }
 
@@ -245,9 +245,9 @@ namespace Game.Scripts.Model
             int currentReady2StarsAllBlocks = GetAllBlocksForHeightLevel(1);
 
             // Layers 0 and 1 share the first third equally: a full ground layer and an empty layer
-            // 1 give (1 + 0) * 0.3333 / 2, about 0.167.
+            // 1 give (1 + 0) * 0.3333 / 2, about 0.167. A layer without blocks adds nothing.
             float firstAccessToSecondStarLevel =
-                ((float)currentLevelClearedBlocks / currentAllBlocksOnGround + (float)currentReady2StarsYHeight / currentReady2StarsAllBlocks) * oneStarProgression / 2;
+                ((float)currentLevelClearedBlocks / Mathf.Max(1, currentAllBlocksOnGround) + (float)currentReady2StarsYHeight / Mathf.Max(1, currentReady2StarsAllBlocks)) * oneStarProgression / 2;
 
             float heighLevelAboveTwoAllAmount = 0;
             float heighLevelAboveTwoAlreadyClearedAmount = 0;
@@ -258,8 +258,8 @@ namespace Game.Scripts.Model
                 heighLevelAboveTwoAllAmount += GetAllBlocksForHeightLevel(i);
                 heighLevelAboveTwoAlreadyClearedAmount += GetAllAlreadyColoredBlocksForHeightLevel(i);
             }
-            // With no blocks above layer 1 this divides zero by zero and the result is NaN.
-            float lastThirdStarProgression = ((float)heighLevelAboveTwoAlreadyClearedAmount / heighLevelAboveTwoAllAmount) * oneStarProgression * 2;
+            // With no blocks above layer 1 this part adds nothing.
+            float lastThirdStarProgression = ((float)heighLevelAboveTwoAlreadyClearedAmount / Mathf.Max(1, heighLevelAboveTwoAllAmount)) * oneStarProgression * 2;
 
             return firstAccessToSecondStarLevel + lastThirdStarProgression;                
         }

@@ -12,9 +12,7 @@ namespace Game.Scripts.Utilities
             
             if (value >= 100_000_000) return (value / 1_000_000).ToString("#,0") + "M";
          
-            // Unlike the other suffixes, this one has a space before it: 12,300,000 gives "12.3
-            // M".
-            if (value >= 10_000_000) return (value / 1_000_000).ToString("0.#") + " M";
+            if (value >= 10_000_000) return (value / 1_000_000).ToString("0.#") + "M";
             
             if (value >= 100_000) return (value / 1_000).ToString("#,0") + "K";
 

@@ -34,7 +34,10 @@ namespace Game.ElroTec.Scripts.Common
 
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            Panner.instance.StopDragCoroutine();
+            if (Panner.instance != null)
+            {
+                Panner.instance.StopDragCoroutine();
+            }
         }
 
         public virtual void OnDrag(PointerEventData eventData)
@@ -53,7 +56,7 @@ namespace Game.ElroTec.Scripts.Common
         {
             // Returns early, leaving _isInDrag and the area flag unchanged until a later drag
             // ends.
-            if (Panner.instance.IsOverflowMaxDistance)
+            if (Panner.instance == null || Panner.instance.IsOverflowMaxDistance)
             {
                 return;
             }
