@@ -18,7 +18,7 @@ namespace Assets.Scripts.Utils
 
         /// <summary>
         /// One flag per build-settings scene. It is set while a load started here has not yet been
-        /// seen as loaded.
+        /// seen as loaded, or until the wait for it times out.
         /// </summary>
         private  static readonly bool[] _sceneLoading;
 
