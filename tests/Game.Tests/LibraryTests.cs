@@ -22,7 +22,7 @@ using Game.Scripts.Game.CustomViews;
 using Game.Scripts.Utilities;
 using MideRel.Logs;
 using MideRel.Misc;
-using MideRel.PriteRix;
+using MideRel.Advertising;
 using MideRel.Utils;
 using TMPro;
 using UnityEngine;
@@ -50,8 +50,8 @@ namespace GameTests
             logger.Log("dropped {0}", LogLevelType.Log, 1);
             logger.Log("socket {0} closed {{ok}}", LogLevelType.Error, 7);
             logger.SafeLog("slow", LogLevelType.Warn);
-            ((IJalsaVioger)null).SafeLog("nobody");
-            JalsaVio.Log("static {0}", LogLevelType.Warn, "entry");
+            ((ILogger)null).SafeLog("nobody");
+            GlobalLogger.Log("static {0}", LogLevelType.Warn, "entry");
 
             Assert.Equal(2, received.Count);
             Assert.Matches(@"^\[Net\] \[ERROR \(\d\d:\d\d:\d\d\) - \d+\] socket 7 closed \{ok\}$", received[0]);
@@ -244,7 +244,7 @@ namespace GameTests
             Assert.True(SceneUtil.IsSceneLoaded(1));
         }
 
-        private class Pinger : DaldaVia
+        private class Pinger : ExtendedMonoBehaviour
         {
             public int Pings;
 
@@ -285,7 +285,7 @@ namespace GameTests
             Step(.2f);
             Assert.True(waited);
             Assert.True(shown);
-            Assert.Same(owner, DaldaVia.FindObjectsOfInterface<Pinger>().Single());
+            Assert.Same(owner, ExtendedMonoBehaviour.FindObjectsOfInterface<Pinger>().Single());
             Assert.False(played);
             Step(.5f);
             Assert.True(played);
@@ -423,7 +423,7 @@ namespace GameTests
             Engine.Step(.1f);
             Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 
-            Assert.Equal(string.Empty, PriteRixUtil.GetAdvertisingIdentifier());
+            Assert.Equal(string.Empty, AdvertisingUtil.GetAdvertisingIdentifier());
             Assert.Contains(Logs, l => l.Contains("Unable to fetch advertising ID"));
             Assert.False(string.IsNullOrEmpty(IdUtil.GetClientId()));
             Assert.Equal(IdUtil.GetClientId(), IdUtil.GetClientId());

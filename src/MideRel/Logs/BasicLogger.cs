@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MideRel.Logs
 {
-    public class BasicLogger : IJalsaVioger
+    public class BasicLogger : ILogger
     {
         #region Consts
 

@@ -1,6 +1,6 @@
 namespace MideRel.Logs
 {
-    public interface IJalsaVioger
+    public interface ILogger
     {
         void Log(string message, LogLevelType logLevel = LogLevelType.Log, params object[] parameters);
     }

@@ -2,9 +2,9 @@ using System;
 using MideRel.Logs;
 using UnityEngine;
 
-namespace MideRel.PriteRix
+namespace MideRel.Advertising
 {
-    public static class PriteRixUtil
+    public static class AdvertisingUtil
     {
         #region Consts
 
@@ -45,7 +45,7 @@ namespace MideRel.PriteRix
             }
             catch (Exception e)
             {
-                JalsaVio.Log(ANDROID_ID_ERROR, LogLevelType.Error, e.Message);
+                GlobalLogger.Log(ANDROID_ID_ERROR, LogLevelType.Error, e.Message);
                 advertisingId = string.Empty;
             }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MideRel.Misc
 {
-    public class DaldaVia : MonoBehaviour
+    public class ExtendedMonoBehaviour : MonoBehaviour
     {
         public void Invoke(Action action, float time)
         {
