@@ -46,9 +46,7 @@ public static class ActionExtensions
         }
         else
         {
-            // Each subscriber runs separately so one exception does not stop the others.
-            var delegreteList = action.GetInvocationList();
-            foreach(var del in delegreteList)
+            foreach(var del in action.GetInvocationList())
             {
                 try
                 {

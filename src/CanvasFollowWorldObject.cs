@@ -77,13 +77,9 @@ public class CanvasFollowWorldObject : MonoBehaviour
 
     protected virtual Vector3 GetFollowPosition()
     {
-        var unityTransform = TargetTransform;
-        var position = unityTransform.position;
-
-        var screenPoint = _camera.WorldToScreenPoint(position);
+        var screenPoint = _camera.WorldToScreenPoint(TargetTransform.position);
         // The offset is in pixels, e.g. (0, 40, 0) keeps the label 40 pixels above the target.
-        var finalScreenPosition = screenPoint+ScreenBoundsOffset;
-        return finalScreenPosition;
+        return screenPoint + ScreenBoundsOffset;
     }
 
     protected virtual void SetVisibility(bool isVisible)

@@ -16,7 +16,7 @@ public static class GameObjectExtensions
         gameObject.layer = layer;
 
         //get direct child count
-        uint childCount = (uint) gameObject.transform.childCount;
+        int childCount = gameObject.transform.childCount;
         // The loop goes depth first through every descendant, including inactive ones.
         for (int iterator = 0; iterator < childCount; iterator++)
         {

@@ -3,16 +3,15 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class HideFlagUtil : MonoBehaviour
 {
-    public void SetHideFlags(HideFlags hideFlags, bool includeChildren = false, bool includeParent = true)
+    public void SetHideFlags(HideFlags hideFlags, bool includeChildren = false, bool includeSelf = true)
     {
         if (includeChildren)
         {
-            // The result includes this object's own transform, and includeParent decides whether
-            // that one is skipped.
+            // The result includes this object's own transform.
             Transform[] children = GetComponentsInChildren<Transform>();
             foreach (Transform child in children)
             {
-                if (child == transform && !includeParent)
+                if (child == transform && !includeSelf)
                 {
                     continue;
                 }

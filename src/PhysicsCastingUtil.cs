@@ -155,7 +155,7 @@ public static class PhysicsCastingUtil
             return null;
         }
 
-        var coneToSphereRatio = Mathf.Cos(angle * Mathf.Deg2Rad); // cosine of the cone's half angle
+        var minDot = Mathf.Cos(angle * Mathf.Deg2Rad); // cosine of the cone's half angle
 
         var forward = rotation * Vector3.forward;
 
@@ -168,8 +168,8 @@ public static class PhysicsCastingUtil
             var directionToTarget = (collider.transform.position - origin).normalized;
             var dot = Vector3.Dot(forward, directionToTarget);
 
-            // if dot is less than cone:sphere ratio, target is outside of cone
-            if (dot < coneToSphereRatio)
+            // if dot is less than the half angle's cosine, target is outside of cone
+            if (dot < minDot)
             {
                 continue;
             }

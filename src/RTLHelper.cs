@@ -26,6 +26,6 @@ public static class RTLHelper
             return input;
         }
 
-        return (new string((input.Reverse().ToArray())));
+        return new string(input.Reverse().ToArray());
     }
 }

@@ -28,14 +28,13 @@ public class SoundManager : MonoSingleton<SoundManager>
         return Instantiate(_sfxAudioSourcePrefab);
     }
 
-    public AudioSource InstansiateSfxAudioSource()
+    public AudioSource InstantiateSfxAudioSource()
     {
         return Instantiate(_sfxAudioSourcePrefab).AudioSource;
     }
 
     public void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume, float pitch = 1.0f)
     {
-        // A null clip returns before anything is taken from the pool.
         if (clip == null)
         {
             return;
@@ -65,7 +64,6 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     protected override void InternalOnDestroy()
     {
-        // Both pools are cleaned when the singleton is destroyed.
         _2dAudioSourcePool.Clean();
         _audioSourcePool.Clean(); 
     }

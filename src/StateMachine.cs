@@ -29,7 +29,6 @@ public class StateMachine<TAgent, TBehavior> where TAgent : UnityEngine.MonoBeha
     /// <exception cref="Exception">Throws an exception if the behavior type is already registered in the state mapping</exception>
     public void RegisterState(TBehavior behavior, State<TAgent, TBehavior> state)
     {
-        // Each behaviour key may map to only one state, so registering a key twice throws.
         if (_stateMapping.ContainsKey(behavior))
         {
             throw new Exception(string.Format("Behavior '{0}' already mapped.", behavior));
@@ -111,7 +110,6 @@ public class StateMachine<TAgent, TBehavior> where TAgent : UnityEngine.MonoBeha
     /// </summary>
     public void Update()
     {
-        // The global state updates before the current state on every tick.
         if (_globalState != null)
         {
             _globalState.Update();

@@ -3,13 +3,13 @@ using System.Text;
 
 public static class StringUtil
 {
-    //all uppercase chars considered for seperator insertion
+    //all uppercase chars considered for separator insertion
     private static readonly string UPPERCASE_CHARACTER_SET = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
     /// <summary>
-    /// Insert seperator before uppercase character
+    /// Insert separator before uppercase character
     /// </summary>
-    public static string InsertCharacterBeforeCaps(string itemName, string seperator)
+    public static string InsertCharacterBeforeCaps(string itemName, string separator)
     {
         StringBuilder builder = new StringBuilder();
 
@@ -17,11 +17,11 @@ public static class StringUtil
 
         for(int charIndex = 1; charIndex < itemName.Length; charIndex ++)
         {
-            //uppercase character considered for seperator insertion
+            //uppercase character considered for separator insertion
             if (UPPERCASE_CHARACTER_SET.Contains(itemName[charIndex]))
             {
                 builder.Append(itemName.Substring(lastCapsIndex, charIndex - lastCapsIndex));
-                builder.Append(seperator);
+                builder.Append(separator);
                 lastCapsIndex = charIndex;
             }
         }

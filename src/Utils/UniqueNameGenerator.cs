@@ -49,8 +49,6 @@ namespace Utils {
             // Determine which word set to use
             var usedWordSet = useRealNames ? _realNames : _fakeNames;
 
-            // Any index from 0 to Length - 1. Worked example: "Maya" lowercased to "maya", then a
-            // letter (1 in 3) and a number 1-999 (1 in 4) can give "mayaQ17".
             var randomWord = usedWordSet[Random.Range(0, usedWordSet.Length)];
 
             // Lower case 

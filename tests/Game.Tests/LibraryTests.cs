@@ -352,7 +352,7 @@ namespace GameTests
             Assert.Equal("abc", RTLHelper.ReverseIfRTL("abc"));
             Assert.Matches("^[A-Z][a-z]+[A-Z][a-z]+[0-9]{0,3}$", UniqueNameGenerator.GeneratePlayerName());
             Assert.Equal(.3f, FloatUtil.SafeFloatAddition(.1f, .2f));
-            Assert.True(FloatUtil.SafeFloatDivision(1, 0).IsInifintyOrNaN());
+            Assert.True(FloatUtil.SafeFloatDivision(1, 0).IsInfinityOrNaN());
             Assert.Equal(new[] { true, false, false }, new[] { typeof(int), typeof(DayOfWeek), typeof(char) }.Select(t => t.IsNumericType()));
             Assert.True(typeof(DayOfWeek).IsNumericType(true));
             Assert.Contains(typeof(GameWealth).GetAllFields(), f => f.Name == "Amount");

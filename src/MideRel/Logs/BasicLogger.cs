@@ -53,11 +53,9 @@ namespace MideRel.Logs
         {
             // Cache enum values to strings
             _logTypeNameDictionary = new Dictionary<LogLevelType, string>();
-            foreach (var value in Enum.GetValues(typeof(LogLevelType)))
+            foreach (LogLevelType value in Enum.GetValues(typeof(LogLevelType)))
             {
-                // Names are stored upper-cased, e.g. Warn -> "WARN". Two enum names with the same
-                // value would make Add throw here.
-                _logTypeNameDictionary.Add((LogLevelType)value, ((LogLevelType)value).ToString().ToUpper());
+                _logTypeNameDictionary.Add(value, value.ToString().ToUpper());
             }
         }
 
@@ -120,9 +118,7 @@ namespace MideRel.Logs
                 string.Format(message, parameters) : message;
 
             // The lookup throws for a value cast from an int outside the enum.
-            var finalMessage = string.Format(_logFormat, _logTypeNameDictionary[logLevel], GetLogTime(), Time.frameCount, domainMessage);
-
-            return finalMessage;
+            return string.Format(_logFormat, _logTypeNameDictionary[logLevel], GetLogTime(), Time.frameCount, domainMessage);
         }
 
         protected virtual string GetLogTime()

@@ -23,7 +23,7 @@ namespace MideRel.Misc
         {
             var monoBehaviours = FindObjectsOfType(typeof(MonoBehaviour));
 
-            var list = new System.Collections.Generic.List<TInterface>();
+            var list = new List<TInterface>();
             for (int i = 0; i < monoBehaviours.Length; i++) {
                 var theInterface = monoBehaviours[i] as TInterface;
                 if (theInterface != null) {

@@ -19,7 +19,6 @@ namespace Assets.Scripts.Data
         {
             get
             {
-                // Reads see only the values committed by the last SwapBuffers.
                 return _readBuffer[index];
             }
             set

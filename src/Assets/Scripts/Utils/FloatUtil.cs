@@ -45,7 +45,7 @@ namespace Assets.Scripts.Utils
         /// </summary>
         /// <param name="num"></param>
         /// <returns></returns>
-        public static bool IsInifintyOrNaN(this float num)
+        public static bool IsInfinityOrNaN(this float num)
         {
             return float.IsInfinity(num) || float.IsNaN(num);
         }

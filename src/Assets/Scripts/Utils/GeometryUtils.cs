@@ -9,7 +9,7 @@ namespace Assets.Scripts.Utils
         /// segment.
         /// </summary>
         public static Vector2? GetLineIntersectionPoint(Vector2 point1Start, Vector2 point1End, Vector2 point2Start,
-            Vector2 point3End)
+            Vector2 point2End)
         {
             // First line
             float a1 = point1End.y - point1Start.y;
@@ -17,8 +17,8 @@ namespace Assets.Scripts.Utils
             float c1 = a1 * point1Start.x + b1 * point1Start.y;
 
             // Second line
-            float a2 = point3End.y - point2Start.y;
-            float b2 = point2Start.x - point3End.x;
+            float a2 = point2End.y - point2Start.y;
+            float b2 = point2Start.x - point2End.x;
             float c2 = a2 * point2Start.x + b2 * point2Start.y;
 
             // Zero means the lines are parallel or the same line, and no single point exists.

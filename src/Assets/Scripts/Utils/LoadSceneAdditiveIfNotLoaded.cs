@@ -26,8 +26,6 @@ namespace Assets.Scripts.Utils
                 return;
             }
 
-            // The method returns early if a scene with this build index is already open, so it is
-            // never loaded twice.
             for (int i = 0; i < SceneManager.sceneCount; i++)
             {
                 if (SceneManager.GetSceneAt(i).buildIndex == _sceneToLoad)

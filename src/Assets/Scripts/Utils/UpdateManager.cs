@@ -23,7 +23,6 @@ namespace Assets.Scripts.Utils {
         }
 
         void OnPreUpdateCalled() {
-            // SafeInvoke keeps one throwing subscriber from stopping the rest.
             OnPreUpdate.SafeInvoke();
         }
 

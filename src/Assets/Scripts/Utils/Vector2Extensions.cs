@@ -26,11 +26,9 @@ namespace Assets.Scripts.Utils {
         /// </summary>
         /// <returns></returns>
         public static short AsShortAngle(this Vector3 directionVector) {
-            // 32767 is short.MaxValue, outside the normal -180..180 range, so callers can test for
-            // it.
             if (directionVector.sqrMagnitude == 0)
             {
-                return 32767; // Error, something wrong, direction vector is 0. Inadmisible
+                return short.MaxValue; // Error, something wrong, direction vector is 0. Inadmisible
             }
 
             // The angle from +z is 0..180 and the sign comes from x, e.g. (1,0,0) -> 90 and
@@ -47,7 +45,7 @@ namespace Assets.Scripts.Utils {
 
         public static short AsShortAngle(this Vector2 directionVector) {
             if (directionVector.sqrMagnitude == 0) {
-                return 32767; // Error, something wrong, direction vector is 0. Inadmisible
+                return short.MaxValue; // Error, something wrong, direction vector is 0. Inadmisible
             }
 
             // Same scheme measured from +y, e.g. (0,-1) -> 180.

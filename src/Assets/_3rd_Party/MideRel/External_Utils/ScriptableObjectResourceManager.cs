@@ -20,9 +20,9 @@ namespace Assets._3rd_Party.MideRel.External_Utils
         /// </summary>
         public ScriptableObjectResourceManager(string resourceDirectory)
         {
-            var manager = Resources.LoadAll<TConcrete>(resourceDirectory);
+            var resources = Resources.LoadAll<TConcrete>(resourceDirectory);
 
-            if (manager == null || manager.Length == 0)
+            if (resources == null || resources.Length == 0)
             {
                 Debug.LogErrorFormat
                 (
@@ -33,8 +33,8 @@ namespace Assets._3rd_Party.MideRel.External_Utils
                 return;
             }
 
-            _prefabs = new Dictionary<TType, TConcrete>(manager.Length);
-            foreach (var prefab in manager)
+            _prefabs = new Dictionary<TType, TConcrete>(resources.Length);
+            foreach (var prefab in resources)
             {
                 // On duplicate keys the first asset loaded wins; later ones are logged and
                 // skipped.

@@ -40,7 +40,6 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
             }
             set
             {
-                // The value is written to storage, then cached for the next get.
                 SetPlayerPrefData(value);
                 _cache = value;
                 _hasValue = true;

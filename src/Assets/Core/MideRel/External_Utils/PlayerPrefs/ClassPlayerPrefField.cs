@@ -22,15 +22,15 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
                 return DefaultValue;
             }
 
-            var dereserializedObj =  JsonUtil.Deserialize<T>(data);
+            var deserializedObj = JsonUtil.Deserialize<T>(data);
 
-            if (dereserializedObj == null)
+            if (deserializedObj == null)
             {
                 SetPlayerPrefData(DefaultValue);
                 return DefaultValue;
             }
 
-            return dereserializedObj;
+            return deserializedObj;
         }
 
         /// <summary>

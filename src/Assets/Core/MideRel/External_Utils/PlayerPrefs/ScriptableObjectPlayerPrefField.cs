@@ -22,9 +22,9 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 
             // A fresh instance is created on every storage read and filled from JSON. Unlike the
             // class field, data that fails to fill isn't replaced by the default.
-            var temp = ScriptableObject.CreateInstance<T>();
-            JsonUtil.PopulateObject(data, temp);
-            return temp;
+            var instance = ScriptableObject.CreateInstance<T>();
+            JsonUtil.PopulateObject(data, instance);
+            return instance;
         }
 
         public void SaveChanges()

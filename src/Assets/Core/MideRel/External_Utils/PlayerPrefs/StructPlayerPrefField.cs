@@ -22,9 +22,7 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
                 return DefaultValue;
             }
 
-            var dereserializedObj = JsonUtil.Deserialize<T>(data);
-            
-            return dereserializedObj;
+            return JsonUtil.Deserialize<T>(data);
         }
 
         public void SaveChanges()
