@@ -6,10 +6,6 @@ using UnityEngine;
 public class BallsData : ScriptableObject
 {
     [SerializeField] private List<CollectibleBallData> _ballsData;
-    /// <summary>
-    /// The wrapper is built once and cached. It is a read-only view over _ballsData rather than a
-    /// copy, so later edits to the list still show through it.
-    /// </summary>
     public IReadOnlyCollection<CollectibleBallData> Balls
         {
             get
@@ -21,7 +17,7 @@ public class BallsData : ScriptableObject
                 return _readOnlyBallsData;
             }
         }
-    private System.Collections.Generic.IReadOnlyCollection<CollectibleBallData> _readOnlyBallsData;
+    private IReadOnlyCollection<CollectibleBallData> _readOnlyBallsData;
 
 }
 

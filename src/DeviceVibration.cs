@@ -19,8 +19,6 @@ public static class DeviceVibration
     private static void TriggerHaptic(float force)
     {
         var hapticType = iOSHapticFeedback.iOSFeedbackType.ImpactLight;
-        // Thresholds are: below 0.33 light, below 0.66 medium, otherwise heavy. For example, 0.5
-        // gives medium.
         if (force < 0.33f)
         {
             hapticType = iOSHapticFeedback.iOSFeedbackType.ImpactLight;

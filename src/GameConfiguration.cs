@@ -14,7 +14,6 @@ public class GameConfiguration : MonoBehaviour
         instance = this;
         DontDestroyOnLoad(gameObject);
         DebugMode = _debugMode;
-        // _SRLogger must be assigned, or this throws before notifications get set up.
         _SRLogger.SetActive(DebugMode);
         if (_useNotifications)
         {

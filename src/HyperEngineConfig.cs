@@ -5,8 +5,7 @@ using UnityEngine;
 public class HyperEngineConfig : ScriptableObject
 {
     /// <summary>
-    /// Must match the name ConfigManager passes to Resources.Load, and the asset must sit in a
-    /// Resources folder.
+    /// The asset must sit in a Resources folder.
     /// </summary>
     public const string Filename = "Hyper Engine Config";
     public const string FullPath = "Resources/" + Filename;

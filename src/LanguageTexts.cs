@@ -1,6 +1,3 @@
-/// <summary>
-/// Plain string fields with no behaviour of their own.
-/// </summary>
 public class LanguageTexts
 {
     public string Score;

@@ -25,8 +25,6 @@ public class LocalizationManager : MonoBehaviour
 
         DontDestroyOnLoad(gameObject);
 
-        // Simplified, traditional or plain Chinese selects CN. Every other system language gets
-        // EN.
         if (Application.systemLanguage == SystemLanguage.Chinese ||
             Application.systemLanguage == SystemLanguage.ChineseSimplified ||
             Application.systemLanguage == SystemLanguage.ChineseTraditional)
@@ -42,9 +40,9 @@ public class LocalizationManager : MonoBehaviour
     /// Any name other than "CN" loads the EN asset, but CurrentLanguage still stores the name
     /// given.
     /// </summary>
-    public void LoadLocalizedText(string fileName)
+    public void LoadLocalizedText(string language)
     {
-        CurrentLanguage = fileName;
+        CurrentLanguage = language;
         TextAsset target;
         if(CurrentLanguage == "CN")
         {
@@ -54,8 +52,6 @@ public class LocalizationManager : MonoBehaviour
         {
             target = EN;
         }
-        // A fresh dictionary is built on each call, so a language switch drops old entries. A
-        // duplicate key throws here, before isReady is set.
         localizedText = new Dictionary<string, string>();
         LocalizationData loadedData = JsonUtility.FromJson<LocalizationData>(target.text);
 

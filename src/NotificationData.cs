@@ -30,10 +30,6 @@ public class NotificationData
         Number = number;
     }
 
-    /// <summary>
-    /// Only the text is merged, with a newline between. Title, time and number stay this object's
-    /// own.
-    /// </summary>
     public void MergeNotifications(NotificationData notificationData)
     {
         Text += "\n" + notificationData.Text;

@@ -1,6 +1,3 @@
-/// <summary>
-/// Constant values are copied into every place that uses them.
-/// </summary>
 public static class SceneConsts
 {
     public const int Lobby = 0;

@@ -58,9 +58,6 @@ namespace ColorGarden
             return string.Format("{0},{1},{2}", map, placement.x, placement.y);
         }
 
-        /// <summary>
-        /// A linear scan over every drawn block.
-        /// </summary>
         public bool ContainsBlock(Vector3Int coords)
         {
             var tileBlock = BlocksAlreadyDrawn.FirstOrDefault(at => at.x == coords.x && at.y == coords.y && at.z == coords.z);

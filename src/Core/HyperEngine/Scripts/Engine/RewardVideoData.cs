@@ -3,9 +3,6 @@ using System;
 
 namespace Core.HyperEngine.Scripts.Engine
 {
-    /// <summary>
-    /// Both dates default to DateTime.MinValue, which is earlier than any real time.
-    /// </summary>
     [JsonObject]
     public class RewardVideoData
     {

@@ -2,9 +2,6 @@ using Newtonsoft.Json;
 
 namespace Assets.Core.HyperEngine.Scripts.Engine
 {
-    /// <summary>
-    /// New data starts every level at 1, not 0.
-    /// </summary>
     [JsonObject]
     public class UpgradesData
     {

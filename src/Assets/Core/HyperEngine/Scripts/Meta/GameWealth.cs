@@ -15,9 +15,6 @@ namespace Assets.Core.HyperEngine.Scripts.Meta
             PaidCoins = new PaidCoins();
         }
 
-        /// <summary>
-        /// Both dates start at DateTime.MinValue. Once either one is set, this returns false.
-        /// </summary>
         public bool IsFirstRun()
         {
             return PaidCoins.LastAccumulationCoinsDate == DateTime.MinValue && BlockEnergy.UpdateDate == DateTime.MinValue;

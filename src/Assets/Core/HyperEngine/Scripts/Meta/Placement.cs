@@ -4,9 +4,6 @@ using Newtonsoft.Json;
 
 namespace Assets.Core.HyperEngine.Scripts.Meta
 {
-    /// <summary>
-    /// Position is fixed at construction; X and Y have no setters.
-    /// </summary>
     [Serializable]
     [JsonObject]
     public class Placement

@@ -6,9 +6,6 @@ namespace Assets.Core.HyperEngine.Scripts.Meta
     [JsonObject]
     public class PlayerProgressData
     {
-        /// <summary>
-        /// New profiles start with 300, and loaded saves overwrite it.
-        /// </summary>
         public int Currency = 300;
         public int StarsCollected;
 
@@ -21,9 +18,6 @@ namespace Assets.Core.HyperEngine.Scripts.Meta
         public bool RateUsAppeared;
         public RewardVideoData RewardVideoData;
         
-        /// <summary>
-        /// Sub-objects are created here, so a new profile never holds null for them.
-        /// </summary>
         public PlayerProgressData()
         {
             GameWealth = new GameWealth();

@@ -20,15 +20,15 @@ namespace Assets.Core.HyperEngine.Scripts.Engine.Config
                 return;
             }
 
-            var loadedConfig = Resources.Load<HyperEngineConfig>("Hyper Engine Config");
+            var engineConfig = Resources.Load<HyperEngineConfig>(HyperEngineConfig.Filename);
             // If the asset is missing, both getters below return null.
-            if (loadedConfig == null)
+            if (engineConfig == null)
             {
                 Debug.LogError("[HyperEngine] Failed to find engine config file!");
                 return;
             }
 
-            _loadedConfig = loadedConfig.Configuration;
+            _loadedConfig = engineConfig.Configuration;
         }
 
         public static BaseGameConfiguration GetLoadedBaseConfig() => _loadedConfig;

@@ -28,7 +28,7 @@ namespace Assets.Core.HyperEngine.Scripts.Engine.Localization
 
             TextAdapter text = GetComponent<TextAdapter>();
 
-            text.text = LocalizationManager.instance.GetLocalizedValue(key); ;
+            text.text = LocalizationManager.instance.GetLocalizedValue(key);
         }
     }
 }
