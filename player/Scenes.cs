@@ -366,12 +366,12 @@ namespace ColorGarden.Play
             Set(fx, "_container", ui.transform);
             atob.AddComponent<AtoBReceiver>().StarInputs = starRow.GetComponentsInChildren<Transform>(true)
                 .Where(t => t.parent == starRow.transform)
-                .Select(t => new BesierPointInput { Point = t, Canvas = canvas }).ToList();
+                .Select(t => new BezierPointInput { Point = t, Canvas = canvas }).ToList();
             var sender = atob.AddComponent<AtoBSender>();
             var motion = ScriptableObject.CreateInstance<MotionPresetScriptable>();
             motion.Data = new MotionData { Duration = 1f };
             Set(sender, "_motionPreset", motion);
-            sender._inputPointA = new BesierPointInput { Canvas = canvas };
+            sender._inputPointA = new BezierPointInput { Canvas = canvas };
             Set(sender, "_controller", fx);
 
             var loading = Add<FloatingBlockScreen>("Loading screen", ui.transform);
@@ -505,9 +505,9 @@ namespace ColorGarden.Play
             return view;
         }
 
-        private static SpentEnergetForColorTilePopup SpendEnergyPopupPrefab()
+        private static SpendEnergyForColorTilePopup SpendEnergyPopupPrefab()
         {
-            var popup = Prefab<SpentEnergetForColorTilePopup>("Spend energy popup");
+            var popup = Prefab<SpendEnergyForColorTilePopup>("Spend energy popup");
             Text("SpendEnergyTitle", popup, "Colour this tile?");
             Set(popup, "_energyCount", Text("EnergyCost", popup));
             Set(popup, "_tilePreviewImage", Image("Preview", popup));

@@ -10,7 +10,7 @@ public class AtoBReceiver : MonoBehaviour
 {
 	public static AtoBReceiver instance;
 
-	public List<BesierPointInput> StarInputs;
+	public List<BezierPointInput> StarInputs;
 	
 	void Awake()
 	{

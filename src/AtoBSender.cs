@@ -9,9 +9,9 @@ public class AtoBSender : MonoBehaviour
 	public int Count;
 	
 	[SerializeField] private MotionPresetScriptable _motionPreset;
-	public BesierPointInput _inputPointA;
+	public BezierPointInput _inputPointA;
 
-	[SerializeField] private BesierPointInput _inputPointB;
+	[SerializeField] private BezierPointInput _inputPointB;
 	[SerializeField] private bool _reverse;
 	[SerializeField] private Animator _anim;
 	[SerializeField] private string _trigger;
@@ -43,7 +43,7 @@ public class AtoBSender : MonoBehaviour
 		{
 			_inputPointB = AtoBReceiver.instance.StarInputs[starIndex + i];
 			// overrideCamera, when set, replaces the controller's main camera for the segment.
-			_segment = AtoBUtiles.CalculateSegment(_inputPointA, _inputPointB, overrideCamera == null ? _controller.MainCamera : overrideCamera, _controller.DistanceFromCamera);
+			_segment = AtoBUtils.CalculateSegment(_inputPointA, _inputPointB, overrideCamera == null ? _controller.MainCamera : overrideCamera, _controller.DistanceFromCamera);
 			_controller.StartAtoB(1, BodyType.Gems.ToString(),_segment, _motionPreset.Data, _reverse, OnCompleteItem, () =>
 			{
 				// All items are done once the last of the Count effects arrives.

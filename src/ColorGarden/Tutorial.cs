@@ -235,7 +235,7 @@ namespace ColorGarden
             ActivateTutorialStep( TutorialStepType.FinishAllStars );
         }
 
-        private void OnBlockClicked( DraggbleObject unused )
+        private void OnBlockClicked( DraggableObject unused )
         {
             BlockManager.instance.BlockPointerDown -= OnBlockClicked;
             TurnHandTipOff( TutorialStepType.FinishFirstStar );

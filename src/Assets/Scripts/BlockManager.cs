@@ -19,7 +19,7 @@ namespace Assets.Scripts
         [SerializeField] private TileBlockView _blockViewPrefab;
         [SerializeField] private Transform _blocksParent;
 
-        public event Action<DraggbleObject> BlockPointerDown;
+        public event Action<DraggableObject> BlockPointerDown;
 
         private readonly List<TileBlockView> _blocks = new List<TileBlockView>();
 
@@ -60,7 +60,7 @@ namespace Assets.Scripts
             _blocks.Clear();
         }
 
-        private void OnBlockPressed(DraggbleObject block)
+        private void OnBlockPressed(DraggableObject block)
         {
             BlockPointerDown?.Invoke(block);
         }

@@ -163,7 +163,7 @@ namespace Assets.Scripts
         /// Colours a block of the selected type on the current layer, then moves up a layer when
         /// this one is done and pays the stars it earned.
         /// </summary>
-        private void OnBlockPointerDown(DraggbleObject pressed)
+        private void OnBlockPointerDown(DraggableObject pressed)
         {
             TileBlockView block = pressed as TileBlockView;
             if (block == null || block.IsColored || block.Coord.y != GameModel.CurrentYHeight ||

@@ -7,7 +7,7 @@ namespace Assets.Scripts
     /// <summary>
     /// One block of the open tile: grey until coloured, white once coloured.
     /// </summary>
-    public class TileBlockView : DraggbleObject
+    public class TileBlockView : DraggableObject
     {
         [SerializeField] private Image _image;
 

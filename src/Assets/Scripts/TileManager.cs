@@ -16,7 +16,7 @@ namespace Assets.Scripts
         [SerializeField] private Transform _tilesParent;
 
         public event Action LevelLoaded;
-        public event Action<DraggbleObject> TileClicked;
+        public event Action<DraggableObject> TileClicked;
 
         private readonly List<TileView> _tiles = new List<TileView>();
 
@@ -57,7 +57,7 @@ namespace Assets.Scripts
             LevelLoaded?.Invoke();
         }
 
-        private void OnTileClicked(DraggbleObject tile)
+        private void OnTileClicked(DraggableObject tile)
         {
             TileClicked?.Invoke(tile);
         }

@@ -8,7 +8,7 @@ namespace Assets.Scripts
     /// <summary>
     /// One tile on the world map, showing its thumbnail; a click opens it through TileManager.
     /// </summary>
-    public class TileView : DraggbleObject
+    public class TileView : DraggableObject
     {
         [SerializeField] private Image _thumbnail;
 

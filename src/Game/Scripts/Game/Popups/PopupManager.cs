@@ -15,7 +15,7 @@ namespace Game.Scripts.Game.Popups
     public class PopupManager : MonoSingleton<PopupManager>
     {
         [Header("Popup Prefabs")]
-        public SpentEnergetForColorTilePopup SpentEnergeForColorTilePopupPrefub;
+        public SpendEnergyForColorTilePopup SpentEnergeForColorTilePopupPrefub;
 
         public OutOfCoinsPopup OutOfCoinsPopupPrefub;
         public CheatPopup      CheatPopupPrefub;
@@ -102,10 +102,10 @@ namespace Game.Scripts.Game.Popups
         /// The tile's energy cost and preview come from the current map, so coords must be valid on
         /// that map or the cost lookup fails before the popup opens.
         /// </summary>
-        public SpentEnergetForColorTilePopup OpenSpentEnergeForColorTilePopup( Vector2Int coords )
+        public SpendEnergyForColorTilePopup OpenSpendEnergyForColorTilePopup( Vector2Int coords )
         {
             var mapData = GameLogic.instance.GameModel.CurrentMapData;
-            SpentEnergetForColorTilePopup popup = Instantiate( instance.SpentEnergeForColorTilePopupPrefub );
+            SpendEnergyForColorTilePopup popup = Instantiate( instance.SpentEnergeForColorTilePopupPrefub );
             popup.SetEnergyCount( GameLogic.instance.GameModel.GetTileMapData(mapData.Name , coords.x, coords.y).EnergyCost );
             popup.SetPreviewTileImage( TileImageProvider.instance.GetTileImage( mapData.Name ,coords ) );
             popup.SetTileCoord( coords );

@@ -189,7 +189,7 @@ namespace Game.Scripts.UI.GameTopPanel
             }
             else if (shouldOpenPopup)
             {
-                OpenSpentEnergeForColorTilePopup(coords);
+                OpenSpendEnergyForColorTilePopup(coords);
             }
             else
             {
@@ -199,11 +199,11 @@ namespace Game.Scripts.UI.GameTopPanel
             return isTileBoughByEnergy;
         }
 
-        private void OpenSpentEnergeForColorTilePopup(Vector2Int coords)
+        private void OpenSpendEnergyForColorTilePopup(Vector2Int coords)
         {
-            SpentEnergetForColorTilePopup spentEnergetForColorTilePopup = PopupManager.instance.OpenSpentEnergeForColorTilePopup(coords);
+            SpendEnergyForColorTilePopup spendEnergyPopup = PopupManager.instance.OpenSpendEnergyForColorTilePopup(coords);
             // The popup's submit returns to OnPaintTileClicked with the chosen tile.
-            spentEnergetForColorTilePopup.SubmitHandler += OnPaintTileClicked;
+            spendEnergyPopup.SubmitHandler += OnPaintTileClicked;
         }
 
         private void OpenOutOfEnergyPopup()
@@ -219,11 +219,11 @@ namespace Game.Scripts.UI.GameTopPanel
 
         private void OnPaintTileClicked(IPopup popup)
         {
-            SpentEnergetForColorTilePopup spentEnergetForColorTilePopup = (SpentEnergetForColorTilePopup)popup;
+            SpendEnergyForColorTilePopup spendEnergyPopup = (SpendEnergyForColorTilePopup)popup;
             // The popup is closed before the purchase, which may open the out-of-energy popup in
             // turn.
             PopupManager.instance.ClosePopup();
-            AttemptAcquireTileAccess(spentEnergetForColorTilePopup.TileCoord);
+            AttemptAcquireTileAccess(spendEnergyPopup.TileCoord);
         }
 
         private void HandleOnRefillClicked(IPopup popup)
@@ -278,7 +278,7 @@ namespace Game.Scripts.UI.GameTopPanel
             UpdateEnergyView();
         }
 
-        private void HandleOnTileClicked(DraggbleObject worldTile)
+        private void HandleOnTileClicked(DraggableObject worldTile)
         {
             TileView tileView = worldTile as TileView;
             if (tileView == null)

@@ -4,17 +4,17 @@ using UnityEngine;
 namespace QuadeVo.AtoB
 {
     [Serializable]
-    public class BesierPoint
+    public class BezierPoint
     {
         public Vector3 Point;
         public Vector3 Tangent;
 
-        public BesierPoint()
+        public BezierPoint()
         {
 
         }
 
-        public BesierPoint(Vector3 point, Vector3 tangent)
+        public BezierPoint(Vector3 point, Vector3 tangent)
         {
             Point = point;
             Tangent = tangent;
@@ -23,7 +23,7 @@ namespace QuadeVo.AtoB
         /// <summary>
         /// Copies world positions once; later moves of the source transforms are not followed.
         /// </summary>
-        public BesierPoint(BesierPointInput point)
+        public BezierPoint(BezierPointInput point)
         {
             // Both transforms must be assigned or this throws.
             Point = point.Point.position;
@@ -32,7 +32,7 @@ namespace QuadeVo.AtoB
     }
 
     [Serializable]
-    public class BesierPointInput
+    public class BezierPointInput
     {
         public Transform Point;
         public Transform Tangent;

@@ -8,13 +8,13 @@ namespace Game.ElroTec.Scripts.Common
     /// Forwards drag input to the shared Panner so dragging this object pans the map; taps raise
     /// Clicked instead.
     /// </summary>
-    public class DraggbleObject : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IDragHandler, IEndDragHandler, IBeginDragHandler
+    public class DraggableObject : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IDragHandler, IEndDragHandler, IBeginDragHandler
     {
-        public event Action<DraggbleObject> Clicked;
-        public event Action<DraggbleObject> PointerDown;
+        public event Action<DraggableObject> Clicked;
+        public event Action<DraggableObject> PointerDown;
 
         protected bool _isInDrag;
-        protected bool _pointerOverNotDraggbleArea;
+        protected bool _pointerOverNotDraggableArea;
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -44,7 +44,7 @@ namespace Game.ElroTec.Scripts.Common
         {
             // Skips panning when no Panner exists or the pointer is over an area that must not
             // drag.
-            if (Panner.instance == null || _pointerOverNotDraggbleArea)
+            if (Panner.instance == null || _pointerOverNotDraggableArea)
             {
                 return;
             }
@@ -60,12 +60,12 @@ namespace Game.ElroTec.Scripts.Common
             {
                 return;
             }
-            if (!_pointerOverNotDraggbleArea)
+            if (!_pointerOverNotDraggableArea)
             {
                 Panner.instance.SmoothlyEndDrag(eventData);
             }
             _isInDrag = false;
-            _pointerOverNotDraggbleArea = false;
+            _pointerOverNotDraggableArea = false;
         }
 
         protected virtual void Show(bool value)

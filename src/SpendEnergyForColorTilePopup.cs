@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-public class SpentEnergetForColorTilePopup : MonoBehaviour, IPopup
+public class SpendEnergyForColorTilePopup : MonoBehaviour, IPopup
 {
     [SerializeField] private Button _closeButton;
     [SerializeField] private Button _paintButton;

@@ -2,13 +2,13 @@ using UnityEngine;
 
 namespace QuadeVo.AtoB
 {
-    public static class AtoBUtiles
+    public static class AtoBUtils
     {
         /// <summary>
         /// The curve from point A to point B in world space; an input without a tangent uses its
         /// point as tangent.
         /// </summary>
-        public static BezierSegment CalculateSegment(BesierPointInput a, BesierPointInput b, Camera camera, float distanceFromCamera)
+        public static BezierSegment CalculateSegment(BezierPointInput a, BezierPointInput b, Camera camera, float distanceFromCamera)
         {
             return new BezierSegment(
                 ToWorld(a.Point, a.Canvas, camera, distanceFromCamera),
