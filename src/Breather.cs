@@ -36,7 +36,7 @@ public class Breather : MonoBehaviour
         if (UntilClicked && PlayerPrefs.GetInt(gameObject.name, 0) == 1)
             return;
 
-        Breath();
+        Breathe();
     }
 
     private void OnDisable()
@@ -59,10 +59,10 @@ public class Breather : MonoBehaviour
     private IEnumerator DelayedStart()
     {
         yield return new WaitForSecondsRealtime(StartDelay);
-        Breath();
+        Breathe();
     }
 
-    private void Breath()
+    private void Breathe()
     {
         // Ping-pongs from the current scale to ScaleAmount times one, not times baseScale.
         LeanTween.scale(gameObject, Vector3.one * ScaleAmount, Duration).setEase(LeanTweenType.easeInOutSine).setLoopPingPong().setIgnoreTimeScale(true);

@@ -57,7 +57,7 @@ public class CheatPopup : MonoBehaviour, IPopup
     {
         get => int.Parse(_harvestingPerStarTI.text);
     }
-    public float HarvestingOfflineRateTi
+    public float HarvestingOfflineRate
     {
         get => float.Parse(_harvestingOfflineRateTi.text);
     }
@@ -93,7 +93,7 @@ public class CheatPopup : MonoBehaviour, IPopup
         _gameResourcesConfig.MaxEnergyAmount = EnergyCap;
         _gameResourcesConfig.HarvestingCoinsPeriod = HarvestingRewardPeriod;
         _gameResourcesConfig.HarvestingCoinsUpdateUIPeriod = HarvestingUpdateUI;
-        _gameResourcesConfig.OfflinePaidCoinsMultiplier = HarvestingOfflineRateTi;
+        _gameResourcesConfig.OfflinePaidCoinsMultiplier = HarvestingOfflineRate;
         _gameResourcesConfig.StartCoinsForNewUsers = StartNewUserCoins;
         _gameResourcesConfig.StartCoinsPerPeriod = InitHarvestingPerMin;
 		

@@ -62,11 +62,11 @@ public class DebugPanel : MonoBehaviour
     /// </summary>
     private void OnAddCoinsClicked()
     {
-        PaidCoins freeCoins = GameManager.instance.GetPaidCoins();
+        PaidCoins paidCoins = GameManager.instance.GetPaidCoins();
 
-        freeCoins.Amount += 1000;
+        paidCoins.Amount += 1000;
 
-        GameResourcesController.instance.UpdateCoinsAmount(freeCoins.Amount);
+        GameResourcesController.instance.UpdateCoinsAmount(paidCoins.Amount);
     }
 
     /// <summary>

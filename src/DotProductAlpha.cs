@@ -25,7 +25,6 @@ public class DotProductAlpha : MonoBehaviour
 
         var color = _renderer.color;
 
-        // Turns the sprite to follow the camera's inverse rotation each frame.
         transform.rotation = Quaternion.Inverse(Camera.main.transform.rotation);
         // Maps the dot product into about 0 to 1; the sum of two unit vectors can reach length √2,
         // so the ends can overshoot a little.

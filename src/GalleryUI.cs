@@ -24,7 +24,7 @@ public class GalleryUI : MonoBehaviour
 
     public void ShowPanel(bool show)
     {
-        _panel.gameObject.SetActive(show);
+        _panel.SetActive(show);
         if (show)
         {
             CreateGrid();
@@ -37,7 +37,7 @@ public class GalleryUI : MonoBehaviour
     /// </summary>
     private void CreateGrid()
     {
-        foreach (Transform item in _gridContainer.transform)
+        foreach (Transform item in _gridContainer)
         {
             Destroy(item.gameObject);
         }

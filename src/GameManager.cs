@@ -159,7 +159,7 @@ public class GameManager: HyperBehaviour<BELBERELConfig>
     }
 
 
-    public bool IsTileBoughByEnergy(Vector2Int levelPlacement)
+    public bool IsTileBoughtByEnergy(Vector2Int levelPlacement)
     {
         var currentState = GameLogic.instance.GameModel.GetCurrentLevelState(levelPlacement);
         return currentState.IsBoughtByEnergy;
@@ -338,7 +338,7 @@ public class GameManager: HyperBehaviour<BELBERELConfig>
 
     #endregion
 
-    public int GetHarvestingAmout()
+    public int GetHarvestingAmount()
     {
         int amount = 0;
         foreach (var state in Progression.TilesPersistency.TileEnumerable)
@@ -360,7 +360,7 @@ public class GameManager: HyperBehaviour<BELBERELConfig>
     public void SaveBlockState(TileState state, TileBlockView block, int completedRows)
     {
         Progression.TilesPersistency.AddTile(state);
-        var vec = new Vector3Int(block.Coord.x, block.Coord.y, block.Coord.z);
+        var vec = block.Coord;
         if (!state.ContainsBlock(vec))
         {
             state.AddBlock(vec);

@@ -153,7 +153,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     {
         var currentColor = _gradient.GetColor("_ColorDark");
         LeanTween.cancel(gameObject);
-        // Cancelling on gameObject also stops any other LeanTween running on this object.
         LeanTween.value(gameObject, 0, 1, 1).setEaseInOutCubic().setOnUpdate(val =>
         {
             _gradient.SetColor("_ColorDark", Color.Lerp(currentColor, color, val));
@@ -181,14 +180,14 @@ public class GameUIManager : MonoSingleton<GameUIManager>
                 _levelCompletedStroke.SetActive(false);
                 _decorationsPanelAppearance.Show(false);
                 GameLogic.instance.BackToCurrentWorld();
-                ShowIntersitial();
+                ShowInterstitial();
                 TryToOpenRateUsPopup();
                 break;
             case ScreenStates.Purchase:
                 _levelCompletedStroke.SetActive(false);
                 _decorationsPanelAppearance.Show(false);
                 GameLogic.instance.BackToCurrentWorld();
-                ShowIntersitial();
+                ShowInterstitial();
                 break;
             case ScreenStates.World:
                 _worldNavigationBar.IsGallery = false;
@@ -220,7 +219,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     /// <summary>
     /// VIP subscribers never see interstitials; others only once they have more than 8 stars.
     /// </summary>
-    private void ShowIntersitial()
+    private void ShowInterstitial()
     {
         if (IronSourceManager.instance == null || 
             GameManager.instance.IsVIPSubscribed){ return; }
@@ -246,10 +245,10 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     {
         yield return new WaitForSecondsRealtime(0.3f);
 
-        var x = GameLogic.instance.GameModel.CurrentLevelState.DidShare;
-        _shareButton.SetActive(!x);
+        var didShare = GameLogic.instance.GameModel.CurrentLevelState.DidShare;
+        _shareButton.SetActive(!didShare);
 
-        print($" Did share? {x} For level {GameLogic.instance.GameModel.CurrentLevelState}");
+        print($" Did share? {didShare} For level {GameLogic.instance.GameModel.CurrentLevelState}");
     }
 
     private void OnDidShare()
@@ -311,7 +310,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
                 SetGradientBottomColor(_gradientNormal);
                 // The VIP button is only shown in the world view to players without a
                 // subscription.
-                _vipButtonAppearance.Show(true && !GameManager.instance.IsVIPSubscribed);
+                _vipButtonAppearance.Show(!GameManager.instance.IsVIPSubscribed);
                 _worldNavigationBar.IsVisibleNavBar = true;
                 _levelsGrid.ShowPanel(false);
                 _worldNavigationBar.IsGallery = false;
@@ -325,8 +324,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
                 _vipButtonAppearance.Show(false);
                 _worldNavigationBar.IsVisibleNavBar = false;
                 
-                // The gallery panel is only hidden if it was open, which avoids an extra ShowPanel
-                // call.
                 if (_worldNavigationBar.IsGallery)
                 {
                     _levelsGrid.ShowPanel(false);
@@ -557,7 +554,7 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         get => _worldNavigationBar.IsVisibleNavBar; 
         set => _worldNavigationBar.IsVisibleNavBar = value;
     }
-    public string WorldNavBarTitel { get => _worldNavigationBar.WorldTitle; set => _worldNavigationBar.WorldTitle = value;}
+    public string WorldNavBarTitle { get => _worldNavigationBar.WorldTitle; set => _worldNavigationBar.WorldTitle = value;}
 
     public void DisableBackButtons()
     {

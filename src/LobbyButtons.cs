@@ -17,7 +17,7 @@ public class LobbyButtons : MonoBehaviour
     {
         _collectionButton.onClick.AddListener(OnCollection);
         _settingsButton.onClick.AddListener(OnSettingsClicked);
-        _storeButton.onClick.AddListener(OnStoreClicke);
+        _storeButton.onClick.AddListener(OnStoreClicked);
     }
 
     void OnSettingsClicked()
@@ -34,7 +34,7 @@ public class LobbyButtons : MonoBehaviour
         StartCoroutine(ReEnableCollection());
     }
 
-    void OnStoreClicke()
+    void OnStoreClicked()
     {
         StoreClicked?.Invoke();
     }

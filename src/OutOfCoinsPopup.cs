@@ -77,8 +77,8 @@ public class OutOfCoinsPopup : MonoBehaviour, IPopup
     private void HandleRewardedVideoAdRewarded(IronSourcePlacement placement)
     {
         IronSourceEvents.onRewardedVideoAdRewardedEvent -= HandleRewardedVideoAdRewarded;
-        var newBlocEnergyAmount = GameManager.instance.GetPaidCoinsAmount() + _resourcesConfig.AddCoinsPerRV;
-        GameResourcesController.instance.UpdateCoinsAmount(newBlocEnergyAmount);
+        var newCoinsAmount = GameManager.instance.GetPaidCoinsAmount() + _resourcesConfig.AddCoinsPerRV;
+        GameResourcesController.instance.UpdateCoinsAmount(newCoinsAmount);
     }
 
     private void HandleRewardVideoLimits()

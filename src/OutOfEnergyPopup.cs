@@ -93,8 +93,8 @@ public class OutOfEnergyPopup : MonoBehaviour, IPopup
     private void HandleRewardedVideoAdRewarded(IronSourcePlacement placement)
     {
         IronSourceEvents.onRewardedVideoAdRewardedEvent -= HandleRewardedVideoAdRewarded;
-        var newBlocEnergyAmount = GameManager.instance.GetBlockEnergy().Amount + _resourcesConfig.AddEnergyPerRV;
-        GameResourcesController.instance.UpdateEnergyAmount(newBlocEnergyAmount);
+        var newBlockEnergyAmount = GameManager.instance.GetBlockEnergy().Amount + _resourcesConfig.AddEnergyPerRV;
+        GameResourcesController.instance.UpdateEnergyAmount(newBlockEnergyAmount);
     }
 
     private void HandleRewardVideoLimits()

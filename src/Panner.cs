@@ -104,8 +104,7 @@ public class Panner : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
 			// Past the limit, the target is put on the circle along its current direction rather
 			// than the drag direction, so the push that overflowed is dropped.
 			if (nextPosition.magnitude > _currentMaxDistance) {
-				Vector3 maxEndPos = _target.localPosition.normalized * _currentMaxDistance;
-				_target.localPosition = maxEndPos;
+				_target.localPosition = _target.localPosition.normalized * _currentMaxDistance;
 				IsOverflowMaxDistance = true;
 			} else {
 				_target.localPosition = nextPosition;
@@ -154,8 +153,7 @@ public class Panner : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
 			// The boundary is tested one full delta ahead of the current position; if it would
 			// cross, the goal becomes the edge point on the current direction.
 			if (nextPosition.magnitude > _currentMaxDistance) {
-				Vector3 maxEndPos = _target.localPosition.normalized * _currentMaxDistance;
-				finalEndPos = maxEndPos;
+				finalEndPos = _target.localPosition.normalized * _currentMaxDistance;
 			}
 			
 			_target.localPosition = Vector3.Lerp(

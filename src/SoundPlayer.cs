@@ -10,7 +10,6 @@ public class SoundPlayer : MonoBehaviour
 
     [SerializeField] AudioClip _tilePlacedClip = null;
 
-    // Start is called before the first frame update
     void Awake()
     {
         // The newest instance replaces the static reference.

@@ -31,20 +31,20 @@ namespace ColorGarden
 				return;
 			}
 			DontDestroyOnLoad(gameObject);
-			if (SceneManager.GetActiveScene ().buildIndex == 0) {
+			if (SceneManager.GetActiveScene ().buildIndex == SceneConsts.Lobby) {
 				// On the first scene the game scene loads additively only after the terms are
 				// approved, with a 0.1 second delay.
 				_terms.OnApproved += () =>
 				{
 					PromiseUtils.WaitFor(0.1f).Then(() =>
 					{
-						SceneManager.LoadScene(1, LoadSceneMode.Additive);
+						SceneManager.LoadScene(SceneConsts.Game, LoadSceneMode.Additive);
 					});
 				};
 				_terms.gameObject.SetActive(true);
             } else {
 				// Started from another scene, scene 0 is loaded additively so both are present.
-				SceneManager.LoadScene (0, LoadSceneMode.Additive);
+				SceneManager.LoadScene (SceneConsts.Lobby, LoadSceneMode.Additive);
 			}
 		}
 
@@ -59,10 +59,10 @@ namespace ColorGarden
 
 			// The game scene is fully unloaded before it is reloaded, so two copies never exist at
 			// once.
-			AsyncOperation async = SceneManager.UnloadSceneAsync (1);
+			AsyncOperation async = SceneManager.UnloadSceneAsync (SceneConsts.Game);
 			while (!async.isDone)
 				yield return async;
-			async = SceneManager.LoadSceneAsync (1, LoadSceneMode.Additive);
+			async = SceneManager.LoadSceneAsync (SceneConsts.Game, LoadSceneMode.Additive);
 			while(!async.isDone)
 				yield return async;
 		}

@@ -40,7 +40,7 @@ namespace ColorGarden
         }
         
         /// <summary>
-        /// Unloads textues and clears all
+        /// Unloads textures and clears all
         /// </summary>
         public void Clear()
         {
@@ -50,7 +50,7 @@ namespace ColorGarden
                 {
                     if (itemEntry.Value != null && itemEntry.Value.Image != null)
                     {
-                        Object.Destroy(itemEntry.Value.Image);;
+                        Object.Destroy(itemEntry.Value.Image);
                     }
                 }
                 mapEntry.Value.Clear();

@@ -105,9 +105,7 @@ namespace ColorGarden
 
         public Texture2D TakeScreenshot()
         {
-            Texture2D screenShot = Screenshot();
-            
-            return screenShot;
+            return Screenshot();
         }
 
         [ContextMenu("Do")]

@@ -9,7 +9,7 @@ namespace ColorGarden
     public class PurchaseStoreUI : MonoBehaviour
     {
         private const string VIP_INSTANT_FORMAT = "{0} PACKS INSTANTLY";
-        private const string VIP_DECRIPTION_FORMAT = "{0}% More packs per day | unlock all vip scenery | {1}% More coins per hour | up to {2}% more on each store purchase | remove all ads";
+        private const string VIP_DESCRIPTION_FORMAT = "{0}% More packs per day | unlock all vip scenery | {1}% More coins per hour | up to {2}% more on each store purchase | remove all ads";
         private const string COINS_AMOUNT_FORMAT = "{0} COINS";
         private const string PACKS_AMOUNT_FORMAT = "{0} PACKS";
 
@@ -69,7 +69,7 @@ namespace ColorGarden
 
             if( _vipDescriptionLable != null)
             {
-                _vipDescriptionLable.text = string.Format(VIP_DECRIPTION_FORMAT,
+                _vipDescriptionLable.text = string.Format(VIP_DESCRIPTION_FORMAT,
                     100 /_vipSubscriptionConfig.VipEnergyPerDurationMultiplier,
                     Mathf.Round(_vipSubscriptionConfig.BoostCoinsPerMinMultiplier * 100f) - 100f,
                     Mathf.FloorToInt((_vipSubscriptionConfig.StoreRewardMultiplier - 1f) * 100).ToString());

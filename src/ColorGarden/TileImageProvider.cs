@@ -29,23 +29,21 @@ namespace ColorGarden
         public Sprite GetTileImage( TileState tileState, Game.ElroTec.Scripts.Data.TileMapData tileData, string mapId )
         {
             Vector2Int coords = new Vector2Int(tileState.Coords.x, tileState.Coords.y);
-            TileCachedImageEntry sprite = _repo.TryGetTileEntry( mapId, coords );
+            TileCachedImageEntry entry = _repo.TryGetTileEntry( mapId, coords );
             string key = tileState.GetTileStateKey();
             
             // A missing entry, a destroyed sprite or a stale key all force regeneration.
-            if( sprite == null || sprite.Image == null ||
-                key != sprite.Key )
+            if( entry == null || entry.Image == null ||
+                key != entry.Key )
             {
-                Sprite image = null;
+                Sprite image = PhotoboothHost.instance.GenerateTileStateTexture( tileState, tileData );
 
-                image = PhotoboothHost.instance.GenerateTileStateTexture( tileState, tileData );
-
-                sprite = new TileCachedImageEntry() { Key = key, Image = image };
+                entry = new TileCachedImageEntry() { Key = key, Image = image };
                 
-                _repo.AddEntry( mapId, coords, sprite );
+                _repo.AddEntry( mapId, coords, entry );
             }
 
-            return sprite.Image;
+            return entry.Image;
         }
 
         /// <summary>
@@ -62,15 +60,15 @@ namespace ColorGarden
                 return null;
             }
 
-            Game.ElroTec.Scripts.Data.TileMapData mapData = GameLogic.instance.GameModel.GetTileMapData( mapId , coords.x, coords.y );
+            Game.ElroTec.Scripts.Data.TileMapData tileData = GameLogic.instance.GameModel.GetTileMapData( mapId , coords.x, coords.y );
 
-            if( mapData == null )
+            if( tileData == null )
             {
                 Debug.LogError($"Could not find tile map {mapId} in TileImageProvider" );
                 return null;
             }
             
-            return GetTileImage( state, mapData, mapId );
+            return GetTileImage( state, tileData, mapId );
         }
         
         public Sprite GetTileImage(string mapId, int xCoord, int zCoord )

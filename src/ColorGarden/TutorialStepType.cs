@@ -1,8 +1,5 @@
 namespace ColorGarden
 {
-    /// <summary>
-    /// Order of the tutorial steps.
-    /// </summary>
     public enum TutorialStepType
     {
         Gallery,

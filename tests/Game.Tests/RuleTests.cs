@@ -95,7 +95,7 @@ namespace GameTests
             model.UpdateEarnedStarsAndHarvesting(3);
             Assert.Equal(35, state.StarsHarvestingAmount);
             Assert.Equal(3, state.EarnedStars);
-            Assert.Equal(35, GameManager.instance.GetHarvestingAmout());
+            Assert.Equal(35, GameManager.instance.GetHarvestingAmount());
         }
 
         [Fact]

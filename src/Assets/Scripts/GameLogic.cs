@@ -105,7 +105,7 @@ namespace Assets.Scripts
         public void RebindGameTileSelector()
         {
             var remaining = new SortedDictionary<int, int>();
-            TileMapData data = GameModel.CurrenLevelData;
+            TileMapData data = GameModel.CurrentLevelData;
             int y = GameModel.CurrentYHeight;
             if (y < data.Height)
             {
@@ -142,7 +142,7 @@ namespace Assets.Scripts
             GameTileSelector.instance.Clear();
             TileManager.instance.BuildWorld(GameModel.CurrentMapData);
             TileManager.instance.ShowWorld(true);
-            GameUIManager.instance.WorldNavBarTitel = GameModel.CurrentMapData.Name;
+            GameUIManager.instance.WorldNavBarTitle = GameModel.CurrentMapData.Name;
             GameResourcesController.instance.HandleLockedMap();
             // Only the scene's first load opens the world screen; switching worlds keeps the gallery.
             if (_immediateWorldLoad)
@@ -195,7 +195,7 @@ namespace Assets.Scripts
             {
                 return;
             }
-            bool allDone = completedRows >= GameModel.CurrenLevelData.Height;
+            bool allDone = completedRows >= GameModel.CurrentLevelData.Height;
             if (row < BaseLayers && completedRows >= BaseLayers)
             {
                 // The decoration level's toolbar comes with RebindGameTileSelector after the
@@ -219,7 +219,7 @@ namespace Assets.Scripts
             float progression = GameModel.CalculateStarProgression();
             GameUIManager.instance.UpdateTopPanelStarProgression(progression);
 
-            int stars = GameModel.CurrentYHeight >= GameModel.CurrenLevelData.Height ? 3
+            int stars = GameModel.CurrentYHeight >= GameModel.CurrentLevelData.Height ? 3
                 : progression >= 2 * OneStarProgression - StarEpsilon ? 2
                 : progression >= OneStarProgression - StarEpsilon ? 1
                 : 0;
@@ -235,7 +235,7 @@ namespace Assets.Scripts
         private int FirstUnfinishedLayer(int from)
         {
             int y = from;
-            while (y < GameModel.CurrenLevelData.Height && GameModel.GetAllRemainingBlocksForHeightLevel(y) == 0)
+            while (y < GameModel.CurrentLevelData.Height && GameModel.GetAllRemainingBlocksForHeightLevel(y) == 0)
             {
                 y++;
             }
@@ -244,7 +244,7 @@ namespace Assets.Scripts
 
         private int RemainingOnLayer(int y)
         {
-            return y < GameModel.CurrenLevelData.Height ? GameModel.GetAllRemainingBlocksForHeightLevel(y) : 0;
+            return y < GameModel.CurrentLevelData.Height ? GameModel.GetAllRemainingBlocksForHeightLevel(y) : 0;
         }
 
         protected override void InternalInit()

@@ -21,7 +21,7 @@ namespace ColorGarden.JsonBuilder
         [ContextMenu("Build Json")]
         public void Do()
         {
-            Assets.Game.ElroTec.Scripts.Data.MapData mapData =JsonUtil.Deserialize<Assets.Game.ElroTec.Scripts.Data.MapData>( _mapToBuild.text );
+            MapData mapData =JsonUtil.Deserialize<MapData>( _mapToBuild.text );
             
             var jsonOutput = new JsonOutput();
 

@@ -30,9 +30,9 @@ namespace Game.Scripts.Game
 
         /// <summary>
         /// Reads the periods from config once, so later config edits apply only after another
-        /// Inizialize call.
+        /// Initialize call.
         /// </summary>
-        public void Inizialize(DateTime harvestingDate, DateTime energyDate)
+        public void Initialize(DateTime harvestingDate, DateTime energyDate)
         {
             _energyNextPayOutDate = energyDate;
             _harvestingNextPayOutDate = harvestingDate;
@@ -88,15 +88,14 @@ namespace Game.Scripts.Game
 
         public double CalculateRewardCoinsPerPeriod()
         {
-            // Example: harvesting 48, VIP rate 1.2, period 24 gives 2.4 per payout.
-            float perHour = (GameManager.instance.GetHarvestingAmout() * GetVIPCoinsRate()) / _gameResourcesConfig.HarvestingCoinsPeriod;
+            float perHour = (GameManager.instance.GetHarvestingAmount() * GetVIPCoinsRate()) / _gameResourcesConfig.HarvestingCoinsPeriod;
             
             // Values under 1 keep two decimals and larger values one, so small rates do not round
             // to zero.
             if (perHour < 1)
-                return System.Math.Round(perHour, 2) + _gameResourcesConfig.StartCoinsPerPeriod;
+                return Math.Round(perHour, 2) + _gameResourcesConfig.StartCoinsPerPeriod;
             else
-                return System.Math.Round(perHour, 1) + _gameResourcesConfig.StartCoinsPerPeriod;
+                return Math.Round(perHour, 1) + _gameResourcesConfig.StartCoinsPerPeriod;
         }
 
         private int GetVIPEnergy()

@@ -117,9 +117,7 @@ namespace Game.Scripts.Game
         {
             var restPeriodsPart = fullTimerPeriods % 1;
             var restPeriodDuration = restPeriodsPart * timerDuration;
-            var restPeriodTime =
-                DateTime.Now.AddHours(restPeriodDuration == 0 ? timerDuration : restPeriodDuration);
-            return restPeriodTime;
+            return DateTime.Now.AddHours(restPeriodDuration == 0 ? timerDuration : restPeriodDuration);
         }
 
         private void AddedOfflinePaidCoins(int passedTimerPeriods)

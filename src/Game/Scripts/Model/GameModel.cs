@@ -21,7 +21,7 @@ namespace Game.Scripts.Model
     {
         private UserModel _userModel;
         private WorldModel _worldModel;
-        private TileMapData _currenLevelData;
+        private TileMapData _currentLevelData;
         private int _currentTiles;
         private int _currentRow;
         private TileState _currentLevelState;
@@ -51,9 +51,9 @@ namespace Game.Scripts.Model
             get { return _currentLevelState; }
         }
 
-        public TileMapData CurrenLevelData
+        public TileMapData CurrentLevelData
         {
-            get { return _currenLevelData; }
+            get { return _currentLevelData; }
         }
 
         public int CurrentTiles
@@ -107,8 +107,7 @@ namespace Game.Scripts.Model
                 return null;
             }
 
-            TileMapData data = currentMapData._tiles[xCoord, zCoord];
-            return data;
+            return currentMapData._tiles[xCoord, zCoord];
         }
         
         /// <summary>
@@ -116,10 +115,9 @@ namespace Game.Scripts.Model
         /// </summary>
         public TileMapData GetCurrentTileData(int x, int y)
         {
-            var tileData = _currentMapData._tiles[x, y];
-            _currenLevelData = tileData;
+            _currentLevelData = _currentMapData._tiles[x, y];
             _currentRow = 0;
-            return _currenLevelData;
+            return _currentLevelData;
         }
 
         public TileMapData GetCurrentTileData(Vector2Int coords)
@@ -130,13 +128,13 @@ namespace Game.Scripts.Model
         public MapData LoadWorld(string mapName = "")
         {
             // An unknown or empty map name falls back to the first world in the list.
-            _currentMapDescription = _gameData.maps.FirstOrDefault(M => M.id == mapName);
+            _currentMapDescription = _gameData.maps.FirstOrDefault(m => m.id == mapName);
             if (_currentMapDescription == null)
             {
                 _currentMapDescription = _gameData.maps.First();
             }
             string objAsAssetToDeserialize =
-                MonoSingleton<GameLogic>.instance.WorldsAccess.FirstOrDefault(wa => wa.Id == _currentMapDescription.id)
+                GameLogic.instance.WorldsAccess.FirstOrDefault(wa => wa.Id == _currentMapDescription.id)
                     .JsonAsset.text;
             _currentMapData = JsonUtil.Deserialize<MapData>(objAsAssetToDeserialize);
 
@@ -150,14 +148,12 @@ namespace Game.Scripts.Model
 
         public void LoadNextWorld()
         {
-            // Mathf.Repeat wraps the index, so with 4 worlds the one after index 3 is index 0.
             var currentMapIndex = (int)Mathf.Repeat(_gameData.maps.IndexOf(_currentMapDescription) + 1, _gameData.maps.Count);
             LoadWorld(_gameData.maps[currentMapIndex].id);
         }
 
         public void LoadPrevWorld()
         {
-            // Wraps backwards: with 4 worlds the one before index 0 is index 3.
             var currentMapIndex = (int)Mathf.Repeat(_gameData.maps.IndexOf(_currentMapDescription) - 1, _gameData.maps.Count);
             LoadWorld(_gameData.maps[currentMapIndex].id);
         }
@@ -169,11 +165,11 @@ namespace Game.Scripts.Model
         {
             int allCube = 0;
 
-            for (int j = 0; j < _currenLevelData.Width; j++)
+            for (int j = 0; j < _currentLevelData.Width; j++)
             {
-                for (int k = 0; k < _currenLevelData.Depth; k++)
+                for (int k = 0; k < _currentLevelData.Depth; k++)
                 {
-                    allCube = _currenLevelData._blocks[j, heightLevel, k].Id == 0 ? allCube : allCube + 1;
+                    allCube = _currentLevelData._blocks[j, heightLevel, k].Id == 0 ? allCube : allCube + 1;
                 }
             }
             return allCube;
@@ -188,23 +184,23 @@ namespace Game.Scripts.Model
 
         public int GetAllAlreadyColoredBlocksForHeightLevel(int heightLevel)
         {
-            int allCubeAlreadyDrawned = 0;
+            int coloredBlocks = 0;
             // Reads the current tile's state, so SetCurrentLevelState must be called first.
             foreach (var block in _currentLevelState.BlocksAlreadyDrawn)
             {
                 if(block.y == heightLevel)
                 {
-                    allCubeAlreadyDrawned++;
+                    coloredBlocks++;
                 }
             }
-            return allCubeAlreadyDrawned;
+            return coloredBlocks;
         }
 
         public int GetAllRemainingBlocksForHeightLevel(int heightLevel)
         {
-            int currentYHeightAllCube = GetAllBlocksForHeightLevel(heightLevel);
-            int currentYHeightAllCubeDrawned = GetAllAlreadyColoredBlocksForHeightLevel(heightLevel);
-            return currentYHeightAllCube - currentYHeightAllCubeDrawned;
+            int allBlocks = GetAllBlocksForHeightLevel(heightLevel);
+            int coloredBlocks = GetAllAlreadyColoredBlocksForHeightLevel(heightLevel);
+            return allBlocks - coloredBlocks;
         }
 
         public TileState GetCurrentLevelState(Vector2Int levelPlacement)
@@ -228,7 +224,7 @@ namespace Game.Scripts.Model
             CurrentLevelState.EarnedStars = stars;
             for (int i = 0; i < CurrentLevelState.EarnedStars; i++)
             {
-                earnedStarsConvertedToStarsAmount += CurrenLevelData.HarvestingRewards[i];
+                earnedStarsConvertedToStarsAmount += CurrentLevelData.HarvestingRewards[i];
             }
 
             CurrentLevelState.StarsHarvestingAmount = earnedStarsConvertedToStarsAmount;
@@ -239,29 +235,29 @@ namespace Game.Scripts.Model
             //1/3 to first star; 1/3 to second star; 1/3 third star
             float oneStarProgression = 0.3333f;
 
-            int currentLevelClearedBlocks = GetAllAlreadyColoredBlocksForHeightLevel(0);
-            int currentAllBlocksOnGround = GetAllBlocksForHeightLevel(0);
-            int currentReady2StarsYHeight = GetAllAlreadyColoredBlocksForHeightLevel(1);
-            int currentReady2StarsAllBlocks = GetAllBlocksForHeightLevel(1);
+            int coloredGroundBlocks = GetAllAlreadyColoredBlocksForHeightLevel(0);
+            int groundBlocks = GetAllBlocksForHeightLevel(0);
+            int coloredLayerOneBlocks = GetAllAlreadyColoredBlocksForHeightLevel(1);
+            int layerOneBlocks = GetAllBlocksForHeightLevel(1);
 
             // Layers 0 and 1 share the first third equally: a full ground layer and an empty layer
             // 1 give (1 + 0) * 0.3333 / 2, about 0.167. A layer without blocks adds nothing.
-            float firstAccessToSecondStarLevel =
-                ((float)currentLevelClearedBlocks / Mathf.Max(1, currentAllBlocksOnGround) + (float)currentReady2StarsYHeight / Mathf.Max(1, currentReady2StarsAllBlocks)) * oneStarProgression / 2;
+            float baseProgression =
+                ((float)coloredGroundBlocks / Mathf.Max(1, groundBlocks) + (float)coloredLayerOneBlocks / Mathf.Max(1, layerOneBlocks)) * oneStarProgression / 2;
 
-            float heighLevelAboveTwoAllAmount = 0;
-            float heighLevelAboveTwoAlreadyClearedAmount = 0;
+            float decorationBlocks = 0;
+            float coloredDecorationBlocks = 0;
 
             // Every layer from 2 up counts as one pool of blocks worth the remaining two thirds.
-            for(int i=2;i<_currenLevelData.Height;i++)
+            for(int i=2;i<_currentLevelData.Height;i++)
             {
-                heighLevelAboveTwoAllAmount += GetAllBlocksForHeightLevel(i);
-                heighLevelAboveTwoAlreadyClearedAmount += GetAllAlreadyColoredBlocksForHeightLevel(i);
+                decorationBlocks += GetAllBlocksForHeightLevel(i);
+                coloredDecorationBlocks += GetAllAlreadyColoredBlocksForHeightLevel(i);
             }
             // With no blocks above layer 1 this part adds nothing.
-            float lastThirdStarProgression = ((float)heighLevelAboveTwoAlreadyClearedAmount / Mathf.Max(1, heighLevelAboveTwoAllAmount)) * oneStarProgression * 2;
+            float decorationProgression = (coloredDecorationBlocks / Mathf.Max(1, decorationBlocks)) * oneStarProgression * 2;
 
-            return firstAccessToSecondStarLevel + lastThirdStarProgression;                
+            return baseProgression + decorationProgression;                
         }
     }
 }

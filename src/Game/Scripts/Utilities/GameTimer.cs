@@ -22,9 +22,9 @@ namespace Game.Scripts.Utilities
                     yield break;
                 }
                 
-                TimeSpan passedTime = nextUpdateDate - DateTime.Now;
+                TimeSpan timeLeft = nextUpdateDate - DateTime.Now;
 
-                updateTimer(TimeSpanUtil.GetFormattedTime(passedTime));
+                updateTimer(TimeSpanUtil.GetFormattedTime(timeLeft));
 
                 yield return null;
             }

@@ -43,13 +43,13 @@ namespace Game.ElroTec.Scripts.EtoE2Migration
 
             var result = JsonUtil.Deserialize<FromJsonTransition>(FromJson.text);
 
-            foreach (var blockId in result._blocks)
+            foreach (var entry in result._blocks)
             {
 
                 //get block data
-                BlockData block = blockId.Value;
+                BlockData block = entry.Value;
 
-                //spit file names
+                //split file names
                 block.BlockSprites = new List<Sprite>();
 
                 // "Tiles/TilePineReg.png" becomes "TilePineReg"; a name without a slash throws,
@@ -58,7 +58,7 @@ namespace Game.ElroTec.Scripts.EtoE2Migration
                 {
                     //remove extension
                     string fileNameNoExtension = fileName.Split('.')[0];
-                    //remove directions
+                    //remove directories
                     string fileNameNoDir = fileNameNoExtension.Split('/')[1];
                     //trims start
                     string fileNameTrimmed = fileNameNoDir.TrimStart();

@@ -23,10 +23,9 @@ namespace Game.Scripts.Game.CustomViews
 			
 			private set
 			{
-				bool isTurnedOn = value;
-				_fill.color = isTurnedOn ? Color.clear : _fillColor;
-				_offLabel.text = isTurnedOn ? string.Empty : "off";
-				_onLabel.text = isTurnedOn ? "on" : string.Empty;
+				_fill.color = value ? Color.clear : _fillColor;
+				_offLabel.text = value ? string.Empty : "off";
+				_onLabel.text = value ? "on" : string.Empty;
 			}
 		}
 		

@@ -66,12 +66,12 @@ namespace Game.Scripts.Game.Popups
             ClosePopup();
         }
 
-        IEnumerator FadeInCourutine()
+        IEnumerator FadeInCoroutine()
         {
             yield return null;
         }
         
-        IEnumerator FadeOutCourutine()
+        IEnumerator FadeOutCoroutine()
         {
             yield return null;
         }

@@ -71,7 +71,7 @@ namespace Game.Scripts.UI.GameTopPanel
             TileManager.instance.TileClicked += HandleOnTileClicked;
             // Restored from the saved coin accumulation and energy refill dates so timers carry on
             // across sessions.
-            _economyController.Inizialize(
+            _economyController.Initialize(
                 GameManager.instance.GetPaidCoins().LastAccumulationCoinsDate,
                 GameManager.instance.GetBlockEnergy().UpdateDate);
             _economyController.RewardCoins += OnCoinsRewarded;
@@ -105,7 +105,7 @@ namespace Game.Scripts.UI.GameTopPanel
             if (gameWealth.IsFirstRun())
             {
                 // The first accumulation date is set one harvesting period ahead of now.
-                GameManager.instance.UpdateLastAccumulationCoinsDate(System.DateTime.Now.AddHours(_gameResourcesConfig
+                GameManager.instance.UpdateLastAccumulationCoinsDate(DateTime.Now.AddHours(_gameResourcesConfig
                 .HarvestingCoinsUpdateUIPeriod));
 
                 // This sets the balance to the starting amount rather than adding to it.
@@ -145,7 +145,7 @@ namespace Game.Scripts.UI.GameTopPanel
             else
             {
                 // Below the cap, the refill countdown restarts with a full timer duration.
-                GameManager.instance.UpdateBlockEnergyTimer(System.DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
+                GameManager.instance.UpdateBlockEnergyTimer(DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
                 _economyController.SetEnergyUpdateDate(GameManager.instance.GetBlockEnergy().UpdateDate);
             }
         }
@@ -176,10 +176,10 @@ namespace Game.Scripts.UI.GameTopPanel
         /// </summary>
         public bool TryGoToTile( Vector2Int coords, bool shouldOpenPopup = true)
         {
-            bool isTileBoughByEnergy = GameManager.instance.IsTileBoughByEnergy(coords);
+            bool isTileBoughtByEnergy = GameManager.instance.IsTileBoughtByEnergy(coords);
             TileMapData currentTileMapData = GameLogic.instance.GameModel.GetCurrentTileData(coords);
 
-            if (isTileBoughByEnergy)
+            if (isTileBoughtByEnergy)
             {
                 GameLogic.instance.LoadTile( coords);
             }
@@ -196,7 +196,7 @@ namespace Game.Scripts.UI.GameTopPanel
                 AttemptAcquireTileAccess(coords);
             }
 
-            return isTileBoughByEnergy;
+            return isTileBoughtByEnergy;
         }
 
         private void OpenSpendEnergyForColorTilePopup(Vector2Int coords)
@@ -245,9 +245,9 @@ namespace Game.Scripts.UI.GameTopPanel
             // The countdown only starts when this purchase takes energy from at or above the cap
             // to below it: with a max of 10, 10 minus 3 starts it, 8 minus 3 does not.
             if (GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount
-                && GameManager.instance.GetBlockEnergy().Amount - (int) currentTileMapData.EnergyCost < MaxEnergyAmount)
+                && GameManager.instance.GetBlockEnergy().Amount - currentTileMapData.EnergyCost < MaxEnergyAmount)
             {
-                _economyController.SetEnergyUpdateDate(System.DateTime.Now.AddHours(
+                _economyController.SetEnergyUpdateDate(DateTime.Now.AddHours(
                     _gameResourcesConfig.TimerHourDuration));
             }
 
@@ -298,7 +298,7 @@ namespace Game.Scripts.UI.GameTopPanel
             GameManager.instance.UpdateCoinsAmount(coinsAmount);
         }
 
-        /// <returns>true if succeded</returns>
+        /// <returns>true if succeeded</returns>
         public bool TryToBuyDecoration(float price)
         {
             double coins = GameManager.instance.GetPaidCoinsAmount();
@@ -365,7 +365,7 @@ namespace Game.Scripts.UI.GameTopPanel
             UpdateCoinsPerTimeData();
             
             // The accumulation date resets to now after each payout.
-            GameManager.instance.UpdateLastAccumulationCoinsDate(System.DateTime.Now);
+            GameManager.instance.UpdateLastAccumulationCoinsDate(DateTime.Now);
         }
 
         private void OnEnergyRewarded(int energy)
