@@ -42,11 +42,9 @@ public class AtoBSender : MonoBehaviour
 		for (int i = 0; i < Count; i++)
 		{
 			_inputPointB = AtoBReceiver.instance.StarInputs[starIndex + i];
-			// overrideCamera, when set, replaces the controller's main camera for the segment.
 			_segment = AtoBUtils.CalculateSegment(_inputPointA, _inputPointB, overrideCamera == null ? _controller.MainCamera : overrideCamera, _controller.DistanceFromCamera);
 			_controller.StartAtoB(1, BodyType.Gems.ToString(),_segment, _motionPreset.Data, _reverse, OnCompleteItem, () =>
 			{
-				// All items are done once the last of the Count effects arrives.
 				if (--left == 0)
 				{
 					OnCompleteAllItems();
@@ -55,10 +53,6 @@ public class AtoBSender : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Each arriving item re-enables back buttons and raises StarsAdded with 1, so listeners add
-	/// one star per item.
-	/// </summary>
 	public void OnCompleteItem()
 	{
 		GameUIManager.instance.EnableBackButtons();

@@ -21,8 +21,6 @@ public class Breather : MonoBehaviour
 
         if (UntilClicked)
         {
-            // Once the button has been clicked, the object's name is stored in PlayerPrefs and the
-            // click listener is not added again.
             if (PlayerPrefs.GetInt(gameObject.name, 0) == 1)
                 return;
 

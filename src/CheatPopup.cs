@@ -36,7 +36,7 @@ public class CheatPopup : MonoBehaviour, IPopup
 
     public float EnergyRespawnTime
     {
-        // Input is read in minutes and stored as hours; 30 becomes 0.5.
+        // Input is read in minutes and stored as hours.
         get => float.Parse(_respawnTI.text) / 60f;
     }
     public int EnergyRewardCount

@@ -32,7 +32,6 @@ public class DebugPanel : MonoBehaviour
             Destroy(gameObject);
         }
 
-        // Without an ad manager the ads toggle is removed entirely rather than left unwired.
         if (IronSourceManager.instance == null)
         {
             Destroy(_adsButton.gameObject);
@@ -44,9 +43,6 @@ public class DebugPanel : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Adds 10 energy, clamped to 0..MaxEnergyAmount; for example 95 with a max of 100 becomes 100.
-    /// </summary>
     private void OnAddEnergyClicked()
     {
         BlockEnergy blockEnergy = GameManager.instance.GetBlockEnergy();
@@ -56,10 +52,6 @@ public class DebugPanel : MonoBehaviour
         GameResourcesController.instance.UpdateEnergyAmount(clampedNewAmount);
     }
 
-    /// <summary>
-    /// Mutates the PaidCoins amount directly, then pushes the new total so the displayed coin count
-    /// updates.
-    /// </summary>
     private void OnAddCoinsClicked()
     {
         PaidCoins paidCoins = GameManager.instance.GetPaidCoins();
@@ -69,9 +61,6 @@ public class DebugPanel : MonoBehaviour
         GameResourcesController.instance.UpdateCoinsAmount(paidCoins.Amount);
     }
 
-    /// <summary>
-    /// Progress is saved again right after the wipe, so the cleared state is written back.
-    /// </summary>
     public void DeletePlayerProgression()
     {
         PlayerPrefs.DeleteAll();

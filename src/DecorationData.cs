@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 using Random = UnityEngine.Random;
-/// <summary>
-/// Serializable so decoration entries can be edited in the inspector as part of a list.
-/// </summary>
 [Serializable]
 public class DecorationData
 { 

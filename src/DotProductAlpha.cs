@@ -32,7 +32,6 @@ public class DotProductAlpha : MonoBehaviour
         
         color.a = _alphaCurve.Evaluate((dot + _offset) % 1f) * power;
 
-        // Alpha below 0.15 is treated as fully hidden.
         if (color.a < .15f)
             color.a = 0;
 

@@ -31,10 +31,6 @@ public class GalleryUI : MonoBehaviour
         }
     }
     
-    /// <summary>
-    /// Old buttons are destroyed and an unfinished creation is stopped before the new grid is built;
-    /// Destroy is deferred until the end of the frame.
-    /// </summary>
     private void CreateGrid()
     {
         foreach (Transform item in _gridContainer)
@@ -49,9 +45,6 @@ public class GalleryUI : MonoBehaviour
         _gradualCreation = StartCoroutine(GradualCreation());
     }
 
-    /// <summary>
-    /// Yields every (x, z) pair, with x as the outer loop, so a 3x2 array gives six coordinates.
-    /// </summary>
     private IEnumerable<Vector2Int> GetEnumerableCoords(TileMapData[,] tiles2DArray)
     {
         for (int x = 0; x < tiles2DArray.GetLength(0); x++)
@@ -64,8 +57,7 @@ public class GalleryUI : MonoBehaviour
     }
     
     /// <summary>
-    /// Creates one button every 0.03 s of real time, so 30 tiles take about 0.9 s to appear even
-    /// while the game is paused.
+    /// Creates one button every 0.03 s of real time, even while the game is paused.
     /// </summary>
     private IEnumerator GradualCreation()
     {
@@ -93,7 +85,6 @@ public class GalleryUI : MonoBehaviour
             newButton.Create(TileImageProvider.instance.GetTileImage(currentMap.Name, coords), coords ,vipLock, energyLock, energyPrice);
             newButton.LevelSelected += OnLevelClicked;
 
-            // During the tutorial only the first two buttons stay unfaded; order starts at 1.
             if (isTutorial && order > 2)
             {
                 newButton.SetTutorialFade();
@@ -117,9 +108,6 @@ public class GalleryUI : MonoBehaviour
         public string MapId;
     }
     
-    /// <summary>
-    /// Higher EarnedStars sort first. Ties go by ascending Data.Order; equal keys compare as 0.
-    /// </summary>
     private class TileComparer : IComparer<TileCompareKey>
     {
         public int Compare(TileCompareKey t1, TileCompareKey t2)

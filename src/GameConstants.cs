@@ -16,9 +16,6 @@ public enum SoundSubject
     UIButton,
 }
 
-/// <summary>
-/// The screens the game can show.
-/// </summary>
 public enum ScreenStates
 {
     World,

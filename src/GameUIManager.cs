@@ -145,10 +145,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         AnalyticsManager.SendPopupOpenedEvent(triggeredBy, isPushed);
     }
 
-    /// <summary>
-    /// Tweens _ColorDark from its current value over one second. Cancelling first stops an earlier
-    /// tween from overwriting this colour.
-    /// </summary>
     private void SetGradientBottomColor(Color color)
     {
         var currentColor = _gradient.GetColor("_ColorDark");
@@ -168,10 +164,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         GameResourcesController.instance.HandleLockedMap();
     }
 
-    /// <summary>
-    /// Back handling depends on the current screen: Game and Purchase return to the world, World
-    /// closes the gallery, and VIPPopup restores the previous state.
-    /// </summary>
     private void OnBackClicked()
     {
         switch (CurrentState)
@@ -216,9 +208,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         }
     }
 
-    /// <summary>
-    /// VIP subscribers never see interstitials; others only once they have more than 8 stars.
-    /// </summary>
     private void ShowInterstitial()
     {
         if (IronSourceManager.instance == null || 
@@ -264,9 +253,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         StartCoroutine(PurchaseNotification(success));
     }
 
-    /// <summary>
-    /// The notice stays for 2.6 s, then gets 1.0 s to animate out before it is deactivated.
-    /// </summary>
     IEnumerator PurchaseNotification(bool success)
     {
         var appearanceObj = success ? _purchaseCompletedAppearance : _purchaseFailedAppearance;
@@ -283,7 +269,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
 
     private void Update()
     {
-        // Escape acts as the back button except during the tutorial.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (!Tutorial.instance.IsInTutorial)
@@ -293,10 +278,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         }
     }
 
-    /// <summary>
-    /// The previous state is recorded before the switch, so _prevState is whatever was current when
-    /// this was called.
-    /// </summary>
     public void SetState(ScreenStates state, bool showTilesToolbar = true)
     {
         bool gameSceneLoaded = false;
@@ -308,8 +289,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
             case ScreenStates.World:
                 SharedUi.instance.ShowLobbyButtons(true);
                 SetGradientBottomColor(_gradientNormal);
-                // The VIP button is only shown in the world view to players without a
-                // subscription.
                 _vipButtonAppearance.Show(!GameManager.instance.IsVIPSubscribed);
                 _worldNavigationBar.IsVisibleNavBar = true;
                 _levelsGrid.ShowPanel(false);
@@ -347,8 +326,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
                 break;
         }
 
-        // CurrentState is set before the event and the delayed UI refresh, so both see the new
-        // state.
         CurrentState = state;
 
         AnimationUtils.SafeInvoke(GameSceneChanged, state);
@@ -392,10 +369,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     }
 
 
-    /// <summary>
-    /// During the tutorial this does nothing. When the share-only layout applies, it replaces the
-    /// normal panel.
-    /// </summary>
     public void ShowDecorationsPanel(bool show)
     {
         if (Tutorial.instance.IsInTutorial)
@@ -424,10 +397,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         PlayerProgression.SavePlayerProgress();
     }
 
-    /// <summary>
-    /// The share layout needs an unshared level with more than one star, outside the world view and
-    /// the tutorial. At 3 stars the decorations label is blanked.
-    /// </summary>
     private bool TryToShowOnlyShareButton()
     {
         if (GameLogic.instance.GameModel.CurrentLevelState != null &&
@@ -483,10 +452,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         GameResourcesController.instance.SetStars(PlayerProgression.GetPlayerProgress().StarsCollected);
     }
 
-    /// <summary>
-    /// The decoration level starts only after the full celebration, about _levelCelebrationDuration
-    /// plus 0.4 s.
-    /// </summary>
     private IEnumerator TransitionToDecorationCelebration()
     {
         yield return LevelCompletedCelebration();
@@ -497,8 +462,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
     {
         _levelUpTextAppearance.gameObject.SetActive(true);
         _levelUpTextAppearance.Show(true);
-        // The stroke grows from 0.8 to 1 and shrinks back. The 0.4 s wait covers the 0.3 s shrink
-        // before it is hidden.
         _levelCompletedStroke.transform.localScale = Vector3.one * .8f;
         _levelCompletedStroke.SetActive(true);
         LeanTween.scale(_levelCompletedStroke, Vector3.one, .4f).setEaseOutCirc();
@@ -529,9 +492,6 @@ public class GameUIManager : MonoSingleton<GameUIManager>
         OnBackClicked();
     }
 
-    /// <summary>
-    /// Null entries in _backButtons are skipped here and in DisableBackButtons and EnableBackButtons.
-    /// </summary>
     protected override void InternalInit()
     {
         foreach (var button in _backButtons)

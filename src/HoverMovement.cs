@@ -20,7 +20,7 @@ public class HoverMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Offset ranges over ±_power times _direction; Time.time stops while the game is paused.
+        // Time.time stops while the game is paused.
         transform.localPosition = _basePos + _direction * Mathf.Sin(Time.time * _speed) * _power;
     }
 }

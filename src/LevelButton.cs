@@ -56,8 +56,6 @@ public class LevelButton : MonoBehaviour
 
     private void Awake ()
     {
-        // The fade starts hidden on every button; SetTutorialFade turns it on for the one the
-        // tutorial points at.
         _tutorialFade.SetActive(false);
     }
 
@@ -68,8 +66,6 @@ public class LevelButton : MonoBehaviour
 
     private void OnClick ()
     {
-        // The lock object's visibility is the gate, so a click on a locked level opens the VIP
-        // popup and never raises LevelSelected.
         if (_lock.activeSelf)
         {
             GameUIManager.instance.OpenVIPPopup("Pressed premium level", true);
@@ -84,10 +80,6 @@ public class LevelButton : MonoBehaviour
         _tutorialFade.SetActive( true);
     }
 
-    /// <summary>
-    /// Fills the button for one tile. An acquired level shows the acquired icon and hides the
-    /// price; otherwise the purchase icon and a price such as "x5" for energyPrice 5 are shown.
-    /// </summary>
     public void Create (Sprite thumbnail, Vector2Int tileCoords, bool showVIPLock, bool isAcquired,
         int energyPrice)
     {

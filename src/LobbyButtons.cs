@@ -28,8 +28,7 @@ public class LobbyButtons : MonoBehaviour
     void OnCollection()
     {
         AnimationUtils.SafeInvoke(GalleryClicked);
-        // The button is disabled so a second tap during the lockout is ignored. If this object is
-        // deactivated before the coroutine finishes, the button stays disabled.
+        // If this object is deactivated before the coroutine finishes, the button stays disabled.
         _collectionButton.interactable = false;
         StartCoroutine(ReEnableCollection());
     }
@@ -41,8 +40,6 @@ public class LobbyButtons : MonoBehaviour
 
     IEnumerator ReEnableCollection()
     {
-        // The wait runs in real time, so a paused or slowed time scale does not stretch the
-        // two-second lockout.
         yield return new WaitForSecondsRealtime(2f);
         _collectionButton.interactable = true;
     }

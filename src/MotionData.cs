@@ -37,18 +37,17 @@ public class MotionData
     [Range(0.0f, 360.0f)]
     public float StartRandomAngle = 360;
     /// <summary>
-    /// Result lies between MaxMotionRadius*(1-RandomizeMotionRadius) and MaxMotionRadius; e.g.
-    /// radius 2, randomize 0.25 gives 1.5 to 2.
+    /// Result lies between MaxMotionRadius*(1-RandomizeMotionRadius) and MaxMotionRadius.
     /// </summary>
     public float RandomizedRightOffset() => MaxMotionRadius - Random.Range(0.0f, MaxMotionRadius * RandomizeMotionRadius);
 
     /// <summary>
-    /// Randomisation only shortens: Duration 3 with RandomizeDuration 0.5 yields 1.5 to 3 seconds.
+    /// Randomisation only shortens the duration.
     /// </summary>
     public float RandomizedDuration() => Duration - Random.Range(0.0f, Duration * RandomizeDuration);
 
     /// <summary>
-    /// Can exceed 360, e.g. offset 300 plus random 100 gives 400.
+    /// Can exceed 360.
     /// </summary>
     public float RandomizedStartAngle() => Random.Range(0.0f, StartRandomAngle) + StartAngleOffset;
 

@@ -50,7 +50,6 @@ public class Panner : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
 	void OnTileCompleted()
 	{
 		_canPan = false;
-		// Cancels earlier tweens on the target so two moves never fight over its position.
 		LeanTween.cancel(_target.gameObject);
 		StopDragCoroutine();
 		LeanTween.moveLocal(_target.gameObject, Vector3.zero, .7f).setEaseInOutQuad().setOnComplete(() => _canPan = true);
@@ -137,8 +136,7 @@ public class Panner : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
 	}
 
 	/// <summary>
-	/// Lerps toward a point OffsetMultiplier times the last frame delta away; with the defaults a
-	/// last delta of 10 px aims 200 px further, and the glide lasts 2 s.
+	/// Lerps toward a point OffsetMultiplier times the last frame delta away.
 	/// </summary>
 	private IEnumerator SmoothlyStopDragRoutine(Vector3 positionOffset)
 	{

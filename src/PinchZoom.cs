@@ -88,8 +88,7 @@ public class PinchZoom : MonoBehaviour
             float prevTouchDeltaMag = (touchZeroPrevPos - touchOnePrevPos).magnitude;
             float touchDeltaMag = (touchZero.position - touchOne.position).magnitude;
 
-            // Positive when the fingers move closer, which lowers the scale; with zoomSpeed .21, a
-            // 100 px pinch-in cuts the scale by 2.1 before clamping.
+            // Positive when the fingers move closer, which lowers the scale.
             float deltaMagDiff = prevTouchDeltaMag - touchDeltaMag;
 
             canvas.scaleFactor -= (deltaMagDiff * zoomSpeed) * .1f;

@@ -54,8 +54,7 @@ public class ScaleAppearance : MonoBehaviour
         var ease = _easeBack ? LeanTweenType.easeOutBack : LeanTweenType.easeOutExpo;
         for (int i = 0; i < _subObjectsScale.Length; i++)
         {
-            // Spreads the reveals over _fullAppearanceDuration: 0.5s for 5 objects gives 0.1s
-            // between each, counted in real time.
+            // Spreads the reveals over _fullAppearanceDuration, counted in real time.
             yield return new WaitForSecondsRealtime(_fullAppearanceDuration / _subObjectsScale.Length);
 
             var obj = _subObjectsScale[i];

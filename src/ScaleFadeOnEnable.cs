@@ -9,14 +9,12 @@ public class ScaleFadeOnEnable : MonoBehaviour
 
     private void OnEnable()
     {
-        // Cancelling first stops a restart from stacking on a tween that is still running.
         LeanTween.cancel(gameObject);
         transform.localScale = Vector3.zero;
 
         var color = _imageToFade.color;
         LeanTween.value(gameObject, 0, 1, _duration).setEaseOutExpo().setOnUpdate((float val) =>
         {
-            // Grows from 0 to _scaleTo while the image fades from opaque to clear.
             transform.localScale = Vector3.one * val * _scaleTo;
 
             color.a = 1 - val;

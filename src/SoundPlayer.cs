@@ -12,7 +12,6 @@ public class SoundPlayer : MonoBehaviour
 
     void Awake()
     {
-        // The newest instance replaces the static reference.
         instance = this;
         ButtonSound.ButtonPressed += OnButtonPressed;
     }
@@ -31,8 +30,6 @@ public class SoundPlayer : MonoBehaviour
     public void PlaySoundBySet(SoundSubject subject)
     {
         var set = _library.SoundSets.FirstOrDefault(c => c.Type == subject);
-        // Picks one clip at random; Random.Range with ints excludes the upper bound, so every
-        // index is valid.
         var effect = set.Clips[Random.Range(0, set.Clips.Length)];
 
         // All sounds share one source, so a new sound cuts off the one playing.
@@ -42,7 +39,6 @@ public class SoundPlayer : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Unsubscribes so the static event keeps no reference to a destroyed player.
         ButtonSound.ButtonPressed -= OnButtonPressed;
     }
 }

@@ -17,7 +17,6 @@ public class SpendEnergyForColorTilePopup : MonoBehaviour, IPopup
 
     public void SetEnergyCount( int count )
     {
-        // Shown as "x" plus the number, e.g. 5 becomes "x5".
         _energyCount.text = "x" + count;
     }
 

@@ -14,7 +14,7 @@ public class StarProgression : MonoBehaviour
     }
 
     /// <summary>
-    /// Image clamps fillAmount to 0..1, so 0.5 shows half the bar.
+    /// Image clamps fillAmount to 0..1.
     /// </summary>
     public void SetProgress(float progress)
     {

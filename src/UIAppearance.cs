@@ -25,14 +25,11 @@ public class UIAppearance : MonoBehaviour
     protected virtual void Awake()
     {
         _rect = GetComponent<RectTransform>();
-        // Panels start off-screen until Show is called.
         _rect.pivot = _pivotOffScreen;
 
         if(!_useFade)
             return;
         
-        // Fade targets are looked up only when _useFade is set; any missing component is skipped
-        // in SetFadeMoment.
         _textAdapter = GetComponent<TextAdapter>();
         _image = GetComponent<Image>();
         _canvasGroup = GetComponent<CanvasGroup>();

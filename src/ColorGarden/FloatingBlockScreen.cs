@@ -75,7 +75,7 @@ namespace ColorGarden
 
 		/// <summary>
 		/// Isometric grid to position; steps of 128 along x and 74 along y, with x counted back
-		/// from 30. For x=30, z=0 the result is (0, 2220).
+		/// from 30.
 		/// </summary>
 		public Vector3 GetBlockPosition(int x, int z)
 		{

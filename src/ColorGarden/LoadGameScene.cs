@@ -12,8 +12,6 @@ namespace ColorGarden
 		[SerializeField] private TermsPopup _terms;
 		private void Awake()
 		{
-			// The first instance wins; later copies destroy themselves, and Start returns early
-			// for them.
 			if (Instance == null)
 			{
 				Instance = this;
@@ -32,8 +30,6 @@ namespace ColorGarden
 			}
 			DontDestroyOnLoad(gameObject);
 			if (SceneManager.GetActiveScene ().buildIndex == SceneConsts.Lobby) {
-				// On the first scene the game scene loads additively only after the terms are
-				// approved, with a 0.1 second delay.
 				_terms.OnApproved += () =>
 				{
 					PromiseUtils.WaitFor(0.1f).Then(() =>
@@ -43,7 +39,6 @@ namespace ColorGarden
 				};
 				_terms.gameObject.SetActive(true);
             } else {
-				// Started from another scene, scene 0 is loaded additively so both are present.
 				SceneManager.LoadScene (SceneConsts.Lobby, LoadSceneMode.Additive);
 			}
 		}
@@ -57,8 +52,6 @@ namespace ColorGarden
 		{
 			PlayerProgression.FirstLaunch = false;
 
-			// The game scene is fully unloaded before it is reloaded, so two copies never exist at
-			// once.
 			AsyncOperation async = SceneManager.UnloadSceneAsync (SceneConsts.Game);
 			while (!async.isDone)
 				yield return async;

@@ -8,16 +8,10 @@ namespace ColorGarden
         [SerializeField] private PurchaseStoreUI _purchaseStore = null;
         [SerializeField] private PurchaseStoreUI _purchaseVIPStore = null;
         
-        /// <summary>
-        /// Picked on every access, so a change in VIP status takes effect the next time the store
-        /// opens without any rewiring.
-        /// </summary>
         public PurchaseStoreUI PurchaseStore => GameManager.instance.IsVIPSubscribed ? _purchaseVIPStore : _purchaseStore;
 
         protected override void InternalInit()
         {
-            // Subscribed in InternalInit and removed in InternalOnDestroy so the static event
-            // never calls into a destroyed instance.
             LobbyButtons.StoreClicked += OpenStore;
         }
 

@@ -45,8 +45,6 @@ namespace ColorGarden
             int width = Screen.width;
             int height = Screen.height;
             
-            // A new screen-sized texture each call, so the share image matches the device
-            // resolution; it is destroyed before returning.
             RenderTexture renderTexture = new RenderTexture(width, height, depth: 32);
 
             _camera.targetTexture = renderTexture;
@@ -66,8 +64,7 @@ namespace ColorGarden
         }
 
         /// <summary>
-        /// Renders only the Photobooth layer on a solid clear background at a 0.5625 aspect, which
-        /// is 512/910 rounded, then restores the mask and clear flags. Clear flags are restored as
+        /// Renders at a 0.5625 aspect, which is 512/910 rounded. Clear flags are restored as
         /// Skybox whatever they were before.
         /// </summary>
         private Texture2D Screenshot()
@@ -90,7 +87,6 @@ namespace ColorGarden
             _camera.Render();
             
             Texture2D screenShot = new Texture2D(width, height, TextureFormat.RGBA32, false);
-            // ReadPixels copies from RenderTexture.active, so that must be set before this line.
             screenShot.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             screenShot.Apply();
             

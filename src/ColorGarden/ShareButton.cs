@@ -32,7 +32,6 @@ namespace ColorGarden
             ? _androidBtnSprite
             : _iOSBtnSprite;
 
-            // "N0" adds group separators, so 1000 displays as "+ 1,000".
             _priceText.text = "+ " + _currencyPrize.ToString("N0");
         }
 
@@ -43,8 +42,6 @@ namespace ColorGarden
             share.SetTitle(_shareTitle);
             share.SetText(_prefedText);
 
-            // The file is saved before the share is built; the path is handed to NativeShare as
-            // the attachment.
             string savedPhotoPath = _photoshootHelper.SavePhotoForSharing();
             share.AddFile(savedPhotoPath, null);
 
@@ -55,7 +52,6 @@ namespace ColorGarden
 
         private IEnumerator ImageShareCor(NativeShare share)
         {
-            // Waits one frame end before sharing.
             yield return new WaitForEndOfFrame();
             share.Share();
             print("Sharing");

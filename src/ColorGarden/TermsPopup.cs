@@ -4,9 +4,6 @@ using UnityEngine.UI;
 
 namespace ColorGarden
 {
-    /// <summary>
-    /// The terms of use; its approve button closes it and raises OnApproved.
-    /// </summary>
     public class TermsPopup : MonoBehaviour
     {
         [SerializeField] private Button _approveButton;

@@ -32,7 +32,6 @@ namespace ColorGarden
             TileCachedImageEntry entry = _repo.TryGetTileEntry( mapId, coords );
             string key = tileState.GetTileStateKey();
             
-            // A missing entry, a destroyed sprite or a stale key all force regeneration.
             if( entry == null || entry.Image == null ||
                 key != entry.Key )
             {
@@ -83,7 +82,6 @@ namespace ColorGarden
 
         protected override void InternalOnDestroy()
         {
-            // Drops all cached entries when the singleton is destroyed.
             _repo.Clear();
         }
     }

@@ -21,8 +21,7 @@ namespace ColorGarden
             var aspect = (float)Screen.width / Screen.height;
             if (aspect <= FIT_ASPECT)
             {
-                // Unclamped, so aspects narrower than IOSX_ASPECT keep shrinking. With aspect 0.5,
-                // factor ≈ 0.47 + (0.39 − 0.47) * (0.0625 / 0.1012) ≈ 0.42.
+                // Unclamped, so aspects narrower than IOSX_ASPECT keep shrinking.
                 var iphoneDiff = FIT_ASPECT - aspect;
                 var iphoneLength = FIT_ASPECT - IOSX_ASPECT;
                 var factor = Mathf.LerpUnclamped(FIT_SCALE, IOSX_SCALE, iphoneDiff / iphoneLength);

@@ -101,8 +101,6 @@ namespace ColorGarden
 
         private void ActivateTutorialStep( TutorialStepType type )
         {
-            // Every step hides its own hand first; the switch then shows the hand of the next
-            // step.
             TurnHandTipOff( type );
             
             switch( type )
@@ -124,8 +122,6 @@ namespace ColorGarden
                     GameTileSelector.instance.PressBlockWithId( 1 );
                     GameLogic.StarsPrizeReached += OnFirstStarCallback;
                     BlockManager.instance.BlockPointerDown += OnBlockClicked;
-                    // Stops any earlier panning watcher so only one hides the FinishFirstStar
-                    // hand.
                     if( _panningRoutineCheck != null )
                     {
                         StopCoroutine( _panningRoutineCheck );
@@ -184,9 +180,6 @@ namespace ColorGarden
             _stepIndex++;
         }
         
-        /// <summary>
-        /// Waits one frame at a time until the player pans, then runs the callback once.
-        /// </summary>
         IEnumerator CheckPanningRoutine( Action onIsPanning )
         {
             while( !Panner.IsPanning )
@@ -198,8 +191,6 @@ namespace ColorGarden
 
         private void OnGameScreenChanges( ScreenStates states )
         {
-            // Leaving the game scene cancels pending star callbacks and jumps straight to
-            // ExitLevel.
             GameUIManager.instance.GameSceneChanged -= OnGameScreenChanges;
             GameLogic.StarsPrizeReached -= OnSecondStarCallback;
             GameLogic.StarsPrizeReached -= OnThirdStarCallback;
@@ -281,8 +272,6 @@ namespace ColorGarden
             
             _handDic[TutorialStepType.FreeHand].transform.SetParent( button.transform );
             _handDic[TutorialStepType.FreeHand].transform.localPosition = Vector3.zero;
-            // Lifts the hand 4% of the screen height above the button, e.g. 40 pixels on a 1000
-            // pixel tall screen.
             _handDic[TutorialStepType.FreeHand].transform.position += Screen.height * 0.04f * Vector3.up;
             _handDic[TutorialStepType.FreeHand].SetTipActive( true );
             button.Clicked += OnHintedButtonClicked;

@@ -12,10 +12,8 @@ namespace ColorGarden
 
         private void Awake()
         {
-            // Added in Awake, so it registers once, even when the object is toggled off and on.
             _button.onClick.AddListener(() =>
             {
-                // Passes itself so the tutorial can hide this button later.
                 Tutorial.instance.PressedTutorialStep(_tutorialStep, this);
             });
         }

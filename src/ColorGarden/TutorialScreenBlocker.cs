@@ -49,10 +49,6 @@ namespace ColorGarden
             _thirdBlocker.SetActive(true);
         }
 
-        /// <summary>
-        /// Activates the message object before setting text, so a message hidden by TurnMessageOff
-        /// reappears on the next call.
-        /// </summary>
         public void SetMessage(string message)
         {
             _tutorialMessage.gameObject.SetActive(true);

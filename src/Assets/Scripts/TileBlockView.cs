@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace Assets.Scripts
 {
     /// <summary>
-    /// One block of the open tile: grey until coloured, white once coloured.
+    /// One block of the open tile.
     /// </summary>
     public class TileBlockView : DraggableObject
     {

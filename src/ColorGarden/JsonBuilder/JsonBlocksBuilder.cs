@@ -35,7 +35,6 @@ namespace ColorGarden.JsonBuilder
             };
 
             jsonOutput.AllLevelsBlocks = new List<BlocksInMap[]>();
-            // One slot per tile; e.g. a 4 by 5 tile grid gives 20 slots.
             int count = mapData._tiles.GetLength(0) * mapData._tiles.GetLength(1);
 
             for (int i = 0; i < count; i++)
@@ -54,7 +53,7 @@ namespace ColorGarden.JsonBuilder
                 for( int y = 0; y < mapData._tiles.GetLength(1 ); y++)
                 {
                     // Flattened row-major index; it matches the slots only if Depth equals the
-                    // grid's second dimension, e.g. Depth 5 puts tile (2,3) at 13.
+                    // grid's second dimension.
                     int index = x * mapData.Depth + y;
                     Debug.Log(index);
                     jsonOutput.AllLevelsBlocks[index] = new BlocksInMap[]
@@ -82,7 +81,6 @@ namespace ColorGarden.JsonBuilder
 
                                 BlockData block = _blocksLib.BlockList.FirstOrDefault( b => b.Id == blockId );
 
-                                // Block ids missing from the library are skipped and not counted.
                                 if( block != null )
                                 {
                                     var mapDic = jsonOutput.AllBlocksForMap1[layer].Blocks;

@@ -20,9 +20,6 @@ namespace QuadeVo.AtoB
             Tangent = tangent;
         }
 
-        /// <summary>
-        /// Copies world positions once; later moves of the source transforms are not followed.
-        /// </summary>
         public BezierPoint(BezierPointInput point)
         {
             // Both transforms must be assigned or this throws.

@@ -1,8 +1,5 @@
 namespace Game.Scripts.Data
 {
-    /// <summary>
-    /// Plain data holder of a type, a count and a name.
-    /// </summary>
     public class BlockModel
     {
         public int Type { get; set; }

@@ -9,7 +9,7 @@ namespace Game.Scripts.Data
         [Tooltip("How many energy we receive per Duration")]
         public int EnergyPerDuration = 2;
         /// <summary>
-        /// In hours; the default 0.01 is about 36 seconds between energy payouts.
+        /// Hours between energy payouts.
         /// </summary>
         public float TimerHourDuration = 0.01f;
         public int StartEnergy = 5;

@@ -158,9 +158,6 @@ namespace Game.Scripts.Model
             LoadWorld(_gameData.maps[currentMapIndex].id);
         }
 
-        /// <summary>
-        /// Counts cells on one layer whose block Id is not 0; Id 0 counts as empty.
-        /// </summary>
         public int GetAllBlocksForHeightLevel(int heightLevel)
         {
             int allCube = 0;
@@ -178,7 +175,7 @@ namespace Game.Scripts.Model
         public bool IsHalfOfRowAlreadyCompleted()
         {
             // True once at least half of the layer's blocks are filled, reading CurrentTiles as
-            // the blocks still left. With 10 blocks and 5 left, 10 - 5 >= 5 holds.
+            // the blocks still left.
             return GetAllBlocksForHeightLevel(CurrentYHeight) - CurrentTiles >= GetAllBlocksForHeightLevel(CurrentYHeight) / 2;
         }
 
@@ -215,8 +212,8 @@ namespace Game.Scripts.Model
         }
 
         /// <summary>
-        /// Reward is the sum of the first stars entries of HarvestingRewards; with rewards [5, 10,
-        /// 20] and 2 stars it is 15. Stars must not exceed the array length.
+        /// Reward is the sum of the first stars entries of HarvestingRewards. Stars must not exceed
+        /// the array length.
         /// </summary>
         public void UpdateEarnedStarsAndHarvesting(int stars)
         {
@@ -240,8 +237,7 @@ namespace Game.Scripts.Model
             int coloredLayerOneBlocks = GetAllAlreadyColoredBlocksForHeightLevel(1);
             int layerOneBlocks = GetAllBlocksForHeightLevel(1);
 
-            // Layers 0 and 1 share the first third equally: a full ground layer and an empty layer
-            // 1 give (1 + 0) * 0.3333 / 2, about 0.167. A layer without blocks adds nothing.
+            // Layers 0 and 1 share the first third equally; a layer without blocks adds nothing.
             float baseProgression =
                 ((float)coloredGroundBlocks / Mathf.Max(1, groundBlocks) + (float)coloredLayerOneBlocks / Mathf.Max(1, layerOneBlocks)) * oneStarProgression / 2;
 

@@ -1,8 +1,5 @@
 namespace Game.Scripts.Model
 {
-    /// <summary>
-    /// Holds no state or behaviour yet.
-    /// </summary>
     public class StarsModel
     {
         public StarsModel()

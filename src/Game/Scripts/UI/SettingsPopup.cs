@@ -26,7 +26,6 @@ namespace Game.Scripts.UI
             set
             {
                 gameObject.SetActive(value);
-                // The body appearance is played both when showing and when hiding.
                 _body.Show(value, true);
             }
         }
@@ -40,14 +39,12 @@ namespace Game.Scripts.UI
 
         private void Start()
         {
-            // Defaults to 1 (sound on) when nothing has been stored.
             _sound = PlayerPrefs.GetInt("SoundSettings", 1);
             ApplySoundChange();
         }
 
         private void OnSoundClicked()
         {
-            // Flips between 0 and 1 only, which keeps the sprite index below in range.
             _sound = _sound == 0 ? 1 : 0;
             ApplySoundChange();
         }

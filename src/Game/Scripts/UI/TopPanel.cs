@@ -10,8 +10,6 @@ namespace Game.Scripts.UI
 
         public void SetState(ScreenStates state)
         {
-            // Hidden first so that only Purchase and Game turn it back on; World and any other
-            // state leave it hidden.
             _gameState.SetActive(false);
             
             switch (state)
@@ -30,9 +28,6 @@ namespace Game.Scripts.UI
             _starComponent.SetActiveStars(amount, animate);
         }
 
-        /// <summary>
-        /// Forwards the value to StarProgression unchanged.
-        /// </summary>
         public void setStarsProgress(float value) 
         {
             _starsProgress.SetProgress(value);

@@ -17,7 +17,6 @@ namespace Game.Scripts.UI
 
         public void SetAllStarsText(string count)
         {
-            // Does nothing when the text object has no TextMeshProUGUI.
             if (_text != null)
             {
                 _text.text = count;

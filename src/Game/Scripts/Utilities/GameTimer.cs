@@ -8,9 +8,8 @@ namespace Game.Scripts.Utilities
         public event Action TimerStopped;
 
         /// <summary>
-        /// Runs once per frame while the owner keeps the coroutine alive; once the target time is
-        /// reached it raises TimerStopped and ends, even if that was already true on the first
-        /// frame.
+        /// Once the target time is reached it raises TimerStopped and ends, even if that was
+        /// already true on the first frame.
         /// </summary>
         public IEnumerator UpdateTimerRoutine(DateTime nextUpdateDate, Action<string> updateTimer)
         {

@@ -8,9 +8,6 @@ namespace Assets.Game.Scripts.Data
 	[CreateAssetMenu(fileName = "New BELBEREL game configuration", menuName = "Hyper Engine/BELBEREL configuration file", order = 90)]
 	public class BELBERELConfig : BaseGameConfiguration
 	{
-		/// <summary>
-		/// JsonProperty lets these values be set from serialized configuration data.
-		/// </summary>
 		[JsonProperty] public int DailyReward = 100;
 		[JsonProperty] public int MinTilesForStars = 50;
 		[JsonProperty] public int MaxTilesForStars = 80;

@@ -27,10 +27,6 @@ namespace Assets.Game.Scripts.UI
             baseScale = transform.localScale;
         }
 
-        /// <summary>
-        /// Snaps to hitSize times the base scale and then eases back. Cancelling first lets
-        /// repeated hits restart cleanly from the base scale instead of compounding.
-        /// </summary>
         public void Hit(float force = 1f)
         {
             LeanTween.cancel(gameObject);

@@ -6,8 +6,7 @@ using UnityEngine.UI;
 namespace Game.ElroTec.Scripts.Common
 {
     /// <summary>
-    /// Shows one block reward tile with its count rendered as "X" followed by the number, e.g. a
-    /// count of 3 displays "X3".
+    /// Shows one block reward tile with its count rendered as "X" followed by the number.
     /// </summary>
     public class BlockPrizeView : MonoBehaviour
     {
@@ -44,8 +43,6 @@ namespace Game.ElroTec.Scripts.Common
 
         public void BindBlock(BlockModel blockModel)
         {
-            // The count label is switched on here, so binding always makes it visible whatever
-            // state it was left in.
             _countText.gameObject.SetActive(true);
             Count = blockModel.Count;
         }

@@ -42,8 +42,6 @@ namespace Game.ElroTec.Scripts.Common
 
         public virtual void OnDrag(PointerEventData eventData)
         {
-            // Skips panning when no Panner exists or the pointer is over an area that must not
-            // drag.
             if (Panner.instance == null || _pointerOverNotDraggableArea)
             {
                 return;

@@ -52,8 +52,7 @@ namespace Game.ElroTec.Scripts.EtoE2Migration
                 //split file names
                 block.BlockSprites = new List<Sprite>();
 
-                // "Tiles/TilePineReg.png" becomes "TilePineReg"; a name without a slash throws,
-                // and only the second path segment is kept.
+                // A name without a slash throws, and only the second path segment is kept.
                 foreach (var fileName in block.ImageFileNamesJSON)
                 {
                     //remove extension

@@ -35,17 +35,11 @@ namespace Game.Scripts.Game.Popups
 
         public void OpenPopup( IPopup popup )
         {   
-            // Closing first drops the previous popup's CloseHandler subscription and destroys its
-            // view, so only one popup is ever alive.
             ClosePopup();
             _currentPopup = popup;
 
-            // Re-enabled here because ClosePopup above always disables the fade, even when no
-            // popup was open.
             _fadeOutImage.enabled = true;
             _currentPopup.GetPopupView.transform.SetParent( PopupContainer );
-            // Unsubscribed in ClosePopup, so a destroyed popup's close event can't reach this
-            // manager again.
             _currentPopup.CloseHandler += OnPopupClosed;
 
             // view can be prefab we must reset scale.
@@ -78,7 +72,6 @@ namespace Game.Scripts.Game.Popups
 
         public void ClosePopup()
         {
-            // Safe to call with nothing open; it then only hides the fade.
             if( _currentPopup != null )
             {
                 _currentPopup.CloseHandler -= OnPopupClosed;

@@ -26,7 +26,6 @@ namespace Game.Scripts.UI.GameTopPanel
         public int BlockEnergyAmount
         {
             get => _blockEnergyAmount;
-            // Setting the amount also refreshes its label.
             set
             {
                 _blockEnergyAmount = value;

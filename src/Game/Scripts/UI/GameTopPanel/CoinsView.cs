@@ -34,8 +34,7 @@ namespace Game.Scripts.UI.GameTopPanel
             set
             {
                 _coinPerMinScaler.Hit(1f);
-                // Rates below 1 are shown as hundredths with a C suffix: 0.25 becomes "25C /
-                // HOUR".
+                // Rates below 1 are shown as hundredths with a C suffix.
                 if (value < 1)
                 {
                     _infoCoinPerMin.text = string.Format(CoinsPerMinFormat, ((value * 100) + "C"));

@@ -43,8 +43,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
         protected override void Awake()
         {
-            // Controllers are built in Awake so they exist before any Start runs; their events are
-            // wired in Start.
             base.Awake();
 
             _offlineGameWealthEconomyController =
@@ -69,8 +67,6 @@ namespace Game.Scripts.UI.GameTopPanel
             InitializeCoinsAmount();
 
             TileManager.instance.TileClicked += HandleOnTileClicked;
-            // Restored from the saved coin accumulation and energy refill dates so timers carry on
-            // across sessions.
             _economyController.Initialize(
                 GameManager.instance.GetPaidCoins().LastAccumulationCoinsDate,
                 GameManager.instance.GetBlockEnergy().UpdateDate);
@@ -78,8 +74,6 @@ namespace Game.Scripts.UI.GameTopPanel
             _economyController.RewardEnergy += OnEnergyRewarded;
             _economyController.EnergyTimerTick += OnEnergyTimerTick;
             _economyController.SetEnergyUpdateDate(GameManager.instance.GetBlockEnergy().UpdateDate);
-            // Update does nothing until this flag is set, keeping ticks away from an unwired
-            // controller.
             _isConfigsInitialized = true;
         }
 
@@ -90,7 +84,6 @@ namespace Game.Scripts.UI.GameTopPanel
                 return;
             }
 
-            // The refill timer advances only below the cap; coin harvesting always advances.
             if (GameManager.instance.GetBlockEnergy().Amount < MaxEnergyAmount)
             {
                 _economyController.UpdateEnergy(Time.deltaTime);
@@ -104,7 +97,6 @@ namespace Game.Scripts.UI.GameTopPanel
             GameWealth gameWealth = GameManager.instance.GetGameWealth();
             if (gameWealth.IsFirstRun())
             {
-                // The first accumulation date is set one harvesting period ahead of now.
                 GameManager.instance.UpdateLastAccumulationCoinsDate(DateTime.Now.AddHours(_gameResourcesConfig
                 .HarvestingCoinsUpdateUIPeriod));
 
@@ -115,8 +107,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
         private void InitializeGameResourcesConfigs()
         {
-            // VIP multiplies both limits by the same multiplier: a max of 10 with a multiplier of
-            // 2 gives 20.
             MaxEnergyAmount = GameManager.instance.IsVIPSubscribed
                 ? _gameResourcesConfig.MaxEnergyAmount * _vipSubscriptionConfig.VipEnergyPerDurationMultiplier
                 : _gameResourcesConfig.MaxEnergyAmount;
@@ -135,7 +125,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
             GameManager.instance.UpdateBlockEnergyAmount(updatedEnergyAmount);
 
-            // Limits are recomputed after the energy is added.
             InitializeGameResourcesConfigs();
 
             if (updatedEnergyAmount >= MaxEnergyAmount)
@@ -144,7 +133,6 @@ namespace Game.Scripts.UI.GameTopPanel
             }
             else
             {
-                // Below the cap, the refill countdown restarts with a full timer duration.
                 GameManager.instance.UpdateBlockEnergyTimer(DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
                 _economyController.SetEnergyUpdateDate(GameManager.instance.GetBlockEnergy().UpdateDate);
             }
@@ -202,7 +190,6 @@ namespace Game.Scripts.UI.GameTopPanel
         private void OpenSpendEnergyForColorTilePopup(Vector2Int coords)
         {
             SpendEnergyForColorTilePopup spendEnergyPopup = PopupManager.instance.OpenSpendEnergyForColorTilePopup(coords);
-            // The popup's submit returns to OnPaintTileClicked with the chosen tile.
             spendEnergyPopup.SubmitHandler += OnPaintTileClicked;
         }
 
@@ -235,7 +222,6 @@ namespace Game.Scripts.UI.GameTopPanel
         private bool AttemptAcquireTileAccess(Vector2Int coords)
         {
             TileMapData currentTileMapData = GameLogic.instance.GameModel.GetCurrentTileData(coords);
-            // Too little energy opens the refill popup and spends nothing.
             if (GameManager.instance.GetBlockEnergy().Amount < currentTileMapData.EnergyCost)
             {
                 OpenOutOfEnergyPopup();
@@ -243,7 +229,7 @@ namespace Game.Scripts.UI.GameTopPanel
             }
 
             // The countdown only starts when this purchase takes energy from at or above the cap
-            // to below it: with a max of 10, 10 minus 3 starts it, 8 minus 3 does not.
+            // to below it.
             if (GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount
                 && GameManager.instance.GetBlockEnergy().Amount - currentTileMapData.EnergyCost < MaxEnergyAmount)
             {
@@ -252,7 +238,6 @@ namespace Game.Scripts.UI.GameTopPanel
             }
 
             GameManager.instance.BuyTileMap( coords, currentTileMapData.EnergyCost );
-            // Re-reads the amount after BuyTileMap so the view shows the new balance.
             UpdateEnergyAmount(GameManager.instance.GetBlockEnergy().Amount);
 
             GameLogic.instance.LoadTile( coords);
@@ -262,8 +247,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
         private void InitializeFirstLaunchBlockEnergyAmount()
         {
-            // Applies only on the first launch. The timer stays idle when the starting energy
-            // already equals the cap.
             if (!PlayerProgression.FirstLaunch)
             {
                 return;
@@ -302,8 +285,6 @@ namespace Game.Scripts.UI.GameTopPanel
         public bool TryToBuyDecoration(float price)
         {
             double coins = GameManager.instance.GetPaidCoinsAmount();
-            // Returns false and leaves coins untouched when the price is more than the balance; an
-            // exact match leaves zero.
             double result = coins - price;
 
             if (result < 0)
@@ -324,7 +305,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
         private void UpdateEnergyView()
         {
-            // At or above the cap the timer is cleared to MinValue and the box shows "Full".
             if (GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount)
             {
                 _blockBoxView.TimeValue = "Full";
@@ -336,14 +316,11 @@ namespace Game.Scripts.UI.GameTopPanel
 
         private void AddBlockEnergy(int energy)
         {
-            // Refill rewards are clamped to 0 through MaxEnergyAmount; with a max of 10, 9 plus 3
-            // gives 10.
             GameManager.instance.UpdateBlockEnergyAmount(Mathf.Clamp(
                 GameManager.instance.GetBlockEnergy().Amount + energy,
                 0,
                 MaxEnergyAmount));
 
-            // The countdown restarts from full after every reward below the cap.
             GameManager.instance.UpdateBlockEnergyTimer(GameManager.instance.GetBlockEnergy().Amount >= MaxEnergyAmount ?
                 DateTime.MinValue : DateTime.Now.AddHours(_gameResourcesConfig.TimerHourDuration));
 
@@ -364,7 +341,6 @@ namespace Game.Scripts.UI.GameTopPanel
             _coinsView.CoinAmount = GameManager.instance.GetPaidCoins().Amount;
             UpdateCoinsPerTimeData();
             
-            // The accumulation date resets to now after each payout.
             GameManager.instance.UpdateLastAccumulationCoinsDate(DateTime.Now);
         }
 
@@ -380,15 +356,12 @@ namespace Game.Scripts.UI.GameTopPanel
             if (GameManager.instance.GetBlockEnergy().Amount < MaxEnergyAmount)
             {
                 _blockBoxView.UpdateNextEnergyTimer(timeToNextEnergy);
-                // Saves the absolute time of the next energy unit, computed from now plus the
-                // remaining span.
                 GameManager.instance.UpdateBlockEnergyTimer(DateTime.Now + timeToNextEnergy);
             }
         }
 
         private void UpdateCoinsPerTimeData()
         {
-            // Pushes the same rate to both the view and the saved data.
             var coinsPerTime = _economyController.CalculateRewardCoinsPerPeriod();
             _coinsView.CoinPerMin = coinsPerTime;
             GameManager.instance.UpdateCoinsPerMin(coinsPerTime);
@@ -401,8 +374,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
         private void ShowLockMapView(int availableStars, int requiredStars)
         {
-            // Both lock views are hidden first so that only the one for the current screen,
-            // gallery or map, is shown.
             HideLockMapViews();
             var view = GameUIManager.instance.IsGallery ? _galleryLockMapView : _lockMapView;
             view.SetStarsAmount(availableStars, requiredStars);
@@ -417,8 +388,6 @@ namespace Game.Scripts.UI.GameTopPanel
 
         public void HandleLockedMap()
         {
-            // Shows the lock while the stars collected are fewer than the stars the current map
-            // requires; an equal count unlocks it.
             if (GameLogic.instance.GameModel.CurrentMapData.RequiredStarsAmount >
                                     GameManager.instance.StarsCollected)
             {

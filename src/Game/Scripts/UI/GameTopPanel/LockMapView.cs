@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Game.Scripts.UI.GameTopPanel
 {
     /// <summary>
-    /// The lock over a world that needs more stars than the player has, e.g. "12/30".
+    /// The lock over a world that needs more stars than the player has.
     /// </summary>
     public class LockMapView : MonoBehaviour
     {
