@@ -28,10 +28,6 @@ public static class ActionExtensions
         SafeInvokeLogic(action, useTryCatch, parameter1, parameter2, parameter3, parameter4);
     }
 
-    /// <summary>
-    /// A null delegate, meaning no subscribers, is a no-op. Arguments are boxed into one array for
-    /// DynamicInvoke.
-    /// </summary>
     private static void SafeInvokeLogic(Delegate action, bool useTryCatch, params object[] actionParameters)
     {
         if(action == null)
@@ -54,8 +50,6 @@ public static class ActionExtensions
                 }
                 catch(Exception ex)
                 {
-                    // DynamicInvoke wraps the thrown exception in a TargetInvocationException,
-                    // with the original as its InnerException.
                     Debug.LogError(String.Format("SafeInvokeLogic encountered an exception at '{0}.{1}:\n\n{2}", del.Target, del.Method, ex));
                 }
             }

@@ -8,10 +8,6 @@ public class CanvasFollowWorldObject : MonoBehaviour
 {
     #region Cache
 
-    /// <summary>
-    /// Starts false, so the forced first culling pass in InitializeCanvas is what sets the initial
-    /// visibility.
-    /// </summary>
     private bool _lastOnScreenState;
     private Transform _transform;
     private Camera _camera;
@@ -36,10 +32,6 @@ public class CanvasFollowWorldObject : MonoBehaviour
 
     #region Mono methods
 
-    /// <summary>
-    /// Subclass teardown runs before Destroyed fires; the event is then cleared so no subscribers
-    /// stay referenced.
-    /// </summary>
     protected void OnDestroy()
     {
         InternalOnDestroy();
@@ -78,7 +70,7 @@ public class CanvasFollowWorldObject : MonoBehaviour
     protected virtual Vector3 GetFollowPosition()
     {
         var screenPoint = _camera.WorldToScreenPoint(TargetTransform.position);
-        // The offset is in pixels, e.g. (0, 40, 0) keeps the label 40 pixels above the target.
+        // The offset is in pixels.
         return screenPoint + ScreenBoundsOffset;
     }
 
@@ -123,7 +115,6 @@ public class CanvasFollowWorldObject : MonoBehaviour
         // writes.
         var isOnScreen = UiUtil.IsScreenPointOnScreen(_transform.position);
 
-        // Visibility and IsInScreen change only on a transition, not every frame.
         if (isOnScreen == _lastOnScreenState && isFirstTime == false)
             return;
 

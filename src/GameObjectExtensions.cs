@@ -17,7 +17,6 @@ public static class GameObjectExtensions
 
         //get direct child count
         int childCount = gameObject.transform.childCount;
-        // The loop goes depth first through every descendant, including inactive ones.
         for (int iterator = 0; iterator < childCount; iterator++)
         {
             //recursively change child layers
@@ -34,8 +33,6 @@ public static class GameObjectExtensions
 
     public static bool IsNullOrDestroyed(this GameObject gameObject)
     {
-        // Unity's overloaded operators treat a destroyed object as null, so this covers both
-        // cases.
         return !gameObject || gameObject == null;
     }
 }

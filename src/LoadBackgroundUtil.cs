@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Each method loads its sprite from a Resources folder and returns null when the asset cannot be
-/// found.
-/// </summary>
 public class LoadBackgroundUtil : MonoBehaviour
 {
     private const string BackgroundsPath = "UI/Textures/Backgrounds/";

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// A component with one live instance, set in Awake and cleared when it is destroyed.
 public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 {
     public static T instance;

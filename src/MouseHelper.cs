@@ -3,9 +3,6 @@ using UnityEngine;
 
 public static class MouseHelper
 {
-    /// <summary>
-    /// Frame stamp for the per-frame cache in GetMouseRaycastPoint(Camera, int).
-    /// </summary>
     private static int _lastFrame;
     private static int _lastMask;
     private static Camera _lastCamera;
@@ -99,8 +96,6 @@ public static class MouseHelper
     /// <returns></returns>
     public static  Vector3 GetMouseRaycastPoint(Camera camera, int specificMask = -1)
     {
-        // Keyed on the frame number, mask and camera, so the first hit each frame sets the result
-        // for later calls in that frame with the same mask and camera.
         if (_lastFrame == Time.frameCount && _lastMask == specificMask && _lastCamera == camera)
         {
             // Return last raycast hit if this function is called again in the same frame

@@ -10,12 +10,11 @@ public static class PhysicsCastingUtil
 {
     /// <summary>
     /// The box is flat on the ground plane: size.x is width, size.y is depth, and the height is
-    /// fixed at 1. Overlap takes half extents, so a size of (2, 4) becomes extents (1, 0.5, 2).
+    /// fixed at 1.
     /// </summary>
     public static Collider[] BoxCast(Vector3 center, Quaternion rotation, Vector2 size,
         int layerMask = -1)
     {
-        // -1 is taken to mean "no mask", so the overload without a mask is called.
         if (layerMask == -1)
         {
             return UnityEngine.Physics.OverlapBox(center, new Vector3(size.x, 1, size.y) * .5f, rotation);
@@ -139,7 +138,6 @@ public static class PhysicsCastingUtil
     }
 
     /// <summary>
-    /// The sphere only narrows down the candidates; each one is then tested against the angle.
     /// Unlike the other casts, this returns null, not an empty array, when the sphere finds
     /// nothing.
     /// </summary>
@@ -250,7 +248,7 @@ public static class PhysicsCastingUtil
         PhysicsCastData physicsCastData, Color color)
     {
         // Unlike Cast, the height isn't flattened to y = 0, so the drawing can sit above the real
-        // cast. Capsule is drawn as the spheres at its two ends.
+        // cast.
         origin = origin + rotation * Vector3.forward * physicsCastData.CastDistanceFromOrigin;
 
         switch (physicsCastData.Type)

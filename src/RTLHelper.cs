@@ -6,9 +6,6 @@ public static class RTLHelper
 
     private const int LAST_RTL_CHARACTER_NUMBER = 1791;
 
-    /// <summary>
-    /// Covers chars 1488 to 1791, a single range of right-to-left script letters.
-    /// </summary>
     public static bool IsRTLChar(char c)
     {
         return c >= FIRST_RTL_CHARACTER_NUMBER && c <= LAST_RTL_CHARACTER_NUMBER;

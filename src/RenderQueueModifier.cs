@@ -6,10 +6,6 @@ public class RenderQueueModifier : MonoBehaviour
     [Tooltip ("Amount to change render queue of material")]
     int _modifier;
 
-    /// <summary>
-    /// Applied once, then the component removes itself. Zero, no renderer or no material just
-    /// removes it.
-    /// </summary>
     private void Awake ()
     {
         if (_modifier == 0)

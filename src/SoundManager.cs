@@ -4,9 +4,6 @@ using MideRel;
 using Sirenix.OdinInspector;
 using UnityEngine;
 
-/// <summary>
-/// Plays one-shot clips from two pools: 3D sources placed at a point, and 2D sources.
-/// </summary>
 public class SoundManager : MonoSingleton<SoundManager>
 {
     [SerializeField]

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Utils.FSM;
 
-/// <summary>
-/// Runs one mapped current state plus an optional global state, and both are updated on every
-/// Update call.
-/// </summary>
 public class StateMachine<TAgent, TBehavior> where TAgent : UnityEngine.MonoBehaviour
 {
     private readonly Dictionary<TBehavior, State<TAgent, TBehavior>> _stateMapping =
@@ -78,9 +74,6 @@ public class StateMachine<TAgent, TBehavior> where TAgent : UnityEngine.MonoBeha
         ChangeState(ref _globalState, newState);
     }
 
-    /// <summary>
-    /// The old state exits before the field is replaced, and Enter runs only after the swap.
-    /// </summary>
     private void ChangeState(ref State<TAgent, TBehavior> currentState, State<TAgent, TBehavior> newState)
     {
         if (currentState != null)

@@ -32,7 +32,6 @@ public static class StringUtil
     }
 
     /// <summary>
-    /// 11–13 are tested on num % 100 before num % 10, so 111 gives "111th" while 21 gives "21st".
     /// Zero and negatives get no suffix.
     /// </summary>
     public static string AddOrdinalToNumber(int num)

@@ -9,7 +9,7 @@ public static class TimeSpanUtil
 
     public static TimeSpan AsTimeSpanFromSeconds(this float value)
     {
-        // Truncates toward zero: 59.9 becomes 59 s.
+        // Truncates toward zero.
         int intValue = (int)value;
         return intValue.AsTimeSpanFromSeconds();
     }
@@ -39,8 +39,6 @@ public static class TimeSpanUtil
             hours += timespan.Days * 24;
         }
 
-        // Under a minute gives "07s" and under an hour gives "05m  07s". Otherwise seconds are
-        // dropped, as in "26h 05m".
         if(hours <=0 && minutes <= 0)
         {
             return String.Format("{0:D2}s", timespan.Seconds);
@@ -72,7 +70,7 @@ public static class TimeSpanUtil
     /// </summary>
     public static string GetMinutesFormattedTime(this TimeSpan timespan)
     {
-        // Hours and days are dropped: 1 h 5 min shows "05:00".
+        // Hours and days are dropped.
         return String.Format("{0}:{1}", timespan.Minutes.ToString().PadLeft(2, '0'), timespan.Seconds.ToString().PadLeft(2, '0'));
     }
 }

@@ -12,7 +12,6 @@ public static class UiUtil
     /// <returns>True if OnScreen, False if Off Screen</returns>
     public static bool IsScreenPointOnScreen(Vector3 position)
     {
-        // Viewport coordinates run from 0 to 1 across Camera.main's view.
         var viewportPoint = Camera.main.ScreenToViewportPoint(position);
         var isOnScreen = IsOnScreen(viewportPoint);
 
@@ -24,7 +23,7 @@ public static class UiUtil
     /// </summary>
     private static bool IsOnScreen(Vector3 position)
     {
-        // Strict bounds: a point exactly on an edge, e.g. x = 0, counts as off screen.
+        // Strict bounds: a point exactly on an edge counts as off screen.
         return (position.x > 0f && position.x < 1.0f && position.y > 0f && position.y < 1.0f);
     }
 }

@@ -38,9 +38,7 @@ namespace Assets
         }
     
         /// <summary>
-        /// Walks the type and then each base type in turn. DeclaredOnly makes each level add only
-        /// its own fields, so inherited ones are not repeated. The walk stops at null or
-        /// typeToStop, whose fields are excluded.
+        /// The walk up the base types stops at typeToStop, whose fields are excluded.
         /// </summary>
         public static IEnumerable<FieldInfo> GetAllFields(this Type t, Type typeToStop = null, bool getFirstLevelNestedClassesFields = true)
         {

@@ -114,15 +114,12 @@ namespace Utils
                 return;
 
             SetSleepTimeout(SleepTimeoutType.NeverSleep);
-            // Stops the previous idle check first, so at most one runs at a time.
             StopAllCoroutines();
             StartCoroutine(CheckIfMaxAllowedNoInputTimePassed());
         }
 
         private IEnumerator CheckIfMaxAllowedNoInputTimePassed()
         {
-            // Polled every frame. With the last touch at 100 s, the loop ends at 160 s and the
-            // event fires once; then the coroutine ends.
             while (_lastTouchTime + MAX_ALLOWED_NO_INPUT_TIME > Time.time)
             {
                 yield return null;

@@ -7,9 +7,6 @@ namespace Utils
 {
     public static class TimerTextUtil
     {
-        /// <summary>
-        /// Cached and shared by all stopwatches, so each tick allocates no new wait object.
-        /// </summary>
         private static readonly WaitForSeconds _waitForSecond = new WaitForSeconds(1);
 
         /// <summary>

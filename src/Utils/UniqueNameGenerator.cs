@@ -1,15 +1,8 @@
 using UnityEngine;
 
 namespace Utils {
-    /// <summary>
-    /// Builds display names from fixed word lists. Integer Random.Range excludes its upper bound,
-    /// so Range(0, 2) yields 0 or 1.
-    /// </summary>
     public static class UniqueNameGenerator {
 
-        /// <summary>
-        /// Used on the bot's single-word path, where half of the picks are lowercased.
-        /// </summary>
         private static readonly string[] _realNames = { "Hannah", "Maya", "Julie", "Marie", "Emily", "Sharon", "Lina", "Ella", "Grace", "Karen", "Zoe", "Lilly", "David", "Ben", "John", "Frank", "Hans", "Alex", "Dima", "Thomas", "Ethan", "Noah", "Martin", "Andrea", "Marc", "Joe", "Maria", "Max", "James", "Jack", "Pete", "Tom", "Jacques", "Pierre", "Philippe", "Clair", "Eddie", "George", "Dana", "Shelly", "Stan", "Eric" };
         private static readonly string[] _fakeNames = { "Aseia", "Frilillan", "Asterid", "Galoadia", "Seildan", "Freirith", "Nydorev", "Tedrinnor", "Yeicia", "Ziaand", "Prin", "Nydoegan", "Greria", "Dryssa", "Dret", "Qigobwyn", "Ethaudda", "Erohard", "Galalessa", "Gwetram", "Afalecien" };
         /// <summary>
@@ -35,8 +28,6 @@ namespace Utils {
         /// </summary>
         /// <returns></returns>
         public static string GeneratePlayerName() {
-            // Players always get the adjective-noun form, e.g. "CrimsonTank" or, one time in four,
-            // "CrimsonTank42".
             return InternalGenerateDescriptiveName();
         }
 

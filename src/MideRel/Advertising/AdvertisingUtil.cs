@@ -34,8 +34,6 @@ namespace MideRel.Advertising
             string advertisingId;
             try
             {
-                // Calls into Java through the Unity player activity. Any exception from these
-                // calls is logged and turns into an empty string.
                 var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 var client = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient");

@@ -8,13 +8,9 @@ namespace MideRel.Logs
     {
         #region Consts
 
-        /// <summary>
-        /// Example output: "[ERROR (03:04:05) - 120] Socket closed". With the prefix "Net" it
-        /// starts with "[Net] ".
-        /// </summary>
         private const string LOG_MESSAGE_FORMAT = "[{0} ({1}) - {2}] {3}";
         /// <summary>
-        /// hh is the 12-hour clock with no AM/PM marker, so 15:04 prints as 03:04.
+        /// hh is the 12-hour clock with no AM/PM marker.
         /// </summary>
         private const string LOG_TIME_FORMAT = "hh:mm:ss";
 
@@ -26,9 +22,6 @@ namespace MideRel.Logs
         
         // Stored to optimize performance
         private static int _lastDateStringFrame = -1;
-        /// <summary>
-        /// Static, so the per-frame time string is shared by every logger instance.
-        /// </summary>
         private static string _dateTimeString;
 
         private static readonly Dictionary<LogLevelType, string> _logTypeNameDictionary;
@@ -92,8 +85,7 @@ namespace MideRel.Logs
                 return;
             }
 
-            // Formatted once. Subscribers get it before OnLogged, so they still receive it if
-            // OnLogged throws.
+            // Subscribers get it before OnLogged, so they still receive it if OnLogged throws.
             message = FormatMessage(message, logLevel, parameters);
 
             // Send log to subscribers
@@ -126,8 +118,6 @@ namespace MideRel.Logs
             // Save garbage by caching the last seen date time string until the next frame
             if (Time.frameCount != _lastDateStringFrame)
             {
-                // Every message logged in one frame shares the time taken at that frame's first
-                // log.
                 _lastDateStringFrame = Time.frameCount;
                 _dateTimeString = DateTime.Now.ToString(LOG_TIME_FORMAT);
             }

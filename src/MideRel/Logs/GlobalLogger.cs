@@ -1,8 +1,5 @@
 namespace MideRel.Logs
 {
-    /// <summary>
-    /// Static entry point for code without its own logger; writes through a UnityLogger.
-    /// </summary>
     public static class GlobalLogger
     {
         private static readonly ILogger _logger = new UnityLogger();

@@ -15,7 +15,6 @@ namespace MideRel.Logs
         {
             switch (logLevel)
             {
-                // Trace has no Unity counterpart and goes out as a plain log.
                 case LogLevelType.Trace:
                 case LogLevelType.Log:
                     Debug.Log(formattedMessage);

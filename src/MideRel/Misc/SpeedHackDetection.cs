@@ -53,14 +53,12 @@ namespace MideRel.Misc
             var nowDateTime = DateTime.Now;
             var timespan = nowDateTime - lastDateTime;
 
-            // Example: 60 frames summing 1.0 s while the clock moved 2.0 s gives 1.0 > 0.5, which
-            // is one positive window.
             var difference = Mathf.Abs((float) (timespan.TotalSeconds - _deltaSum));
             if (difference > _realTimeVsUnityTimeTreshold)
             {
                 _consecutivePositiveDetections++;
 
-                // Strictly greater: with 3 it fires on the 4th consecutive positive window, and on
+                // Strictly greater, so it fires on the window after the count is reached, and on
                 // every later one unless _fireExactlyOnce is set.
                 if (_consecutivePositiveDetections > _consecutiveDetectionsToVerify)
                 {

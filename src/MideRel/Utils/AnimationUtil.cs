@@ -32,7 +32,6 @@ namespace MideRel.Utils
             // Throws NullReferenceException if no clip named animationName is on the component.
             var animationState = animation[animationName];
             animationState.speed = (isReversed ? -1 : 1) * animationSpeed;
-            // Reversed play starts at the clip's end with negative speed and runs back toward 0.
             animationState.time = isReversed ? animationState.length : 0;
 
             animation.Play(animationName);
@@ -43,8 +42,7 @@ namespace MideRel.Utils
                 yield break;
             }
 
-            // Scaled wait: a 2 s clip at speed 2.5 waits 0.8 s, which Time.timeScale then
-            // stretches or shrinks.
+            // Scaled wait, so Time.timeScale stretches or shrinks it.
             yield return new UnityEngine.WaitForSeconds(animationState.length / animationSpeed);
             animationCompleteCallback();
         }

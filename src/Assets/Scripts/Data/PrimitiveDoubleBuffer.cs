@@ -38,8 +38,7 @@ namespace Assets.Scripts.Data
         /// </summary>
         public void SwapBuffers()
         {
-            // Swaps references without copying. E.g. write 5 at index 0 and swap, then swap again
-            // with no writes: index 0 no longer reads 5.
+            // Swaps references without copying, so the new write buffer still holds older data.
             var temp = _readBuffer;
             _readBuffer = _writeBuffer;
             _writeBuffer = temp;

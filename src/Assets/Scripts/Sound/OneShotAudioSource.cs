@@ -34,7 +34,7 @@ namespace Assets.Scripts.Sound
         {
             AudioSource.clip = clip;
             AudioSource.Play();
-            // The pitch scales the playing time: a clip played at pitch 0.5 lasts twice its length.
+            // The pitch scales the playing time.
             yield return new WaitForSeconds(clip.length / Mathf.Abs(AudioSource.pitch));
             Recycle();
         }

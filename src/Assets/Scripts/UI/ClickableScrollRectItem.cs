@@ -12,10 +12,6 @@ namespace Assets.Scripts.UI
 
         #endregion
 
-        /// <summary>
-        /// Called by the EventSystem on click; forwards it to the handlers assigned in the
-        /// inspector.
-        /// </summary>
         public void OnPointerClick(PointerEventData eventData)
         {
             _onPointerClicked.Invoke();

@@ -13,8 +13,6 @@ namespace Assets.Scripts.Utilities
         public static bool HasReachedDestination(this NavMeshAgent agent)
         {
             // An invalid path counts as arrived, which stops callers from waiting forever.
-            // Otherwise the agent must have no pending or current path, be within stopping
-            // distance, and be fully stopped.
             return agent.pathStatus == NavMeshPathStatus.PathInvalid ||
                    (!agent.pathPending && agent.remainingDistance <= agent.stoppingDistance && !agent.hasPath &&
                     agent.velocity == Vector3.zero);

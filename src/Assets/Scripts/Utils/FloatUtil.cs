@@ -13,8 +13,6 @@ namespace Assets.Scripts.Utils
 
         public static float GetSafeFloat(float value)
         {
-            // Example: 0.1f + 0.2f comes back as 0.3 rather than a value a few units off in the
-            // last digit.
             return (float) Math.Round(value, FloatingPointRoundingDigits);
         }
 

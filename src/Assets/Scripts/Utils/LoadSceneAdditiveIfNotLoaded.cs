@@ -19,7 +19,6 @@ namespace Assets.Scripts.Utils
 
         private void Awake()
         {
-            // -1 is the unset value from the inspector.
             if (_sceneToLoad == -1)
             {
                 Debug.LogError("No scene selected");

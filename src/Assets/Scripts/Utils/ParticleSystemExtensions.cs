@@ -38,10 +38,6 @@ namespace Assets.Scripts.Utils
             JBMonoHelper.HelperGameObject.StartCoroutine(FadeTrailCoroutine(self, decaySpeed));
         }
 
-        /// <summary>
-        /// Stops at once if the system is null or has trails turned off; otherwise it shrinks the
-        /// trail lifetime by decaySpeed every frame, then restores it.
-        /// </summary>
         private static IEnumerator FadeTrailCoroutine(ParticleSystem particleSystem, float decaySpeed)
         {
             if (particleSystem == null)
@@ -62,8 +58,7 @@ namespace Assets.Scripts.Utils
 
             var waitForEndOfFrame = new WaitForEndOfFrame();
 
-            // Counts frames, not seconds: the lifetime 0.5 with the default step 0.0025 takes
-            // about 200 frames, so the fade gets longer as the frame rate drops.
+            // Counts frames, not seconds, so the fade gets longer as the frame rate drops.
             while (lifetime >= 0.0f)
             {
                 lifetime -= decaySpeed;

@@ -21,8 +21,6 @@ namespace Assets.Scripts.Utils
         public static void SetBoolean(string key, bool value)
         {
             PlayerPrefs.SetInt(key, value ? 1 : 0);
-            // Saves to disk on every set, so state survives a crash, at the cost of a write each
-            // time.
             PlayerPrefs.Save();
         }
 

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Assets.Scripts.Utils
 {
-    /// <summary>
-    /// This base class lets an instance return itself to the pool that created it.
-    /// </summary>
     public abstract class PoolableMonoBehaviour<TObjectType> : MonoBehaviour, ObjectPool.IPoolableObject<TObjectType>
         where TObjectType : PoolableMonoBehaviour<TObjectType>
     {
@@ -17,7 +14,6 @@ namespace Assets.Scripts.Utils
 
         public void Recycle()
         {
-            // An instance that was never created by a pool is destroyed instead of being kept.
             if (_ownerPool == null)
             {
                 Debug.LogWarning("No owner pool found, destroying instead");

@@ -39,7 +39,6 @@ namespace Assets.Scripts.Utils
 
         public TConcrete Instantiate(TType type)
         {
-            // A value-type TType is never null, so this check only filters reference keys.
             if (type == null)
             {
                 return null;

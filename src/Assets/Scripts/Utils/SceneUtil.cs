@@ -61,8 +61,6 @@ namespace Assets.Scripts.Utils
                 return false;
             }
 
-            // Checked after IsSceneLoaded, so a repeat request during an in-flight load does not
-            // start a second copy of the scene.
             bool isSceneLoading = IsSceneLoading(sceneIndex);
             if (isSceneLoading)
             {
@@ -81,8 +79,6 @@ namespace Assets.Scripts.Utils
                 SceneManager.LoadScene(sceneIndex, loadSceneMode);
             }
 
-            // The flag is cleared once the scene reports isLoaded, as polled by WaitForScene, or once
-            // that wait times out.
             WaitForScene(sceneIndex).Done(() =>
             {
                 _sceneLoading[sceneIndex] = false;
@@ -104,9 +100,6 @@ namespace Assets.Scripts.Utils
             );
         }
 
-        /// <summary>
-        /// Resolves when the active scene matches any one of the given build indexes.
-        /// </summary>
         public static IPromise WaitForActiveScene(int[] scenesIndex, float timeout = 5.0f)
         {
             return PromiseUtils.WaitForCondition
@@ -137,10 +130,6 @@ namespace Assets.Scripts.Utils
             yield return UnloadScenes(scenesToUnload.ToArray());
         }
         
-        /// <summary>
-        /// Unloads one scene at a time, waiting on each operation. Scenes that are not loaded are
-        /// skipped, and null or empty input does nothing.
-        /// </summary>
         public static System.Collections.IEnumerator UnloadScenes(params int[] scenesToUnload)
         {
             if (scenesToUnload == null || scenesToUnload.Length == 0)

@@ -16,9 +16,6 @@ namespace Assets.Scripts.Utils
             return _currentId;
         }
         
-        /// <summary>
-        /// Interlocked gives concurrent callers distinct ids.
-        /// </summary>
         public static int GenerateIdThreadSafe()
         {
             return Interlocked.Increment(ref _currentId);

@@ -14,9 +14,6 @@ namespace Assets.Scripts.Utils {
             OnPreUpdate = null;
         }
 
-        /// <summary>
-        /// Relies on the PreUpdateManager guaranteed by RequireComponent and relays its pre-update.
-        /// </summary>
         protected override void InternalInit() {
             var preUpdateManager = GetComponent<PreUpdateManager>();
             preUpdateManager.OnPreUpdate += OnPreUpdateCalled;
@@ -26,9 +23,6 @@ namespace Assets.Scripts.Utils {
             OnPreUpdate.SafeInvoke();
         }
 
-        /// <summary>
-        /// Drops subscribers once the singleton is destroyed.
-        /// </summary>
         protected override void InternalOnDestroy() {
             Cleanup();
         }

@@ -7,7 +7,7 @@ namespace Assets.Scripts.Utils {
         /// </summary>
         public static Vector3 ToVector3(this Vector2 vector2)
         {
-            // Maps 2D onto the horizontal plane: y becomes z, e.g. (2, 5) -> (2, 0, 5).
+            // Maps 2D onto the horizontal plane: y becomes z.
             return new Vector3(vector2.x, 0f, vector2.y);
         }
 
@@ -17,7 +17,6 @@ namespace Assets.Scripts.Utils {
         }
 
         public static Vector2 ToVector2(this Vector3 vector3) {
-            // Inverse of ToVector3: the height (y) is dropped.
             return new Vector2(vector3.x, vector3.z);
         }
 
@@ -31,8 +30,7 @@ namespace Assets.Scripts.Utils {
                 return short.MaxValue; // Error, something wrong, direction vector is 0. Inadmisible
             }
 
-            // The angle from +z is 0..180 and the sign comes from x, e.g. (1,0,0) -> 90 and
-            // (-1,0,0) -> -90.
+            // The angle from +z is 0..180 and the sign comes from x.
             var shortAngle = (short)Mathf.RoundToInt(Vector3.Angle(Vector3.forward, directionVector));
 
             if (directionVector.x < 0)
@@ -48,7 +46,7 @@ namespace Assets.Scripts.Utils {
                 return short.MaxValue; // Error, something wrong, direction vector is 0. Inadmisible
             }
 
-            // Same scheme measured from +y, e.g. (0,-1) -> 180.
+            // Same scheme measured from +y.
             var shortAngle = (short)Mathf.RoundToInt(Vector2.Angle(Vector2.up, directionVector));
 
             if (directionVector.x < 0) {

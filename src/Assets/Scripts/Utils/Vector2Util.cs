@@ -6,10 +6,6 @@ namespace Assets.Scripts.Utils {
     /// to decrease memory usage
     /// </summary>
     public static class Vector2Util {
-        /// <summary>
-        /// These are readonly struct fields: a mutating call like Zero.Normalize() works on a copy
-        /// and leaves Zero unchanged.
-        /// </summary>
         public static readonly Vector2 Zero = Vector2.zero;
         public static readonly Vector2 One = Vector2.one;
         public static readonly Vector2 Up = Vector2.up;

@@ -6,10 +6,6 @@ namespace Assets.Scripts.Utils {
     /// to decrease memory usage
     /// </summary>
     public static class Vector3Util {
-        /// <summary>
-        /// As in Vector2Util, these fields cannot be reassigned, and mutating calls act on a copy,
-        /// so values stay as declared.
-        /// </summary>
         public static readonly Vector3 Zero = Vector3.zero;
         public static readonly Vector3 One = Vector3.one;
         public static readonly Vector3 Forward = Vector3.forward;

@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Assets.Scripts.Utils.ObjectPool
 {
-    /// <summary>
-    /// Holds inactive instances on a stack and keeps count of how many are in use.
-    /// </summary>
     public class ObjectPool<TObjectType> where TObjectType : Behaviour, IPoolableObject<TObjectType>
     {
         #region Member Variables
@@ -74,9 +71,6 @@ namespace Assets.Scripts.Utils.ObjectPool
             return pool;
         }
 
-        /// <summary>
-        /// Takes an inactive instance (creating more when none is left) and activates it.
-        /// </summary>
         public TObjectType Get()
         {
             if (_instances.Count == 0)

@@ -14,9 +14,7 @@ namespace Assets._3rd_Party.MideRel.External_Utils
         private readonly Dictionary<TType, TConcrete> _prefabs;
 
         /// <summary>
-        /// Loads every TConcrete under this Resources path and indexes it by its Type key. If none
-        /// are found, it logs an error and returns without building the dictionary, so every
-        /// lookup gives null.
+        /// If no assets are found under this Resources path, every lookup gives null.
         /// </summary>
         public ScriptableObjectResourceManager(string resourceDirectory)
         {
@@ -36,8 +34,6 @@ namespace Assets._3rd_Party.MideRel.External_Utils
             _prefabs = new Dictionary<TType, TConcrete>(resources.Length);
             foreach (var prefab in resources)
             {
-                // On duplicate keys the first asset loaded wins; later ones are logged and
-                // skipped.
                 if (_prefabs.ContainsKey(prefab.Type))
                 {
                     Debug.LogError(GetType() + " already has key of type " + prefab.Type);
@@ -47,9 +43,6 @@ namespace Assets._3rd_Party.MideRel.External_Utils
             }
         }
 
-        /// <summary>
-        /// An unknown key gives null rather than an exception.
-        /// </summary>
         public TConcrete GetData(TType type)
         {
             return _prefabs != null && _prefabs.TryGetValue(type, out var prefab) ? prefab : null;

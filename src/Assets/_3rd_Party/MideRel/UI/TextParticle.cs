@@ -19,8 +19,6 @@ namespace Assets._3rd_Party.MideRel.UI
 
             gameObject.SetActive(true);
 
-            // Linear move from position to position + velocity * lifeTime, e.g. velocity (0, 1, 0)
-            // over 2 s ends 2 units higher.
             yield return FastTween.Tween(position, position + velocity * lifeTime, lifeTime, pos =>
             {
                 transform.position = pos;
@@ -30,7 +28,6 @@ namespace Assets._3rd_Party.MideRel.UI
                 }
             }, TweenEases.EaseType.linear, null);
 
-            // Goes back to the pool only after the tween completes.
             Recycle();
         }
 

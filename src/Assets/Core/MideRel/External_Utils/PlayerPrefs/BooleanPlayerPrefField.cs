@@ -6,9 +6,6 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
     {
         public BooleanPlayerPrefField(string playerPrefKey, bool defaultValue = false) : base(playerPrefKey, defaultValue) { }
         
-        /// <summary>
-        /// Equality is by reference, so the base hash stays consistent with Equals.
-        /// </summary>
         public override int GetHashCode()
         {
             return base.GetHashCode();
@@ -37,10 +34,6 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
             PlayerPrefUtil.SetBoolean(PlayerPrefKey, value);
         }
 
-        /// <summary>
-        /// Operators true and false let the field be used directly in if and in &amp;&amp; or ||.
-        /// Each use reads Value.
-        /// </summary>
         public static bool operator true(BooleanPlayerPrefField b)
         {
             return b.Value;

@@ -12,8 +12,6 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 
         protected override T GetPlayerPrefData()
         {
-            // A missing or empty entry, or JSON that turns into null, gets the default written
-            // back. This way later reads find stored data.
             var data = PlayerPrefs.GetString(PlayerPrefKey, null);
 
             if (string.IsNullOrEmpty(data))

@@ -20,8 +20,7 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
                 return DefaultValue;
             }
 
-            // A fresh instance is created on every storage read and filled from JSON. Unlike the
-            // class field, data that fails to fill isn't replaced by the default.
+            // Unlike the class field, data that fails to fill isn't replaced by the default.
             var instance = ScriptableObject.CreateInstance<T>();
             JsonUtil.PopulateObject(data, instance);
             return instance;

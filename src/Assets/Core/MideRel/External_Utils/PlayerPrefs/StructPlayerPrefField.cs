@@ -12,8 +12,6 @@ namespace Assets.Core.MideRel.External_Utils.PlayerPrefs
 
         protected override T GetPlayerPrefData()
         {
-            // Missing data writes the default. Present data is returned as deserialized, with no
-            // null check, because T is a struct.
             var data = PlayerPrefs.GetString(PlayerPrefKey, null);
 
             if (string.IsNullOrEmpty(data))
